@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class HideMeOnPauseOverlay : MonoBehaviour {
+	public static HideMeOnPauseOverlay AttachOnlyOne(GameObject go)
+	{
+		HideMeOnPauseOverlay hopo = go.GetComponent<HideMeOnPauseOverlay>();
+		if (!(bool) hopo)
+		{
+			hopo = go.AddComponent<HideMeOnPauseOverlay>();
+		}
+		return hopo;
+	}
+}

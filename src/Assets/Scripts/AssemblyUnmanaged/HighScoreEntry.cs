@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HighScoreEntry
+{
+	public float time;
+	public int score;
+}

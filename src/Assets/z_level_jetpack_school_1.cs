@@ -1,0 +1,30 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using System;
+using EditorFunctions;
+using Random = UnityEngine.Random;
+
+public class level_jetpack_school_1 : MonoBehaviour {
+	public GolfClubConfiguration ClubConfiguration;
+
+	IEnumerator Start()
+	{
+		for (int i = -5; i <= 5; i++) {
+			NPCJetpack.Create(new Vector3(i * 3, 5f, Random.Range(2, 6)), Random.Range(135, 225));
+		}
+
+		SETTINGS.SetTypicallyUsefulBaseCount(3);
+
+		GenericSiteSpawner.CreateLandingsAndFuel();
+		GenericSiteSpawner.OptionalSiteLifter = null;
+
+		while (Game1.pt1c == null)
+		{
+			yield return null;
+		}
+
+		var bhm = Game1.pt1c.gameObject.AddComponent<BallHitMagnifier>();
+		bhm.ClubConfiguration = ClubConfiguration;
+	}
+}

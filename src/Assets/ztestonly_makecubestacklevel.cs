@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ztestonly_makecubestacklevel : MonoBehaviour
+{
+	void Start ()
+    {
+        MakeCubeStackLevel.Create(new Vector3(300, 1, 400));
+	}
+}

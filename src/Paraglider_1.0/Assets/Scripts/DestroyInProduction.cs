@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyInProduction : MonoBehaviour
+{
+	void Awake()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[CreateAssetMenu]
+public class MaterialCollection : ScriptableObject
+{
+    public Material[] Materials;
+
+}

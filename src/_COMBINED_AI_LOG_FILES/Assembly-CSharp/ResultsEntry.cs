@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ResultsEntry {
+	public string[] Texts;
+	public Color[] Colors;
+}
