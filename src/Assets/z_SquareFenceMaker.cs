@@ -1,5 +1,4 @@
 using UnityEngine;
-using EditorFunctions;
 
 public class SquareFenceMaker : MonoBehaviour {
 	public GameObject Fence_40_prefab;  // Each square side is made up of two fence prefabs that are 40 units long

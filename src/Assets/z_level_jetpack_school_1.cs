@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using EditorFunctions;
 using Random = UnityEngine.Random;
 
 public class level_jetpack_school_1 : MonoBehaviour {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EditorFunctions;
 using Random = UnityEngine.Random;
 
 public class level_lunar_ground_1 : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EditorFunctions;
 using Random = UnityEngine.Random;
 
 public class level_tree_towers : MonoBehaviour

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using ProBuilder2.Common;
 
 public static class GeometryHelpers
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using VALROTEC.YGO3D;
 
 public class PlayerInteractableCapturable : PlayerInteractable
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using VALROTEC.YGO3D;
 
 public class PlayerType1Colliders : MonoBehaviour
 {

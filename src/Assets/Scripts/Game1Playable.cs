@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
 using System.IO;
-using ProBuilder2.Common;
 
 public class Game1Playable
 {

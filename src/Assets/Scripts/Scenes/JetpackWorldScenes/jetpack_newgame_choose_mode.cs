@@ -21,6 +21,8 @@ public class jetpack_newgame_choose_mode : MonoBehaviour {
 	public const int CHOICE_SPACE = 4;
 	public const int CHOICE_FREESTYLE = 5;
 	public const int CHOICE_OPTIONS = 6;
+	public const int CHOICE_CREATIVE = CHOICE_FREESTYLE;
+	public const int CHOICE_UNKNOWN = -1;
 	const int CHOICE_MAXIMUM = 7;
 	public static bool Continue;
 	const string s_ActivatedChoice = "ActivatedChoice";

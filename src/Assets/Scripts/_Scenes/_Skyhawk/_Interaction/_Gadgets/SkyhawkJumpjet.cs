@@ -125,7 +125,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 		Vector3 com = Vector3.zero;
 
 		switch ( (SpaceFlightStabilityAugmentationType)ds.iValue ) {
-			case SpaceFlightStabilityAugmentationType.NONE:
+			case SpaceFlightStabilityAugmentationType.STBY:
 				com = OriginalCage4CenterOfMass;
 				break;
 			case SpaceFlightStabilityAugmentationType.LOW:
@@ -545,7 +545,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 
 	void UpdateWindEffect( )
 	{
-		if ( SETTINGS.WindStrength != WIND_STRENGTH.Calm ) {
+		if ( SETTINGS.WindStrength != WeatherWindStrength.CALM ) {
 			Vector3 d = Game1.CurrentWind - rb.velocity;
 			rb.AddForce( d * WindEffectivenessConstant );
 		}
@@ -783,7 +783,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 	{
 		player.SetActive( false ); // so placing the player won't prematurely arrive
 		Transform result = null;
-		Transform[] spawns = SpaceFlightPlayerSpawnFinder.FindPlayerSpawns( fortest: false );
+		Transform[] spawns = SpaceFlightPlayerSpawnFinder.FindPlayerSpawns( false );
 		if ( spawns.Length == 0 ) {
 			return null;
 		}
@@ -892,7 +892,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 			default:
 				DSM.SpaceFlightStabilityAugmentationLevel.iValue = 2;
 				return;
-			case SpaceFlightStabilityAugmentationType.NONE:
+			case SpaceFlightStabilityAugmentationType.STBY:
 				rb.angularDrag = 0;
 				rb.drag = 0;
 				return;

@@ -1,0 +1,6 @@
+public interface IMissionManager
+{
+	void ResetAll();
+	void AddObjective(IMissionObjective mo);
+	bool IsMissionActive();
+}

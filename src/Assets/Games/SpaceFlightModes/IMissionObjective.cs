@@ -1,0 +1,6 @@
+public interface IMissionObjective
+{
+	bool IsCompleted();
+	bool CanReset();
+	void ResetYourself();
+}

@@ -1,0 +1,4 @@
+public interface ISensorStateIndicator
+{
+	void SetState(SpaceFlightLandingSensorState state);
+}

@@ -1,0 +1,5 @@
+public enum SpaceFlightLandingSensorState
+{
+	READY,
+	CAPTURED,
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+// game state of the jumpjet side game (playing_jumpjet)
+public static class Game2
+{
+	static int Wave;
+	static bool WaveStarted;
+
+	public static void InitGame()
+	{
+		Wave = 0;
+		WaveStarted = false;
+	}
+
+	// called every frame by playing_jumpjet: starts the wave only once
+	public static void InitWave()
+	{
+		if (WaveStarted)
+		{
+			return;
+		}
+		WaveStarted = true;
+		Wave++;
+		Debug.Log("Game2: wave " + Wave + " started");
+	}
+}

@@ -1,0 +1,6 @@
+public enum HeightmapMaterialScaleMode
+{
+	NO_MAIN_TEXTURE_SCALE = 0,
+	INDIVIDUAL_TILE,
+	ENTIRE_HEIGHTMAP,
+}

@@ -1,0 +1,4 @@
+public interface IExplicitEmplacementMarker
+{
+	void Emplace();
+}

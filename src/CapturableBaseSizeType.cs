@@ -1,0 +1,10 @@
+public enum CapturableBaseSizeType
+{
+	MEDIUM,
+	TINY,
+	SMALL,
+	LARGE,
+	BIG,
+	LARGE_FOR_SPACE,
+	RANDOM_SMALLISH,
+}

@@ -1,0 +1,9 @@
+public enum FuelingBaseSizeType
+{
+	MEDIUM,
+	TINY,
+	SMALL,
+	LARGE,
+	BIG,
+	RANDOM_SMALLISH,
+}

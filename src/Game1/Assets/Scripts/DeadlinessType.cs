@@ -1,0 +1,6 @@
+public enum DeadlinessType
+{
+	SINK = 0,
+	SHAKING,
+	FIRE,
+}

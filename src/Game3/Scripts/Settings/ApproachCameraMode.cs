@@ -1,0 +1,6 @@
+public enum ApproachCameraMode
+{
+	NONE,
+	SIDEBYSIDE,
+	PICTUREINPICTURE,
+}

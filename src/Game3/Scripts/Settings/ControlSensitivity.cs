@@ -1,0 +1,6 @@
+public enum ControlSensitivity
+{
+	NORMAL,
+	HIGH,
+	MAXIMUM,
+}

@@ -1,0 +1,8 @@
+public enum WeatherWindStrength
+{
+	CALM,
+	LOW,
+	MEDIUM,
+	HIGH,
+	HURRICANE,
+}

@@ -1,0 +1,9 @@
+public enum MissionStatusType
+{
+	Incomplete,
+	Abandoned,
+	Failed,
+	Perished,
+	FuelExhausted,
+	Completed,
+}

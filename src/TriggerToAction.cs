@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TriggerToAction : MonoBehaviour
+{
+	public System.Action action;
+
+	void OnTriggerEnter(Collider other)
+	{
+		if (action != null) action();
+	}
+}
