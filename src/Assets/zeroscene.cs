@@ -12,6 +12,7 @@ public class zeroscene : MonoBehaviour
                 AppEventHelper.NotifySelectedForSpaceFlightTutorial();
                 DSM.SpaceFlightTutorial1.SFChosenAsInitialFTUE.bValue = true;
             }
+            else DSM.SpaceFlightTutorial1.SFChosenAsInitialFTUE.bValue = false;
         }
 
         zerosceneFocusWatcher.Create();

@@ -3,7 +3,7 @@ using UnityEngine;
 public static class MyLayers
 {
 	// world-space markers that inset cameras leave out
-	public static int i_Markers { get { return LayerMask.NameToLayer("markers"); } }
+	public static int i_Markers { get { return LayerMask.NameToLayer("Markers"); } }
 
 	public static int MaskNotPlayer { get { return ~(1 << LayerMask.NameToLayer("player")); } }
 

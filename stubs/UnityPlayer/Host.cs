@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -84,9 +85,16 @@ namespace UnityPlayer
 				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral)
 						try { f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null); } catch (FieldAccessException) { }
-			foreach (var t in types)
-				try { t.TypeInitializer?.Invoke(null, null); }
-				catch (TargetInvocationException e) { UnityEngine.Debug.LogException(e.InnerException); }
+			foreach (var t in types.Where(t => t.TypeInitializer != null))
+			{
+				// TypeInitializer.Invoke does nothing once a type is initialized, so call the .cctor from IL.
+				var dm = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+				var il = dm.GetILGenerator();
+				il.Emit(OpCodes.Call, t.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				try { ((Action)dm.CreateDelegate(typeof(Action)))(); }
+				catch (Exception e) { UnityEngine.Debug.LogException(e); }
+			}
 		}
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float s; public WaitForSeconds(float seconds) { s = seconds; } }
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{
@@ -17,23 +16,11 @@ namespace UnityEngine
 		public bool MoveNext() => keepWaiting;
 		public virtual void Reset() { }
 	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		float end;
-		public WaitForSecondsRealtime(float time) { end = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < end;
-	}
 	public sealed class WaitUntil : CustomYieldInstruction
 	{
 		Func<bool> f;
 		public WaitUntil(Func<bool> predicate) { f = predicate; }
 		public override bool keepWaiting => !f();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		Func<bool> f;
-		public WaitWhile(Func<bool> predicate) { f = predicate; }
-		public override bool keepWaiting => f();
 	}
 
 	public class AsyncOperation : YieldInstruction
@@ -41,9 +28,7 @@ namespace UnityEngine
 		internal bool done;
 		public virtual bool isDone => done;
 		public virtual float progress => isDone ? 1f : 0f;
-		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed;
-		internal void InternalComplete() { done = true; completed?.Invoke(this); }
+
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -96,7 +81,7 @@ namespace UnityEngine
 			}
 		}
 
-		// phase: 0 = after Update, 1 = after the physics step, 2 = end of frame
+		// phase: 0 = after Update, 1 = after the physics step
 		internal static void Run(int phase)
 		{
 			foreach (var c in all.ToArray())
@@ -104,20 +89,15 @@ namespace UnityEngine
 				if (c.done) continue;
 				if (c.owner.destroyed) { c.done = true; continue; }
 				var w = c.wait;
-				bool go = phase switch
-				{
-					1 => w is WaitForFixedUpdate && c.frame < Time.frameCount,
-					2 => w is WaitForEndOfFrame,
-					_ => c.frame < Time.frameCount && w switch
+				bool go = c.frame < Time.frameCount && (phase == 1 ? w is WaitForFixedUpdate : w switch
 					{
-						WaitForFixedUpdate or WaitForEndOfFrame => false,
+						WaitForFixedUpdate => false,
 						WaitForSeconds => Time.time >= c.until - 1e-4f,
 						CustomYieldInstruction y => !y.keepWaiting,
 						Coroutine o => o.done,
 						AsyncOperation a => a.isDone,
 						_ => true
-					}
-				};
+					});
 				if (go) Advance(c);
 			}
 			all.RemoveAll(c => c.done);

@@ -79,7 +79,6 @@ namespace UnityEngine
 			Safe(GUI.InternalBeginFrame);
 			Each("OnGUI");
 			Safe(GUI.InternalEndFrame);
-			Coroutines.Run(2);
 			var due = pending.Where(p => p.t <= Time.time).ToList();
 			pending.RemoveAll(p => p.t <= Time.time);
 			foreach (var p in due) DestroyNow(p.o, false);

@@ -27,7 +27,6 @@ namespace UnityEngine
 			foreach (var t in components) AddComponent(t);
 		}
 
-		public bool activeSelf => self;
 		internal bool ActiveChain => self && (transform.parent == null || transform.parent.gameObject.ActiveChain);
 		public bool activeInHierarchy => !template && !destroyed && ActiveChain;
 		public Scene scene => new Scene(transform.root.gameObject.sceneData);
@@ -66,7 +65,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 		public Component GetComponent(Type t) => comps.FirstOrDefault(t.IsInstanceOfType);
-		public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -30,16 +29,12 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
 		public static Touch[] touches => live.ToArray();
-		public static int touchCount => live.Count;
-		public static Touch GetTouch(int index) => live[index];
-		public static bool anyKeyDown => down.Count > 0 || mouseDown;
-		public static float GetAxisRaw(string axisName) => axisName switch
+		public static float GetAxis(string axisName) => axisName switch
 		{
 			"Horizontal" => (held.Contains(KeyCode.D) || held.Contains(KeyCode.RightArrow) ? 1 : 0) - (held.Contains(KeyCode.A) || held.Contains(KeyCode.LeftArrow) ? 1 : 0),
 			"Vertical" => (held.Contains(KeyCode.W) || held.Contains(KeyCode.UpArrow) ? 1 : 0) - (held.Contains(KeyCode.S) || held.Contains(KeyCode.DownArrow) ? 1 : 0),
 			_ => 0
 		};
-		public static float GetAxis(string axisName) => GetAxisRaw(axisName);
 
 		// Script lines: "FRAME key K", "FRAME down K", "FRAME up K", "FRAME click X Y", "FRAME touch ID X Y", "FRAME release ID" (';' or newline separated).
 		internal static void InternalLoad(string text)
@@ -79,7 +74,7 @@ namespace UnityEngine
 						int id = int.Parse(e[1]), j = live.FindIndex(t => t.fingerId == id);
 						var p = At(2);
 						if (j < 0) live.Add(new Touch { fingerId = id, position = p, phase = TouchPhase.Began });
-						else live[j] = new Touch { fingerId = id, position = p, deltaPosition = p - live[j].position, phase = p == live[j].position ? TouchPhase.Stationary : TouchPhase.Moved };
+						else live[j] = new Touch { fingerId = id, position = p, phase = p == live[j].position ? TouchPhase.Stationary : TouchPhase.Moved };
 						break;
 					case "release":
 						int r = live.FindIndex(t => t.fingerId == int.Parse(e[1]));

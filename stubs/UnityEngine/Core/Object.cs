@@ -37,17 +37,11 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Clone(original, parent, worldPositionStays, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, false, (position, rotation));
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, (position, rotation));
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null);
-		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, false, (position, rotation));
 
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static Object FindObjectOfType(Type type) => FindAll(type).FirstOrDefault();
+		public static T FindObjectOfType<T>() where T : Object => (T)FindAll(typeof(T)).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T)).Cast<T>().ToArray();
-		public static Object[] FindObjectsOfType(Type type) => FindAll(type).ToArray();
 		static IEnumerable<Object> FindAll(Type t) => typeof(GameObject).IsAssignableFrom(t)
 			? EngineLoop.objects.Where(g => g.activeInHierarchy && !g.destroyed)
 			: EngineLoop.objects.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.comps).Where(c => t.IsInstanceOfType(c) && !c.destroyed);

@@ -6,18 +6,16 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static double t, u;
+		static double t;
 		public static float timeScale { get; set; } = 1f;
 		public static float time => (float)t;
 		public static float deltaTime => 0.02f * timeScale;
 		public static float fixedDeltaTime => 0.02f * timeScale;
-		public static float unscaledTime => (float)u;
-		public static float realtimeSinceStartup => (float)u;
 		public static int frameCount { get; internal set; }
 		internal static double levelLoad;
 		public static float timeSinceLevelLoad => (float)(t - levelLoad);
-		internal static void Reset() { timeScale = 1f; t = u = levelLoad = 0; frameCount = 0; }
-		internal static void Advance() { frameCount++; t += 0.02 * timeScale; u += 0.02; }
+		internal static void Reset() { timeScale = 1f; t = levelLoad = 0; frameCount = 0; }
+		internal static void Advance() { frameCount++; t += 0.02 * timeScale; }
 		internal static void LevelLoaded() => levelLoad = t;
 	}
 

@@ -26,7 +26,7 @@ namespace UnityEngine
 		}
 
 		public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
-		public static Object[] LoadAll(string path, Type type)
+		static Object[] LoadAll(string path, Type type)
 		{
 			var dir = Path.Combine(Root, path);
 			var list = new List<Object>();
@@ -36,8 +36,6 @@ namespace UnityEngine
 			if (list.Count == 0 && IsArt(type)) list.Add(Load(path.TrimEnd('/'), type));
 			return list.ToArray();
 		}
-
-		public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.InternalComplete(); return op; }
 
 		static bool IsArt(Type t) => !typeof(ScriptableObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(TextAsset) && t != typeof(Object);
 

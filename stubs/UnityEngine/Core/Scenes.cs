@@ -15,8 +15,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(SceneData d) { this.d = d; }
 		public string name => d?.name;
 		public bool isLoaded => d != null && d.loaded;
-		public bool IsValid() => d != null;
-		public GameObject[] GetRootGameObjects() { var x = d; return EngineLoop.objects.Where(g => g.transform.parent == null && g.sceneData == x).ToArray(); }
 	}
 
 	public static class SceneManager
@@ -47,7 +45,7 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
 		{
 			var op = new AsyncOperation();
-			queue.Add(() => { Load(sceneName, mode); op.InternalComplete(); });
+			queue.Add(() => { Load(sceneName, mode); op.done = true; });
 			return op;
 		}
 		public static AsyncOperation UnloadSceneAsync(string sceneName)
@@ -57,7 +55,7 @@ namespace UnityEngine.SceneManagement
 			{
 				var d = loaded.FirstOrDefault(s => s.name == sceneName);
 				if (d != null) Unload(d);
-				op.InternalComplete();
+				op.done = true;
 			});
 			return op;
 		}

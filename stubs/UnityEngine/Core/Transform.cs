@@ -24,7 +24,6 @@ namespace UnityEngine
 		public Vector3 position { get => TransformPoint(Vector3.zero); set => lp = p == null ? value : p.InverseTransformPoint(value); }
 		public Quaternion rotation { get => p == null ? lr : p.rotation * lr; set => lr = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
 		public Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
 		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation(Vector3.up, value); }
@@ -32,14 +31,9 @@ namespace UnityEngine
 		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
 
 		public Vector3 TransformPoint(Vector3 v) { v = lp + lr * Vector3.Scale(ls, v); return p == null ? v : p.TransformPoint(v); }
-		public Vector3 TransformVector(Vector3 v) { v = lr * Vector3.Scale(ls, v); return p == null ? v : p.TransformVector(v); }
-		public Vector3 TransformDirection(Vector3 v) => rotation * v;
 		public Vector3 InverseTransformPoint(Vector3 v) => Unscale(Quaternion.Inverse(lr) * ((p == null ? v : p.InverseTransformPoint(v)) - lp));
-		public Vector3 InverseTransformVector(Vector3 v) => Unscale(Quaternion.Inverse(lr) * (p == null ? v : p.InverseTransformVector(v)));
-		public Vector3 InverseTransformDirection(Vector3 v) => Quaternion.Inverse(rotation) * v;
 		Vector3 Unscale(Vector3 v) => new Vector3(ls.x == 0 ? 0 : v.x / ls.x, ls.y == 0 ? 0 : v.y / ls.y, ls.z == 0 ? 0 : v.z / ls.z);
 		public Matrix4x4 localToWorldMatrix => p == null ? Matrix4x4.TRS(lp, lr, ls) : p.localToWorldMatrix * Matrix4x4.TRS(lp, lr, ls);
-		public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
 
 		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
 		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);

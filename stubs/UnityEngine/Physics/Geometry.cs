@@ -114,6 +114,20 @@ namespace UnityEngine
 			return true;
 		}
 
+		// Where the contact impulse acts: the center of mass over the shape's support (its points deepest against n),
+		// so a body resting on a face gets no torque and one on an edge or corner tips.
+		internal static Vector3 Lever(in Shp s, Vector3 n, Vector3 com, Vector3 p, List<Vector3> sup)
+		{
+			int k = s.box ? 8 : 2;
+			if (s.box) Corners(s, VB); else { VB[0] = s.a - n * s.r; VB[1] = s.b - n * s.r; }
+			float mn = float.MaxValue; for (int i = 0; i < k; i++) mn = Math.Min(mn, Vector3.Dot(VB[i], n));
+			Vector3 lo = Vector3.one * float.MaxValue, hi = -lo;
+			sup?.Clear();
+			for (int i = 0; i < k; i++) if (Vector3.Dot(VB[i], n) < mn + 0.02f) { lo = Vector3.Min(lo, VB[i]); hi = Vector3.Max(hi, VB[i]); sup?.Add(VB[i]); }
+			var q = com - n * Vector3.Dot(com - p, n);
+			return Vector3.Max(lo, Vector3.Min(hi, q));
+		}
+
 		static void Corners(in Shp s, Vector3[] v)
 		{
 			int k = 0;

@@ -64,6 +64,7 @@ namespace UnityEngine
 		static readonly List<Collider> live = new List<Collider>();
 		static readonly List<Rigidbody> act = new List<Rigidbody>(), dyn = new List<Rigidbody>();
 		static readonly List<Tri> tris = new List<Tri>();
+		static readonly List<Vector3> sup = new List<Vector3>();
 		class Rec { public long k; public Collider a, b; public bool trig; public Vector3 p, n, rv; }
 		static Dictionary<long, Rec> cur = new Dictionary<long, Rec>(), prev = new Dictionary<long, Rec>();
 
@@ -217,24 +218,32 @@ namespace UnityEngine
 				float ia = 1 / b.mass, ib = od ? 1 / ob.mass : 0;
 				Shift(b, n * (d * ia / (ia + ib)));
 				if (od) Shift(ob, -n * (d * ib / (ia + ib)));
-				Vector3 ra = p - b.worldCenterOfMass, rb = od ? p - ob.worldCenterOfMass : Vector3.zero, rel = Rel(b, ra, ob, od, rb);
-				float vn = Vector3.Dot(rel, n);
+				Vector3 ca = b.worldCenterOfMass, cb = od ? ob.worldCenterOfMass : ca, rb = od ? Geo.Lever(o.s, -n, cb, p, null) - cb : ca, ra = Geo.Lever(c.s, n, ca, p, sup) - ca;
+				var rel = Rel(b, ra, ob, od, rb);
+				float vn = Vector3.Dot(rel, n), jn = 0, ko = od ? K(ob, rb, n) : 0;
+				PhysicMaterial ma = c.sharedMaterial, mb = o.sharedMaterial;
+				float mu = Combine(ma?.dynamicFriction ?? 0.6f, mb?.dynamicFriction ?? 0.6f, ma?.frictionCombine ?? 0, mb?.frictionCombine ?? 0);
 				if (vn < 0)
 				{
-					PhysicMaterial ma = c.sharedMaterial, mb = o.sharedMaterial;
 					float e = -vn < 2 ? 0 : Combine(ma?.bounciness ?? 0, mb?.bounciness ?? 0, ma?.bounceCombine ?? 0, mb?.bounceCombine ?? 0);
-					float mu = Combine(ma?.dynamicFriction ?? 0.6f, mb?.dynamicFriction ?? 0.6f, ma?.frictionCombine ?? 0, mb?.frictionCombine ?? 0);
-					float jn = -(1 + e) * vn / (K(b, ra, n) + (od ? K(ob, rb, n) : 0));
+					jn = -(1 + e) * vn / (K(b, ra, n) + ko);
 					Push(b, ra, n * jn); if (od) Push(ob, rb, -n * jn);
-					rel = Rel(b, ra, ob, od, rb);
-					var vt = rel - n * Vector3.Dot(rel, n); float vm = vt.magnitude;
-					if (vm > 1e-6f)
-					{
-						vt /= vm;
-						float jt = Math.Min(mu * jn, vm / (K(b, ra, vt) + (od ? K(ob, rb, vt) : 0)));
-						Push(b, ra, -vt * jt); if (od) Push(ob, rb, vt * jt);
-					}
 				}
+				// a support point still moving in is stopped (rocking dies out); friction acts at each support point (stops sliding and spinning)
+				foreach (var q in sup)
+				{
+					var r = q - ca; float v1 = Vector3.Dot(Rel(b, r, ob, od, rb), n);
+					if (v1 < 0) { float j = -v1 / (K(b, r, n) + ko); Push(b, r, n * j); if (od) Push(ob, rb, -n * j); jn += j; }
+				}
+				if (jn > 0)
+					foreach (var q in sup)
+					{
+						var r = q - ca; var vt = Rel(b, r, ob, od, rb); vt -= n * Vector3.Dot(vt, n); float vm = vt.magnitude;
+						if (vm < 1e-6f) continue;
+						vt /= vm;
+						float jt = Math.Min(mu * jn / sup.Count, vm / (K(b, r, vt) + (od ? K(ob, rb, vt) : 0)));
+						Push(b, r, -vt * jt); if (od) Push(ob, rb, vt * jt);
+					}
 				if (d < 1e-4f) return;
 			}
 		}

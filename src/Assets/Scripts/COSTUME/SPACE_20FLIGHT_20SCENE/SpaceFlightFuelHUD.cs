@@ -34,6 +34,11 @@ public class SpaceFlightFuelHUD : MonoBehaviour {
 		}
 	}
 
+	void		Awake	()	{
+		t2d_WarningLowFuel	= Resources.LoadAll<Texture2D>( "SpaceFlightFuelHUD/WarningLowFuel" );
+		t2d_CriticalLowFuel	= Resources.LoadAll<Texture2D>( "SpaceFlightFuelHUD/CriticalLowFuel" );
+		t2d_FuelExhausted	= Resources.LoadAll<Texture2D>( "SpaceFlightFuelHUD/FuelExhausted" );
+	}
 	void		OnDisable	()	{
 		GetFuelState = null;
 	}

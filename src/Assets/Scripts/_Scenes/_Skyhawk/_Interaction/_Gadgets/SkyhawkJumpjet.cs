@@ -144,6 +144,12 @@ public class SpaceFlightTest1 : MonoBehaviour
 
 	public static SpaceFlightFuelConsumer FuelConsumer { get; private set; }
 
+	void Awake()
+	{
+		PossiblePlayerShips = Resources.Load<GameObjectCollection>( "SpaceFlightTest1/PossiblePlayerShips" );
+		sfeaaa = Instantiate( Resources.Load<SpaceFlightEngineAndAttitudeAudio>( "SpaceFlightTest1/sfeaaa" ) );
+	}
+
 	IEnumerator Start()
 	{
 		Game1.WindHeading = UnityEngine.Random.Range( 0, 360 );

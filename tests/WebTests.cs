@@ -1,0 +1,132 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Jobs against the web services stand-in, started on a free loopback port with UNITY_URL_MAP pointing at it.
+public class WebTests : IDisposable
+{
+	readonly IDisposable server;
+	readonly string data = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
+
+	public WebTests()
+	{
+		server = WebServicesServer.Start(FreePort(out string url), data);
+		Map(url);
+	}
+
+	public void Dispose()
+	{
+		server.Dispose();
+		Environment.SetEnvironmentVariable("UNITY_URL_MAP", null);
+	}
+
+	static int FreePort(out string url)
+	{
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		url = "http://127.0.0.1:" + port + "/";
+		return port;
+	}
+
+	static void Map(string url) => Environment.SetEnvironmentVariable("UNITY_URL_MAP",
+		string.Join(",", new[] { "https://scores.example/", "https://events.example/", "https://www.motd-host.example/" }.Select(h => h + "=" + url)));
+
+	string Store(string file) => File.Exists(Path.Combine(data, file)) ? File.ReadAllText(Path.Combine(data, file)) : "";
+
+	static void Until(Func<bool> done)
+	{
+		var sw = Stopwatch.StartNew();
+		while (!done() && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
+	}
+
+	static string Screen() => GUITranscript.Format(GUITranscript.Frame);
+
+	[Fact]
+	public void LaunchSendsAppLaunchedEvent()
+	{
+		Boot.Run("zeroscene", 3);
+		Until(() => Store("events.log").Contains("AppLaunched/Launch:1/"));
+		Assert.Contains("\"gameid\":\"jetpack\"", Store("events.log"));
+		Assert.Contains("AppLaunched/Launch:1/", Store("events.log"));
+	}
+
+	[Fact]
+	public void FinishedMissionScoreShowsAsGlobalHighScoreOnNextIntro()
+	{
+		string screen = "";
+		Boot.Run("blank", 400, onFrame: f =>
+		{
+			if (f == 1)
+			{
+				Game1.SetNextPlayable(Game1Playable.GetPlayablesPractice()[0]);
+				STATE.MissionScore = 1234;
+				STATE.MissionTimer = 42f;
+				Game1.GameOver(MissionStatusType.Completed);
+			}
+			if (f == 2)
+			{
+				Until(() => Store("scores.log").Contains("Score:1234"));
+				STATE.GotoScene("jetpack_gameintro");
+			}
+			if (f > 2 && !screen.Contains("Global High Score")) { Thread.Sleep(2); screen = Screen(); }
+		});
+		Assert.Contains("\"Global High Score: 1234\"", screen);
+		Assert.Contains("Status:Completed", Store("scores.log"));
+		Assert.DoesNotContain("RetroactivelyReported", Store("scores.log"));
+	}
+
+	[Fact]
+	public void BetterLocalBestIsBackReportedOnce()
+	{
+		string screen = "";
+		Boot.Run("blank", 600, onFrame: f =>
+		{
+			if (f == 1)
+			{
+				Game1.SetNextPlayable(Game1Playable.GetPlayablesPractice()[0]);
+				GlobalHighScoreTable.ReportScore(new GlobalHighScoreEntry(Game1.MissionDisplayedName, 100, 50f));
+				Game1.HighScoreTable.ReportBestTimeAndScore(30f, 5000);
+			}
+			if (f == 2)
+			{
+				Until(() => Store("scores.log").Contains("Score:100"));
+				STATE.GotoScene("jetpack_gameintro");
+			}
+			if (f > 2 && f < 300 && !screen.Contains("Global High Score: 5000")) { Thread.Sleep(2); screen = Screen(); }
+			if (f == 300) STATE.GotoScene("jetpack_gameintro");
+			if (f > 300) Thread.Sleep(1);
+		});
+		Assert.Contains("\"Global High Score: 5000\"", screen);
+		Assert.Single(Store("scores.log").Split('\n').Where(l => l.Contains("Score:5000 | Time:30 | Comment:RetroactivelyReported")));
+	}
+
+	[Fact]
+	public void TickerShowsServedMessagesElseOfflineLines()
+	{
+		File.WriteAllText(Path.Combine(data, "motd.txt"), "; note\nServed news|two lines\n");
+		string screen = "";
+		Boot.Run("jetpack_newgame", 60, onFrame: f => { if (f == 1) Until(() => MOTDStrings.motd.Count > 0); screen = Screen(); });
+		Assert.Contains("\"Served news\\ntwo lines\"", screen);
+		server.Dispose();
+		Boot.Run("jetpack_newgame", 60, onFrame: f => { if (f == 1) Until(() => MOTDStrings.motd.Count > 0); screen = Screen(); });
+		Assert.Contains("\"Welcome to JETPACK OBVOVIO!\"", screen);
+	}
+
+	[Fact]
+	public void WireFormatRoundTripKeepsValuesWithColons()
+	{
+		var e = new GlobalHighScoreEntry("Level", 77, 12.5f, 3, "Bases:2/5/Wind:1") { Comment = "Status:Completed" };
+		string wire = e.GetWireRepresentation();
+		Assert.Equal("Score:77 | Time:12.5 | Wave:3 | Extra:Bases:2/5/Wind:1 | Comment:Status:Completed", wire);
+		var back = new GlobalHighScoreEntry("Level", wire);
+		Assert.Equal((77, 12.5f, 3, "Bases:2/5/Wind:1", "Status:Completed"), (back.Score, back.Time, back.Wave, back.Extra, back.Comment));
+	}
+}
