@@ -241,6 +241,8 @@ public static class Game1
                 case MissionStatusType.Abandoned:
                 case MissionStatusType.Failed:
                 case MissionStatusType.Perished:
+                case MissionStatusType.FuelExhausted:
+                case MissionStatusType.Incomplete:
                     timeOfMission = -1.0f;
                     break;
             }

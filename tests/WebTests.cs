@@ -66,7 +66,7 @@ public class WebTests : IDisposable
 		{
 			if (f == 1)
 			{
-				Game1.SetNextPlayable(Game1Playable.GetPlayablesPractice()[0]);
+				Game1.SetNextPlayable(Game1Playable.GetPlayablesEasy()[0]);
 				STATE.MissionScore = 1234;
 				STATE.MissionTimer = 42f;
 				Game1.GameOver(MissionStatusType.Completed);
@@ -91,7 +91,7 @@ public class WebTests : IDisposable
 		{
 			if (f == 1)
 			{
-				Game1.SetNextPlayable(Game1Playable.GetPlayablesPractice()[0]);
+				Game1.SetNextPlayable(Game1Playable.GetPlayablesEasy()[0]);
 				GlobalHighScoreTable.ReportScore(new GlobalHighScoreEntry(Game1.MissionDisplayedName, 100, 50f));
 				Game1.HighScoreTable.ReportBestTimeAndScore(30f, 5000);
 			}
@@ -105,7 +105,7 @@ public class WebTests : IDisposable
 			if (f > 300) Thread.Sleep(1);
 		});
 		Assert.Contains("\"Global High Score: 5000\"", screen);
-		Assert.Single(Store("scores.log").Split('\n').Where(l => l.Contains("Score:5000 | Time:30 | Comment:RetroactivelyReported")));
+		Assert.Single(Store("scores.log").Split('\n'), l => l.Contains("Score:5000 | Time:30 | Comment:RetroactivelyReported"));
 	}
 
 	[Fact]

@@ -67,6 +67,8 @@ public class ftue : MonoBehaviour
 		FTUESequence1 seq = level.AddComponent<FTUESequence1>();
 		seq.t2d_HashedRoundedSquare = Resources.Load<Texture2D>("Textures/HashedRoundedSquare");
 		seq.t2d_HashedRoundedTall = Resources.Load<Texture2D>("Textures/HashedRoundedTall");
+		foreach (Escape esc in FindObjectsOfType<Escape>())
+			esc.enabled = false;
 		DelayedArrowDestroy();
 	}
 

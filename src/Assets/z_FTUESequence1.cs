@@ -233,7 +233,7 @@ public class FTUESequence1 : MonoBehaviour
                     Game1.pt1c.VABPITCH.fingerDown && Mathf.Abs(Game1.pt1c.VABPITCH.outputRaw.y) > (DeflectionAmountRequired) &&
                     Game1.pt1c.VABPOWER.fingerDown && Mathf.Abs(Game1.pt1c.VABPOWER.outputRaw.y) > (DeflectionAmountRequired) &&
                     Game1.pt1c.VABROLL.fingerDown && Mathf.Abs(Game1.pt1c.VABROLL.outputRaw.x) > (DeflectionAmountRequired) &&
-                    Game1.pt1c.VABYAW.fingerDown && Mathf.Abs(Game1.pt1c.VABYAW.outputRaw.y) > (DeflectionAmountRequired);
+                    Game1.pt1c.VABYAW.fingerDown && Mathf.Abs(Game1.pt1c.VABYAW.outputRaw.x) > (DeflectionAmountRequired);
             });
 
             sm.SetDwellTime(0);

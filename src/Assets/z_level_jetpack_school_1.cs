@@ -7,6 +7,16 @@ using Random = UnityEngine.Random;
 public class level_jetpack_school_1 : MonoBehaviour {
 	public GolfClubConfiguration ClubConfiguration;
 
+	void Awake()
+	{
+		GameObject ground = GameObject.CreatePrimitive(PrimitiveType.Plane);
+		ground.transform.localScale = Vector3.one * 10f;
+		ground.AddComponent<NPCDestination>();
+		for (int i = 0; i < 8; i++) {
+			SiteMarker.Create(Quaternion.Euler(0, i * 45, 0) * Vector3.forward * 25f);
+		}
+	}
+
 	IEnumerator Start()
 	{
 		for (int i = -5; i <= 5; i++) {

@@ -73,6 +73,9 @@ public class PlayerType1Colliders : MonoBehaviour
 
 	void OnCollisionEnter (Collision collision)
 	{
+		if (!enabled) {
+			return;
+		}
 		float totalDamage = 0f;
 		float maxImpactSpeed = 0f;
 
@@ -166,6 +169,7 @@ public class PlayerType1Colliders : MonoBehaviour
 			if (Game1.DamageConfig.CheckIfThisDamageIsFatal (PlayersCurrentAccumulatedDamage)) {
 				AUDIO.PlayDeathDeadly ();
 				PlayerType1DemiseFadeOut.Attach (gameObject);
+				enabled = false;
 			}
 			
 			TimeSinceDamageTaken = 0f;

@@ -117,6 +117,11 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		SpawnPreferenceStrategy.Create(new SelectionStrategy(SelectionStrategy.Strategy.RANDOM), new OrientationStrategy(OrientationStrategy.Strategy.NEAREST));
 	}
 
+	private void Awake()
+	{
+		GOCs = Resources.LoadAll<GameObjectCollection>("SpaceFlightContentNewCubes/");
+	}
+
 	private void Start()
 	{
 		NewCubesLevelConfig nclc = new NewCubesLevelConfig();

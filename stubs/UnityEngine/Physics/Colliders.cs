@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine: colliders and physic materials. Plain implementation, no rendering.
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -8,7 +9,7 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object
 	{
-		public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
+		public float dynamicFriction = 0.6f, bounciness;
 		public PhysicMaterialCombine frictionCombine, bounceCombine;
 	}
 
@@ -33,17 +34,29 @@ namespace UnityEngine
 		public Bounds bounds { get { Refresh(); return new Bounds((mn + mx) * 0.5f, mx - mn); } }
 
 		internal abstract void Refresh();
+		internal virtual double Param => 0;
+		double key = double.NaN;
+		int bv = -1;
+		// Refreshes the world shape only when the transform chain or the collider's own values changed.
+		internal void Sync()
+		{
+			double k = Param;
+			for (var t = transform; t is not null; t = t.p) k = k * 1.7 + H(t.lp) + 11 * (t.lr.x + 3.1 * t.lr.y + 7.3 * t.lr.z + 13.7 * t.lr.w) + 17 * H(t.ls);
+			if (k != key) { key = k; bv = -1; Refresh(); }
+			if (bv != Physics.bodyVersion) { bv = Physics.bodyVersion; body = attachedRigidbody; }
+		}
+		internal static double H(Vector3 v) => v.x + 3.1 * v.y + 7.3 * v.z;
 		internal virtual bool Tris => false;
 		internal virtual void GetTris(Vector3 lo, Vector3 hi, List<Tri> res) { }
 		internal virtual bool Ray(Vector3 o, Vector3 d, float max, out float t, out Vector3 n) => Geo.RayShape(s, o, d, max, out t, out n);
-		internal bool Live => enabled && gameObject != null && gameObject.activeInHierarchy;
+		internal bool Live => !destroyed && enabled && gameObject.activeInHierarchy;
 
-		protected void Box(Vector3 c, Vector3 half, Quaternion q)
+		internal void Box(Vector3 c, Vector3 half, Quaternion q)
 		{
 			s = new Shp { box = true, c = c, x = q * Vector3.right, y = q * Vector3.up, z = q * Vector3.forward, e = half };
 			Geo.Aabb(s, out mn, out mx);
 		}
-		protected void Seg(Vector3 a, Vector3 b, float r)
+		internal void Seg(Vector3 a, Vector3 b, float r)
 		{
 			s = new Shp { a = a, b = b, c = (a + b) * 0.5f, r = r };
 			Geo.Aabb(s, out mn, out mx);
@@ -56,6 +69,7 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
+		internal override double Param => H(center) + 5.3 * H(size);
 		internal override void Refresh() => Box(transform.TransformPoint(center), Vector3.Scale(size * 0.5f, Geo.Abs(transform.lossyScale)), transform.rotation);
 	}
 
@@ -63,6 +77,7 @@ namespace UnityEngine
 	{
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
+		internal override double Param => H(center) + 5.3 * radius;
 		internal override void Refresh()
 		{
 			var k = Geo.Abs(transform.lossyScale); var c = transform.TransformPoint(center);
@@ -76,6 +91,7 @@ namespace UnityEngine
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
 		public int direction { get; set; } = 1;
+		internal override double Param => H(center) + 5.3 * radius + 9.1 * height + 13 * direction;
 		internal override void Refresh()
 		{
 			var k = Geo.Abs(transform.lossyScale);
@@ -97,6 +113,7 @@ namespace UnityEngine
 		Mesh Msh => m != null ? m : (m = GetComponent<MeshFilter>()?.sharedMesh);
 
 		internal override void InternalOnAdded() { base.InternalOnAdded(); _ = Msh; }
+		internal override double Param => Msh == null ? 0 : RuntimeHelpers.GetHashCode(m) + H(m.bounds.size);
 		internal override void Refresh()
 		{
 			var t = transform;
@@ -129,6 +146,7 @@ namespace UnityEngine
 		public TerrainData terrainData { get; set; }
 		TerrainData D => terrainData != null ? terrainData : GetComponent<Terrain>()?.terrainData;
 
+		internal override double Param => D == null ? 0 : RuntimeHelpers.GetHashCode(D) + H(D.size);
 		internal override void Refresh()
 		{
 			var z = D != null ? D.size * 0.5f : Vector3.zero;

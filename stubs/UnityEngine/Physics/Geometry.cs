@@ -57,15 +57,17 @@ namespace UnityEngine
 		{
 			float lo = 0, hi = 1;
 			if ((b - a).sqrMagnitude > 1e-10f)
-				for (int i = 0; i < 30; i++)
-				{
-					float m1 = lo + (hi - lo) / 3, m2 = hi - (hi - lo) / 3;
-					Vector3 p1 = Vector3.LerpUnclamped(a, b, m1), p2 = Vector3.LerpUnclamped(a, b, m2);
-					if ((p1 - cl(p1)).sqrMagnitude <= (p2 - cl(p2)).sqrMagnitude) hi = m2; else lo = m1;
-				}
+			{
+				const float g = 0.618034f;
+				float m1 = hi - g, m2 = g, f1 = D(a, b, m1, cl), f2 = D(a, b, m2, cl);
+				for (int i = 0; i < 24; i++)
+					if (f1 <= f2) { hi = m2; m2 = m1; f2 = f1; m1 = hi - g * (hi - lo); f1 = D(a, b, m1, cl); }
+					else { lo = m1; m1 = m2; f1 = f2; m2 = lo + g * (hi - lo); f2 = D(a, b, m2, cl); }
+			}
 			p = Vector3.LerpUnclamped(a, b, (lo + hi) / 2); q = cl(p);
 			return (p - q).magnitude;
 		}
+		static float D(Vector3 a, Vector3 b, float t, Func<Vector3, Vector3> cl) { var p = Vector3.LerpUnclamped(a, b, t); return (p - cl(p)).sqrMagnitude; }
 
 		// Contact of shape s against convex shape o: normal n pushes s out of o by depth d; p is the contact point.
 		internal static bool Pair(in Shp s, in Shp o, out Vector3 n, out float d, out Vector3 p)

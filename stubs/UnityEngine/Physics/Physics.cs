@@ -23,8 +23,8 @@ namespace UnityEngine
 		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
 		public Rigidbody rigidbody => collider.attachedRigidbody;
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
+		public GameObject gameObject => transform.gameObject;
+		public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
 		public IEnumerator GetEnumerator() => contacts.GetEnumerator();
 	}
 
@@ -34,7 +34,7 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Transform transform => collider != null ? collider.transform : null;
+		public Transform transform => rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null;
 		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
@@ -61,37 +61,34 @@ namespace UnityEngine
 
 		internal static readonly HashSet<Collider> cols = new HashSet<Collider>();
 		internal static readonly HashSet<Rigidbody> bodies = new HashSet<Rigidbody>();
+		internal static int bodyVersion;
 		static readonly List<Collider> live = new List<Collider>();
 		static readonly List<Rigidbody> act = new List<Rigidbody>(), dyn = new List<Rigidbody>();
 		static readonly List<Tri> tris = new List<Tri>();
 		static readonly List<Vector3> sup = new List<Vector3>();
+		static bool pairs;
 		class Rec { public long k; public Collider a, b; public bool trig; public Vector3 p, n, rv; }
 		static Dictionary<long, Rec> cur = new Dictionary<long, Rec>(), prev = new Dictionary<long, Rec>();
 
 		internal static void InternalReset()
 		{
 			gravity = new Vector3(0, -9.81f, 0);
+			bodyVersion++;
 			cols.Clear(); bodies.Clear(); live.Clear(); act.Clear(); dyn.Clear(); cur.Clear(); prev.Clear();
 			Camera.all.Clear();
 		}
 
 		// Brings every live collider's world shape up to date with its transform.
-		static void Sync(bool step)
+		static void Sync()
 		{
 			live.Clear();
-			foreach (var c in cols)
-				if (c != null && c.Live)
-				{
-					if (step) c.body = c.attachedRigidbody;
-					c.Refresh();
-					live.Add(c);
-				}
+			foreach (var c in cols) if (c.Live) { c.Sync(); live.Add(c); }
 		}
 
 		internal static void InternalStep(float dt)
 		{
 			if (dt <= 0) return;
-			Sync(true);
+			Sync();
 			act.Clear(); dyn.Clear();
 			foreach (var b in bodies) if (b != null && b.gameObject.activeInHierarchy) { b.cols = new List<Collider>(); act.Add(b); }
 			foreach (var c in live) c.body?.cols?.Add(c);
@@ -108,7 +105,7 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++)
 			{
 				foreach (var b in dyn) Advance(b, dt / n);
-				for (int k = 0; k < 3; k++) foreach (var b in dyn) Collide(b);
+				for (int k = 0; k < 3 && (k == 0 || pairs); k++) { pairs = false; foreach (var b in dyn) Collide(b); }
 			}
 			foreach (var b in dyn)
 				if (0.5f * (b.v.sqrMagnitude + b.w.sqrMagnitude) >= 0.005f) b.sleep = 0;
@@ -215,10 +212,11 @@ namespace UnityEngine
 				if (!Touch(c.s, o, out var n, out float d, out var p)) return;
 				Record(c, o, false, p, n, b.v - (ob == null ? Vector3.zero : od ? ob.v : ob.kv));
 				if (d <= 0) return;
+				pairs |= od;
 				float ia = 1 / b.mass, ib = od ? 1 / ob.mass : 0;
 				Shift(b, n * (d * ia / (ia + ib)));
 				if (od) Shift(ob, -n * (d * ib / (ia + ib)));
-				Vector3 ca = b.worldCenterOfMass, cb = od ? ob.worldCenterOfMass : ca, rb = od ? Geo.Lever(o.s, -n, cb, p, null) - cb : ca, ra = Geo.Lever(c.s, n, ca, p, sup) - ca;
+				Vector3 ca = b.worldCenterOfMass, cb = od ? ob.worldCenterOfMass : ca, rb = od ? Geo.Lever(o.s, -n, cb, p, null) - cb : Vector3.zero, ra = Geo.Lever(c.s, n, ca, p, sup) - ca;
 				var rel = Rel(b, ra, ob, od, rb);
 				float vn = Vector3.Dot(rel, n), jn = 0, ko = od ? K(ob, rb, n) : 0;
 				PhysicMaterial ma = c.sharedMaterial, mb = o.sharedMaterial;
@@ -244,7 +242,7 @@ namespace UnityEngine
 						float jt = Math.Min(mu * jn / sup.Count, vm / (K(b, r, vt) + (od ? K(ob, rb, vt) : 0)));
 						Push(b, r, -vt * jt); if (od) Push(ob, rb, vt * jt);
 					}
-				if (d < 1e-4f) return;
+				if (d < 1e-4f || !o.Tris) return;
 			}
 		}
 		static Vector3 Rel(Rigidbody b, Vector3 ra, Rigidbody ob, bool od, Vector3 rb) =>
@@ -305,7 +303,7 @@ namespace UnityEngine
 		// Queries see the current transforms.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
-			Sync(false);
+			Sync();
 			hitInfo = default;
 			float best = maxDistance; bool any = false; Vector3 o = ray.origin, d = ray.direction.normalized;
 			foreach (var c in live)
@@ -326,7 +324,7 @@ namespace UnityEngine
 
 		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
 		{
-			Sync(false);
+			Sync();
 			var s = new Shp { a = position, b = position, c = position, r = radius };
 			Geo.Aabb(s, out var lo, out var hi);
 			foreach (var c in live)

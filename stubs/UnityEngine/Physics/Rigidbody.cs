@@ -11,8 +11,6 @@ namespace UnityEngine
 		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
 		FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
 	}
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic, ContinuousSpeculative }
 
 	public class Rigidbody : Component
 	{
@@ -27,8 +25,6 @@ namespace UnityEngine
 		public float drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
 		public bool useGravity = true, isKinematic;
 		public RigidbodyConstraints constraints;
-		public RigidbodyInterpolation interpolation;
-		public CollisionDetectionMode collisionDetectionMode;
 
 		public float mass { get => m; set => m = Math.Max(value, 1e-7f); }
 		public Vector3 velocity { get => v; set { v = value; sleep = 0; } }
@@ -67,7 +63,7 @@ namespace UnityEngine
 		}
 		public Vector3 GetPointVelocity(Vector3 worldPoint) => v + Vector3.Cross(w, worldPoint - worldCenterOfMass);
 
-		internal override void InternalOnAdded() => Physics.bodies.Add(this);
-		internal override void InternalOnRemoved() => Physics.bodies.Remove(this);
+		internal override void InternalOnAdded() { Physics.bodies.Add(this); Physics.bodyVersion++; }
+		internal override void InternalOnRemoved() { Physics.bodies.Remove(this); Physics.bodyVersion++; }
 	}
 }

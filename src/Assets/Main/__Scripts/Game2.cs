@@ -3,12 +3,10 @@ using UnityEngine;
 // game state of the jumpjet side game (playing_jumpjet)
 public static class Game2
 {
-	static int Wave;
 	static bool WaveStarted;
 
 	public static void InitGame()
 	{
-		Wave = 0;
 		WaveStarted = false;
 	}
 
@@ -20,7 +18,6 @@ public static class Game2
 			return;
 		}
 		WaveStarted = true;
-		Wave++;
-		Debug.Log("Game2: wave " + Wave + " started");
+		Debug.Log("Game2: wave started");
 	}
 }

@@ -3,6 +3,13 @@ using System.Collections;
 
 public class mainmenu_attract_1 : MonoBehaviour
 {
+	void Awake()
+	{
+		var ground = GameObject.CreatePrimitive(PrimitiveType.Plane);
+		ground.transform.localScale = new Vector3(20, 1, 20);
+		ground.AddComponent<NPCDestination>();
+	}
+
 	// Use this for initialization
 	IEnumerator Start ()
     {

@@ -59,6 +59,13 @@ public class suggest_orientation : MonoBehaviour
         STATE.GotoScene(s_destinationScene);
     }
 
+    void Awake()
+    {
+        t2dLandscape = Resources.Load<Texture2D>("suggest_orientation/landscape");
+        t2dPortrait = Resources.Load<Texture2D>("suggest_orientation/portrait");
+        t2dArrow = Resources.Load<Texture2D>("suggest_orientation/arrow");
+    }
+
 	// Use this for initialization
 	void Start ()
     {

@@ -636,7 +636,7 @@ public partial class HeightMapLevelController : MonoBehaviour
 			Vector3 pos = Vector3.right * 140f * i;
 			pos = Quaternion.Euler(0f, angle, 0f) * pos;
 
-			CraterShrinkWrapper.SprinkleOneCraterHere(null);
+			CraterShrinkWrapper.SprinkleOneCraterHere(new CraterSpecification { parent = parent, position = pos, radius = Random.Range(50f, 70f) });
 		}
 	}
 }

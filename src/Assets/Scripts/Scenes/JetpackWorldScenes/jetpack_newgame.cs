@@ -58,6 +58,11 @@ public class jetpack_newgame : MonoBehaviour {
 		Destroy(or);
 	}
 
+	void Awake() {
+		gameObject.AddComponent<jetpack_newgame_choose_mode>().Tiles = Resources.Load<Texture2DCollection>("jetpack_newgame/Tiles");
+		LoadingCanvasOverlayInstance = new GameObject("LoadingCanvasOverlay", typeof(LoadingOverlay));
+	}
+
 	void OnEnable() {
 		headingOut = false;
 	}

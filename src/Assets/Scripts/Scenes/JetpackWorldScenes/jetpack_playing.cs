@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
+[RequireComponent(typeof(CommonStatisticsAccumulator))]
 public class jetpack_playing : MonoBehaviour {
 	IEnumerator Start ()
 	{

@@ -70,7 +70,7 @@ public static class DSM
 	public static Datasack SettingsEnableShadows => Saved("2");
 	public static Datasack SettingsEnableStreaking => Saved("1");
 	public static Datasack SettingsEnableThumbOverlayRig => Saved();
-	public static Datasack SettingsJamKeyboardVsJoystick => Saved();
+	public static Datasack SettingsJamKeyboardVsJoystick => Saved("1");
 	public static Datasack SettingsUse3DScoreSign => Sack();
 	public static Datasack SpaceFlightAltColor => Sack();
 	public static Datasack SpaceFlightVxColor => Sack();

@@ -19,6 +19,16 @@ public class SpaceFlightNewGame : MonoBehaviour {
 		}
 	}
 
+	void Awake() {
+		PossiblePlayerShips = Resources.Load<GameObjectCollection>("SpaceFlightTest1/PossiblePlayerShips");
+		PossibleLevelsTA = Resources.Load<TextAsset>("SpaceFlightNewGame/PossibleLevels");
+		var canvas = gameObject.AddComponent<SceneCanvas>();
+		canvas.AddText(() => DSM.SpaceFlightDisplayedPlayerShip.Value);
+		canvas.AddText(() => DSM.SpaceFlightDisplayedLevel.Value);
+		foreach (string b in new[] { "ButtonPlayerShipDown", "ButtonPlayerShipUp", "ButtonLevelDown", "ButtonLevelUp", "ButtonPlay" })
+			canvas.AddButton(b.Substring(6), () => DSM.UserIntent.Value = b);
+	}
+
 	// Use this for initialization
 	void Start() {
 		var escCom = base.gameObject.AddComponent<Escape>();

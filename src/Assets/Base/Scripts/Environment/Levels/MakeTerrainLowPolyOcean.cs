@@ -68,7 +68,7 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour
             {
                 var pos = new Vector3((x - h * 0.5f) * edgelen, 0f, (y - w * 0.5f) * ah * edgelen);
                 if ((y & 1) != 0)
-                    pos += Vector3.right * 0.5f;
+                    pos += Vector3.right * 0.5f * edgelen;
 
                 vertices.Add(pos);
 
@@ -172,7 +172,7 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour
         Destroy(colliderPlane.GetComponent<Renderer>());
         var rrrr = colliderPlane.AddComponent<DamageProperties>();
         rrrr.Deadly = true;
-        colliderPlane.transform.localScale = new Vector3(w / 10.0f, 1f, h * Mathf.Sqrt(0.75f) / 10.0f) * 5f;
+        colliderPlane.transform.localScale = new Vector3(w / 10.0f, 1f, h * Mathf.Sqrt(0.75f) / 10.0f) * edgelen;
 
         var distanceFromCenter = 50f * edgelen;
         for (int f = 0; f < 4; f++)
