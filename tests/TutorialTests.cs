@@ -22,12 +22,16 @@ public class TutorialTests
 	[Fact]
 	public void CutMeDownFreesTheCraft()
 	{
-		float hung = 0, freed = 0;
-		Boot.Run("zeroscene", 700, "300 click 790 50", onFrame: f => {
-			if (f == 290) hung = Game1.pt1c.transform.position.y;
-			if (f == 699) freed = Game1.pt1c.transform.position.y;
+		var d = new float[1001];
+		bool arrowOrEscapeBefore = true, escapeAfter = false;
+		Boot.Run("zeroscene", 1000, "200 down W; 600 click 790 50", onFrame: f => {
+			if (Game1.pt1c) d[f] = Vector3.Distance(Game1.pt1c.transform.position, Vector3.up * 5);
+			if (f == 590) arrowOrEscapeBefore = Object.FindObjectOfType<DirectionalSpatialArrowIndicator>() || Object.FindObjectOfType<Escape>().enabled;
+			if (f == 1000) escapeAfter = Object.FindObjectOfType<Escape>().enabled;
 		});
-		Assert.True(hung > 3 && freed < 2, hung + " " + freed);
+		Assert.True(d.Take(600).Max() < 10 && d[1000] > 50, d[599] + " " + d[1000]);
+		Assert.False(arrowOrEscapeBefore);
+		Assert.True(escapeAfter);
 	}
 
 	[Fact]

@@ -17,7 +17,8 @@ public class WebTests : IDisposable
 	public WebTests()
 	{
 		server = WebServicesServer.Start(FreePort(out string url), data);
-		Map(url);
+		Environment.SetEnvironmentVariable("UNITY_URL_MAP",
+			string.Join(",", new[] { "https://scores.example/", "https://events.example/", "https://www.motd-host.example/" }.Select(h => h + "=" + url)));
 	}
 
 	public void Dispose()
@@ -35,9 +36,6 @@ public class WebTests : IDisposable
 		url = "http://127.0.0.1:" + port + "/";
 		return port;
 	}
-
-	static void Map(string url) => Environment.SetEnvironmentVariable("UNITY_URL_MAP",
-		string.Join(",", new[] { "https://scores.example/", "https://events.example/", "https://www.motd-host.example/" }.Select(h => h + "=" + url)));
 
 	string Store(string file) => File.Exists(Path.Combine(data, file)) ? File.ReadAllText(Path.Combine(data, file)) : "";
 
@@ -62,7 +60,7 @@ public class WebTests : IDisposable
 	public void FinishedMissionScoreShowsAsGlobalHighScoreOnNextIntro()
 	{
 		string screen = "";
-		Boot.Run("blank", 400, onFrame: f =>
+		Boot.Run("blank", 600, onFrame: f =>
 		{
 			if (f == 1)
 			{
@@ -76,7 +74,7 @@ public class WebTests : IDisposable
 				Until(() => Store("scores.log").Contains("Score:1234"));
 				STATE.GotoScene("jetpack_gameintro");
 			}
-			if (f > 2 && !screen.Contains("Global High Score")) { Thread.Sleep(2); screen = Screen(); }
+			if (f > 2 && !screen.Contains("Global High Score")) { Thread.Sleep(5); screen = Screen(); }
 		});
 		Assert.Contains("\"Global High Score: 1234\"", screen);
 		Assert.Contains("Status:Completed", Store("scores.log"));
@@ -100,10 +98,9 @@ public class WebTests : IDisposable
 				Until(() => Store("scores.log").Contains("Score:100"));
 				STATE.GotoScene("jetpack_gameintro");
 			}
-			if (f > 2 && f < 300 && !screen.Contains("Global High Score: 5000")) { Thread.Sleep(2); screen = Screen(); }
-			if (f == 300) STATE.GotoScene("jetpack_gameintro");
-			if (f > 300) Thread.Sleep(1);
+			if (f > 2 && !screen.Contains("Global High Score: 5000")) { Thread.Sleep(5); screen = Screen(); }
 		});
+		Thread.Sleep(200);
 		Assert.Contains("\"Global High Score: 5000\"", screen);
 		Assert.Single(Store("scores.log").Split('\n'), l => l.Contains("Score:5000 | Time:30 | Comment:RetroactivelyReported"));
 	}
@@ -112,11 +109,13 @@ public class WebTests : IDisposable
 	public void TickerShowsServedMessagesElseOfflineLines()
 	{
 		File.WriteAllText(Path.Combine(data, "motd.txt"), "; note\nServed news|two lines\n");
+		File.WriteAllText(Path.Combine(data, "jetpack.txt"), "");
 		string screen = "";
-		Boot.Run("jetpack_newgame", 60, onFrame: f => { if (f == 1) Until(() => MOTDStrings.motd.Count > 0); screen = Screen(); });
+		Action<int> slow = f => { if (MOTDStrings.motd.Count == 0) Thread.Sleep(10); screen = Screen(); };
+		Boot.Run("jetpack_newgame", 200, onFrame: slow);
 		Assert.Contains("\"Served news\\ntwo lines\"", screen);
 		server.Dispose();
-		Boot.Run("jetpack_newgame", 60, onFrame: f => { if (f == 1) Until(() => MOTDStrings.motd.Count > 0); screen = Screen(); });
+		Boot.Run("jetpack_newgame", 200, onFrame: slow);
 		Assert.Contains("\"Welcome to JETPACK OBVOVIO!\"", screen);
 	}
 

@@ -21,6 +21,7 @@ public class level_golf_game_director : MonoBehaviour {
 
 	IEnumerator Start()
 	{
+		GolfCourse = Resources.Load<GolfCourseDefinition>("Golf/Course");
 		ReadyForNextLevel = false;
 
 		SlidingMessage.Reset();

@@ -3,6 +3,11 @@ using Random = UnityEngine.Random;
 
 public class level_hopscotch : MonoBehaviour
 {
+	private void Awake()
+	{
+		Instantiate(Resources.Load<GameObject>("Scenes/level_hopscotch"));
+	}
+
 	private void Start()
 	{
 		Game1.ConfigureCommonHopscotchSettings();

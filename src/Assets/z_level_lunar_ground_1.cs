@@ -53,6 +53,15 @@ public class level_lunar_ground_1 : MonoBehaviour
 		Destroy(Templates.transform.root.gameObject);
 	}
 
+	void Awake()
+	{
+		var level = Instantiate(Resources.Load<GameObject>("Scenes/level_lunar_ground_1")).transform;
+		level.name = "TheLevel";
+		LowerLeft = level.Find("LowerLeft").gameObject;
+		UpperRight = level.Find("UpperRight").gameObject;
+		Templates = Instantiate(Resources.Load<GameObject>("Scenes/lunar_base_templates")).transform.GetChild(0).gameObject;
+	}
+
 	void Start()
 	{
 		TurnOffBaseTemplates();

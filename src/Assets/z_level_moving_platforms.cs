@@ -5,6 +5,12 @@ public class level_moving_platforms : MonoBehaviour
 	public GameObject TheLevel;
 	public Rigidbody MovingPlatform;
 
+	private void Awake()
+	{
+		TheLevel = Instantiate(Resources.Load<GameObject>("Scenes/level_moving_platforms"));
+		MovingPlatform = TheLevel.GetComponentInChildren<Rigidbody>();
+	}
+
 	private void FixedUpdate()
 	{
 		// Not sure why, but SPEED of 1.0 results in 10.0 - at least when users first touch the platform

@@ -135,6 +135,14 @@ public class level_one_big_crater : MonoBehaviour
 		GenericSiteSpawner.CreateLandingsAndFuel();
 	}
 
+	void Awake()
+	{
+		gameObject.AddComponent<Terrain>().terrainData = new TerrainData();
+		gameObject.AddComponent<TerrainCollider>();
+		Curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+		LandingPadPossibilities = Resources.Load<GameObjectCollection>("GOCs/LandingPads");
+	}
+
 	void Start()
 	{
 		CreateTerrainCrater();

@@ -21,6 +21,11 @@ public class level_texture_driven_golf : MonoBehaviour
 		return string.Format("{0}{1}{2}", argiefunc(c.r), argiefunc(c.g), argiefunc(c.b));
 	}
 
+	void Awake()
+	{
+		FieldMesh = Instantiate(Resources.Load<GameObject>("Golf/Hole"), transform).GetComponentInChildren<MeshFilter>().sharedMesh;
+	}
+
 	IEnumerator Start()
 	{
 		while ( ! t2d)

@@ -5,6 +5,12 @@ public class level_tree_towers : MonoBehaviour
 {
 	public GameObjectCollection gocSpawnables;
 
+	void Awake ()
+	{
+		gocSpawnables = Resources.Load<GameObjectCollection>("GOCs/TreeTowers");
+		Instantiate(Resources.Load<GameObject>("Scenes/SiteMarkers"));
+	}
+
 	void Start ()
 	{
 		float length = 300.0f;

@@ -7,6 +7,11 @@ public class ztestonly_external_load : MonoBehaviour
     List<Rigidbody> Carryables;
     bool DropCarryRequested;
 
+	void Awake ()
+    {
+        Instantiate(Resources.Load<GameObject>("Scenes/ztestonly_external_load"));
+    }
+
 	void Start ()
     {
         Game1.SetupCommonExternalLoadSettings();

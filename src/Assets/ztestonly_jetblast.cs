@@ -6,6 +6,7 @@ public class ztestonly_jetblast : MonoBehaviour {
 	void Start ()
     {
         Vector3 target = Vector3.up * 3f;
+        GameObject.CreatePrimitive(PrimitiveType.Plane);
 
         GameObject Target = GameObject.CreatePrimitive(PrimitiveType.Sphere);
         Target.transform.position = target;

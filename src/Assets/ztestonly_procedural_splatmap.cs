@@ -4,6 +4,11 @@ public class ztestonly_procedural_splatmap : MonoBehaviour {
 
     public GameObject ThePlane;
 
+	void Awake()
+	{
+		ThePlane = GameObject.CreatePrimitive(PrimitiveType.Plane);
+	}
+
 	void Start ()
     {
         MeshFilter mf = ThePlane.GetComponent<MeshFilter>();

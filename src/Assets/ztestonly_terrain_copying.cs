@@ -5,6 +5,13 @@ public class ztestonly_terrain_copying : MonoBehaviour {
     public TerrainData TerrainSource;
     public TerrainData TerrainTarget;
 
+	void Awake()
+	{
+		TerrainSource = new TerrainData { heightmapResolution = 33 };
+		TerrainSource.SetHeights(20, 20, new float[,] { { 0.2f, 0.4f }, { 0.4f, 0.2f } });
+		TerrainTarget = new TerrainData { heightmapResolution = 33 };
+	}
+
 	void Start ()
     {
         int HM_res_source = TerrainSource.heightmapResolution;
@@ -13,9 +20,9 @@ public class ztestonly_terrain_copying : MonoBehaviour {
         float [,] target = TerrainTarget.GetHeights(0, 0, HM_res_target, HM_res_target);
 
 
-        int SoMinx = 0;
+        int SoMinx = HM_res_source;
         int SoMaxx = 0;
-        int SoMinz = 0;
+        int SoMinz = HM_res_source;
         int SoMaxz = 0;
 
         float EmptyAmount = 0.0001f;

@@ -65,6 +65,7 @@ public class GolfingScoresheet : MonoBehaviour
     GolfClubConfiguration golfClubConfiguration;
     void OnCollisionEnter(Collision collision)
     {
+        if (DebounceCooldown > 0f) return;
         foreach (ContactPoint contact in collision)
         {
             var gb = contact.otherCollider.GetComponent<Golfball>();

@@ -25,9 +25,9 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
-		public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
-		public static bool GetMouseButtonDown(int button) => button == 0 && mouseDown;
-		public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
+		public static bool GetMouseButton(int button) => button == 0 && (mouseHeld || held.Contains(KeyCode.Mouse0));
+		public static bool GetMouseButtonDown(int button) => button == 0 && (mouseDown || down.Contains(KeyCode.Mouse0));
+		public static bool GetMouseButtonUp(int button) => button == 0 && (mouseUp || up.Contains(KeyCode.Mouse0));
 		public static Touch[] touches => live.ToArray();
 		public static float GetAxis(string axisName) => axisName switch
 		{

@@ -10,6 +10,14 @@ public class Craterpaint1 : MonoBehaviour {
 	private int CrateringRate;
 	private bool SpikeylandEnabled;
 
+	void Awake ()
+	{
+		gameObject.AddComponent<Terrain> ().terrainData = new TerrainData ();
+		gameObject.AddComponent<TerrainCollider> ();
+		transform.position = new Vector3 (-500f, 0f, -500f);
+		Instantiate (Resources.Load<GameObject> ("Scenes/SiteMarkers"));
+	}
+
 	// Use this for initialization
 	void Start ()
 	{

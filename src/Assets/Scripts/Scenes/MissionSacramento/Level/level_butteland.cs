@@ -6,6 +6,11 @@ public class level_butteland : MonoBehaviour {
 
 	public Transform ButteParent;
 
+	void Awake ()
+	{
+		ButteParent = Instantiate (Resources.Load<GameObject> ("Scenes/level_butteland")).transform.Find ("ButteParent");
+	}
+
 	// Use this for initialization
 	IEnumerator Start ()
 	{
