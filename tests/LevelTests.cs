@@ -123,6 +123,7 @@ public class LevelTests
 		bool hooked = false;
 		Rigidbody load = null;
 		var r = Play("External Load", 120, f => {
+			if (f < 60) return;
 			load = GameObject.Find("carryable1").GetComponent<Rigidbody>();
 			if (f == 60) Hold(load.position + Vector3.up * 5f);
 			if (f == 90) hooked = !load.useGravity;
@@ -134,7 +135,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void CrateReentryThrowsThePlayerInFromHighAndFast()
+	public void CraterReentryThrowsThePlayerInFromHighAndFast()
 	{
 		Vector3 v = Vector3.zero;
 		Play("Crater Reentry", 90, f => { if (f == 90) v = Game1.pt1c.GetComponent<Rigidbody>().velocity; });

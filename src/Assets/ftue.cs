@@ -69,7 +69,7 @@ public class ftue : MonoBehaviour
 		seq.t2d_HashedRoundedTall = Resources.Load<Texture2D>("Textures/HashedRoundedTall");
 		foreach (Escape esc in FindObjectsOfType<Escape>())
 			esc.enabled = false;
-		//DelayedArrowDestroy();
+		DelayedArrowDestroy();
 	}
 
 	// the lesson has no goal to point at: remove the directional arrow once jetpack_playing has made it
