@@ -1,42 +1,74 @@
-using System.Linq;
+using System;
+using System.IO;
 using UnityEngine;
+using UnityPlayer;
 using Xunit;
-using Xunit.Abstractions;
 
 public class GolfTests
 {
-	ITestOutputHelper o;
-	public GolfTests(ITestOutputHelper o) { this.o = o; }
-	const string Prefs = "{\"ints\":{\"ActivatedChoice\":5},\"strings\":{\"SettingEnablePreviewLevels\":\"1\"}}";
-	static string P() { var p = Boot.NewPrefs(); System.IO.File.WriteAllText(p, Prefs); return p; }
+	// Taps "Golf Course Director" in the Creative chooser (preview levels on); the hole's craft faces its tee.
+	static HostResult Golf(int frames, string keys = "", Action<int> onFrame = null, params int[] gui)
+	{
+		string prefs = Boot.NewPrefs();
+		File.WriteAllText(prefs, "{\"ints\":{\"ActivatedChoice\":5},\"strings\":{\"SettingEnablePreviewLevels\":\"1\"}}");
+		return Boot.Run("jetpack_newgame", frames, "30 click 1050 480; 50 key Return; " + keys, prefs, onFrame, gui);
+	}
+	const string Swing1 = "220 down UpArrow; 240 down W; 262 up UpArrow; 280 up W", Swing2 = "670 down UpArrow; 690 down W; 712 up UpArrow; 730 up W";
 
 	[Fact]
-	public void ProbeSchool()
+	public void AHoleBuildsWithItsTeeBallAndSpawn()
 	{
-		var p = Boot.NewPrefs(); System.IO.File.WriteAllText(p, "{\"ints\":{\"ActivatedChoice\":0},\"strings\":{}}");
-		Rigidbody ball = null;
-		var r = Boot.Run("jetpack_newgame", 700, System.Environment.GetEnvironmentVariable("GK"), p, onFrame: f => {
-			if (Game1.pt1c && Game1.pt1c.GetComponent<BallHitMagnifier>() && !ball) {
-				var g = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-				g.transform.position = Game1.pt1c.transform.position + Game1.pt1c.transform.forward * 12 + Vector3.up * 2;
-				g.transform.localScale = Vector3.one * 4;
-				ball = g.AddComponent<Rigidbody>(); ball.mass = 0.01f; g.AddComponent<BallHittableTag>();
-				o.WriteLine(f + " made ball " + g.transform.position + " fwd " + Game1.pt1c.transform.forward);
-			}
-			if (f % 20 == 0 && Game1.pt1c) o.WriteLine(f + " pl " + Game1.pt1c.transform.position + " ball " + (ball ? ball.position + " " + ball.velocity : "-"));
-		});
-		o.WriteLine(string.Join("\n", r.Log));
+		Vector3 ball = default, craft = default;
+		Golf(226, onFrame: f => { if (f == 225) { ball = UnityEngine.Object.FindObjectOfType<Golfball>().transform.position; craft = Game1.pt1c.transform.position; } });
+		Assert.Equal(new Vector3(0, 4.5f, -25), ball);
+		Assert.True(craft.x == 0 && craft.z == -37.5f && craft.y > 1, craft.ToString());
 	}
 
 	[Fact]
-	public void Probe()
+	public void TabChangesTheClub()
 	{
-		var r = Boot.Run("jetpack_newgame", 1400, System.Environment.GetEnvironmentVariable("GK"), P(), gui: new[] { 450, 1000 }, onFrame: f => {
-			if (f % 20 == 0 && f > 200 && f < 1400) {
-				var b = Object.FindObjectOfType<Golfball>();
-				o.WriteLine(f + " pl " + (Game1.pt1c ? Game1.pt1c.transform.position + " " + Game1.pt1c.gameObject.activeInHierarchy : "-") + " ball " + (b ? b.transform.position.ToString() : "-"));
+		var r = Golf(241, "235 key Tab", null, 230, 240);
+		Assert.Contains("\"Driver\"", r.Gui[230]);
+		Assert.Contains("\"Putter\"", r.Gui[240]);
+	}
+
+	[Fact]
+	public void HittingTheBallCountsOneStrokeAndPushesIt()
+	{
+		Vector3 v = default;
+		var r = Golf(381, Swing1, f => { if (f == 380) v = UnityEngine.Object.FindObjectOfType<Golfball>().GetComponent<Rigidbody>().velocity; }, 380);
+		Assert.Contains("\"MakeUVSphere.Create();: 1\"", r.Gui[380]);
+		Assert.True(v.z > 3, v.ToString());
+	}
+
+	[Fact]
+	public void SunkBallsAreAnnouncedNextHoleLoadsAndTheCourseEndsInResults()
+	{
+		var r = Golf(1100, Swing1 + "; " + Swing2, null, 500);
+		Assert.Contains("sunk with 1 strokes!\"", r.Gui[500]);
+		Assert.Equal(new[] { "jetpack_playing", "level_golf_game_director", "level_texture_driven_golf", "level_texture_driven_golf", "results" }, r.SceneLoads.GetRange(3, 5).ToArray());
+		Assert.Equal(0, r.Exceptions);
+	}
+
+	[Fact]
+	public void SchoolClubPushesTaggedBalls()
+	{
+		string prefs = Boot.NewPrefs();
+		File.WriteAllText(prefs, "{\"ints\":{\"ActivatedChoice\":0}}");
+		Rigidbody ball = null;
+		float speed = 0;
+		Boot.Run("jetpack_newgame", 251, "20 click 530 440; 40 key Return; 120 down UpArrow; 140 down W; 162 up UpArrow; 180 up W", prefs, f => {
+			if (f == 100)
+			{
+				var g = GameObject.CreatePrimitive(PrimitiveType.Sphere);
+				g.transform.position = Game1.pt1c.transform.position + Game1.pt1c.transform.forward * 12 + Vector3.up * 3;
+				g.transform.localScale = Vector3.one * 8;
+				g.AddComponent<BallHittableTag>();
+				ball = g.AddComponent<Rigidbody>();
+				ball.mass = 0.01f;
 			}
+			if (f == 250) speed = ball.velocity.magnitude;
 		});
-		o.WriteLine(string.Join("\n", r.Log)); foreach (var g in r.Gui) o.WriteLine(g.Key + "\n" + g.Value);
+		Assert.True(speed > 10, speed.ToString());
 	}
 }

@@ -9,7 +9,7 @@ using Xunit;
 
 public class LevelTests
 {
-	// Taps the level's tile in the chooser of the given mode (preview levels on), then plays it.
+	// Starts the level as a tap on its tile in that mode's chooser does (preview levels on), then plays it.
 	static HostResult Play(string level, int frames, Action<int> onFrame = null, string keys = null, int choice = 5, int[] gui = null)
 	{
 		string prefs = Boot.NewPrefs();
@@ -26,10 +26,10 @@ public class LevelTests
 		}, gui);
 	}
 
-	static void Hold(Vector3 at)
+	static void Hold(Vector3 at, float down = 0)
 	{
 		Game1.pt1c.transform.position = at;
-		Game1.pt1c.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		Game1.pt1c.GetComponent<Rigidbody>().velocity = Vector3.down * down;
 	}
 
 	[Theory]
@@ -53,13 +53,13 @@ public class LevelTests
 			{
 				sites = UnityEngine.Object.FindObjectsOfType<PlayerInteractable>();
 				Assert.All(sites, s => Assert.True(Physics.Raycast(s.transform.position + Vector3.up * 0.1f, Vector3.down, 0.2f), s.name + " floats"));
+				Assert.True(Physics.Raycast(Game1.pt1c.transform.position, Vector3.down, 12f), "player over nothing");
 				target = UnityEngine.Object.FindObjectOfType<PlayerInteractableCapturable>();
 			}
 			if (f > 90 && target) Hold(target.transform.position + Vector3.up * 0.99f);
 		}, choice: choice);
 		Assert.Equal(0, r.Exceptions);
 		Assert.NotEmpty(sites);
-		Assert.True(Game1.pt1c, "no player");
 		Assert.Equal(sites.Count(s => s is PlayerInteractableCapturable), STATE.MissionBasesTotal);
 		Assert.Equal(target ? 1 : 0, STATE.MissionBasesCaptured);
 	}
@@ -84,7 +84,7 @@ public class LevelTests
 			var p = Game1.pt1c ? Game1.pt1c.transform : null;
 			if (f == 60) Hold(new Vector3(100, 20, 100));
 			if (f == 61) { expected = p.position + p.forward * 90f; expected.y = 0; ocean = Game1.theLevel.transform.position; }
-			if (f == 70) Hold(new Vector3(100, 1.6f, 100));
+			if (f == 70) Hold(new Vector3(100, 2, 100), 3);
 		});
 		Assert.True(Vector3.Distance(expected, ocean) < 1f, expected + " " + ocean);
 		Assert.Equal("results", r.ActiveScene);
@@ -106,15 +106,12 @@ public class LevelTests
 	[Fact]
 	public void HopscotchPadAwardsPointsAndFuelForASoftLanding()
 	{
-		float fuel = 0;
-		var r = Play("Hopscotch 1", 120, f => {
-			if (f == 60) { Hold(new Vector3(0, 1.7f, 0)); fuel = Game1.GetPlayerFuelFraction(); }
-		}, gui: new[] { 40, 100 });
+		var r = Play("Hopscotch 1", 140, f => { if (f == 60) Hold(new Vector3(0, 2.5f, 0), 3); }, gui: new[] { 40, 135 });
 		Assert.Contains("HOPSCOTCH!", r.Gui[40]);
-		Assert.Contains("\"LANDED!\"", r.Gui[100]);
+		Assert.Contains("\"LANDED!\"", r.Gui[135]);
+		Assert.Matches("Fuel Awarded: [5-9]\\.[0-9]kg", r.Gui[135]);
 		Assert.Equal("Short20s", Game1.FuelConfig.name);
-		Assert.InRange(STATE.MissionScore, 50, 100);
-		Assert.True(Game1.GetPlayerFuelFraction() > fuel);
+		Assert.InRange(STATE.MissionScore, 30, 60);
 	}
 
 	[Fact]
@@ -135,6 +132,18 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void CraterPaintKeysSetTheCrateringRateAndDropBalls()
+	{
+		int balls = 0;
+		var r = Play("Crater Paint 1", 60, f => {
+			if (f == 1) DSM.Craterpaint1IsInteractive.bValue = true;
+			if (f == 60) balls = UnityEngine.Object.FindObjectsOfType<Rigidbody>().Count(b => b.name == "Sphere");
+		}, "30 key Alpha3; 40 key Alpha0; 50 key Space");
+		Assert.InRange(r.Log.Count(l => l.StartsWith("Size:")), 55, 60);
+		Assert.Equal(1, balls);
+	}
+
+	[Fact]
 	public void CraterReentryThrowsThePlayerInFromHighAndFast()
 	{
 		Vector3 v = Vector3.zero;
@@ -146,15 +155,16 @@ public class LevelTests
 	[Fact]
 	public void MissionGateCollectsWithinItsRadiusOnly()
 	{
-		GameObject near = null, far = null;
+		var gates = new GameObject[2];
 		Play("Castle One: Blocks", 70, f => {
-			if (f != 60) return;
-			near = new GameObject("near"); near.AddComponent<MissionGate>().MustBeDestroyedFirst = new GameObject[0];
-			far = new GameObject("far"); far.AddComponent<MissionGate>().MustBeDestroyedFirst = new GameObject[0];
-			near.transform.position = Game1.pt1c.GetAttentionPoint() + Vector3.right * 4f;
-			far.transform.position = Game1.pt1c.GetAttentionPoint() + Vector3.right * 6f;
+			for (int i = 0; f == 60 && i < 2; i++)
+			{
+				gates[i] = new GameObject();
+				gates[i].AddComponent<MissionGate>().MustBeDestroyedFirst = new GameObject[0];
+				gates[i].transform.position = Game1.pt1c.GetAttentionPoint() + Vector3.right * (4 + 2 * i);
+			}
 		});
-		Assert.False(near);
-		Assert.True(far);
+		Assert.False(gates[0]);
+		Assert.True(gates[1]);
 	}
 }

@@ -1,50 +1,135 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
+// SPACE tile, then a level of the list (click at x,y), Return after the intro camera; the mission flies from frame ~170.
 public class SpaceFlightTests
 {
-	// starts the chosen SPACE level as the level list does (Game1Playable.StartThisPlayableOnly)
-	static UnityPlayer.HostResult Fly(string level, int frames, string keys = null, Action<int> onFrame = null, int[] gui = null)
+	const string CubeField = "495 199", Heightmap3 = "923 199";
+	string screen = "";
+
+	UnityPlayer.HostResult Fly(string level, int frames, string keys = "", string prefs = "", Action<int> onFrame = null, string first = "")
 	{
-		return Boot.Run("SpaceFlightContentTutorial1", frames, keys, onFrame: f => {
-			if (f != 1) { onFrame?.Invoke(f); return; }
-			var g = SpaceFlightPlayables.GetSpaceFlightAllPlayables().FirstOrDefault(p => p.DisplayedName == level) ?? SpaceFlightPlayables.SpaceFlightPlayable(level, "SpaceFlightContentHeightmap", 3);
-			foreach (var kv in (Environment.GetEnvironmentVariable("SF_SET") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries)) {
-				var a = kv.Split('=');
-				if (a[0] == "fuel") DSM.SpaceFlightFuelConfigSetting.iValue = int.Parse(a[1]);
-				if (a[0] == "margin") DSM.SpaceFlightControlMarginSetting.iValue = int.Parse(a[1]);
-				if (a[0] == "damage") DSM.SpaceFlightDamageConfigSetting.iValue = int.Parse(a[1]);
-				if (a[0] == "gravity") DSM.Settings.SpaceFlightGravitySetting.iValue = int.Parse(a[1]);
-				if (a[0] == "engine") DSM.SpaceFlightEngineModeSetting.iValue = int.Parse(a[1]);
-			}
-			if (level == "lunar1") g.SpaceFlightContentArgument = level;
-			g.StartThisPlayableOnly();
-		}, gui: gui);
+		string p = Boot.NewPrefs();
+		File.WriteAllText(p, "{\"strings\":{\"SpaceFlightTutorial1/Completed\":\"COMPLETED\"" + prefs + "}}");
+		var rr = Boot.Run("jetpack_newgame", frames, first + "10 click 290 524; 30 click " + level + "; 90 key Return; " + keys, p, f => {
+			screen += GUITranscript.Format(GUITranscript.Frame);
+			onFrame?.Invoke(f);
+		});
+		File.WriteAllLines("/tmp/sf.log", rr.Log.Select(x => x.Length > 3000 ? x.Substring(0, 3000) : x));
+		return rr;
+	}
+
+	static Rigidbody Ship => GameObject.Find("SpaceFlightPlayer").GetComponent<Rigidbody>();
+	static SpaceFlightLandingSensor[] Sensors => UnityEngine.Object.FindObjectsOfType<SpaceFlightLandingSensor>();
+	static void Place(Vector3 p) { Ship.position = p; Ship.velocity = Vector3.zero; Ship.rotation = Quaternion.identity; }
+
+	[Theory]
+	[InlineData(CubeField, 10, "")]
+	[InlineData("495 343", 26, "")]
+	[InlineData("495 487", 10, "")]
+	[InlineData(Heightmap3, 2, "")]
+	[InlineData("1065 199", 9, "")]
+	[InlineData("1053 343", 9, ",\"SettingEnablePreviewLevels\":\"1\"")]
+	[InlineData("625 343", 3, ",\"SettingEnablePreviewLevels\":\"1\"")]
+	public void LevelBuildsShipAtSpawnAndBasesToLandOn(string level, int bases, string prefs)
+	{
+		int sensors = 0, tori = 0;
+		Vector3 v = Vector3.one;
+		var r = Fly(level, 180, prefs: prefs, onFrame: f => {
+			if (f != 180) return;
+			sensors = Sensors.Length;
+			tori = Sensors.Count(s => s.GetComponentInChildren<LandingTorusStateIndicator>());
+			v = Ship.velocity;
+		});
+		Assert.Equal(0, r.ExitCode);
+		Assert.Equal(bases, sensors);
+		Assert.Equal(bases, tori);
+		Assert.True(v.magnitude < 0.1f);
+		Assert.Contains("\"LAND ON " + bases + " BASES\"", screen);
+		Assert.Contains("\"radar_pip_", screen);
 	}
 
 	[Fact]
-	public void Scratch()
+	public void Lunar1CratersGetTheirSpecification()
 	{
-		var r = Fly(Environment.GetEnvironmentVariable("SF_LEVEL") ?? "SF Heightmap 3", int.Parse(Environment.GetEnvironmentVariable("SF_FRAMES") ?? "300"), Environment.GetEnvironmentVariable("SF_KEYS"), onFrame: f => {
-			var sens = UnityEngine.Object.FindObjectsOfType<SpaceFlightLandingSensor>();
-			if (Environment.GetEnvironmentVariable("SF_LAND") != null && (f == 150 || f == 300)) {
-				var rb = GameObject.Find("SpaceFlightPlayer").GetComponent<Rigidbody>();
-				rb.position = sens[f / 150 - 1].transform.position + Vector3.up * 3; rb.velocity = Vector3.zero;
-			}
-			if (Environment.GetEnvironmentVariable("SF_DROP") != null && f == 150) {
-				var rb = GameObject.Find("SpaceFlightPlayer").GetComponent<Rigidbody>();
-				rb.position += Vector3.up * 40;
-			}
-			var hud = UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>();
-			if (hud && (hud.WarningDescentRateRed.enabled || hud.WarningDescentRateYellow.enabled || hud.WarningHighBankAngle.enabled || hud.WarningUnusualAttitude.enabled || hud.WarningUnevenGround.enabled || hud.WarningHighAltitude.enabled)) Console.Error.WriteLine(f + " warn " + hud.WarningDescentRateRed.enabled + hud.WarningDescentRateYellow.enabled + hud.WarningHighBankAngle.enabled + hud.WarningUnusualAttitude.enabled + hud.WarningUnevenGround.enabled + hud.WarningHighAltitude.enabled);
-			if (f % 50 != 0) return;
-			var pl = GameObject.Find("SpaceFlightPlayer");
-			Console.Error.WriteLine(f + " player " + (pl ? pl.transform.position + " v" + pl.GetComponent<Rigidbody>()?.velocity : "none") + " fuel " + SpaceFlightTest1.FuelConsumer?.GetFuelLevelAndState(out _) + " alt " + DSM.SpaceFlightRadarAltimeterString.Value + " vx " + DSM.SpaceFlightVelocityX.Value + " vy " + DSM.SpaceFlightVelocityY.Value + " mm " + UnityEngine.Object.FindObjectsOfType<MarkerMustBeCaptured>().Length);
-			foreach (var s in UnityEngine.Object.FindObjectsOfType<SpaceFlightLandingSensor>()) Console.Error.WriteLine("  " + s.name + " " + s.transform.position);
-		}, gui: new[] { int.Parse(Environment.GetEnvironmentVariable("SF_GUI") ?? "200") });
-		File.WriteAllLines("/tmp/sf.log", r.Log.Concat(r.SceneLoads).Concat(r.Gui.Values));
+		var r = Boot.Run("jetpack_newgame", 100, onFrame: f => {
+			if (f != 5) return;
+			var g = SpaceFlightPlayables.SpaceFlightPlayable("lunar1", "SpaceFlightContentHeightmap", 3);
+			g.SpaceFlightContentArgument = SpaceFlightContentHeightmap.s_SFHMContentArg_Lunar1;
+			g.StartThisPlayableOnly();
+		});
+		Assert.Equal(0, r.ExitCode);
+		Assert.Equal(5, r.Log.Count(l => l.StartsWith("craterMesh:")));
+		Assert.Contains(r.Log, l => l.StartsWith("Choosing spawn named PlayerSpawn"));
+	}
+
+	[Fact]
+	public void KeysFlyTheShipAndInstrumentsReport()
+	{
+		float vyClimb = 0, vyHold = 0, forwardY = 0, yaw = 0;
+		string alt = "", readout = "", vy = "";
+		Fly(Heightmap3, 400, "180 down UpArrow; 230 up UpArrow; 230 down Space; 280 up Space; 300 down W; 350 up W; 350 down LeftArrow; 400 up LeftArrow", onFrame: f => {
+			if (f == 230) vyClimb = Ship.velocity.y;
+			if (f == 280) { vyHold = Ship.velocity.y; alt = DSM.SpaceFlightRadarAltimeterString.Value; vy = DSM.SpaceFlightVelocityY.Value; readout = string.Join(",", UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text)); }
+			if (f == 350) forwardY = Ship.transform.forward.y;
+			if (f == 400) yaw = Ship.angularVelocity.y;
+		});
+		File.WriteAllText("/tmp/sf2.log", readout + "|" + alt + "|" + vyClimb + "|" + vyHold + "|" + forwardY + "|" + yaw);
+		Assert.True(vyClimb > 1f);
+		Assert.InRange(vyHold, vyClimb - 0.2f, vyClimb);
+		Assert.True(int.Parse(alt) > 3);
+		Assert.Contains("VY:", readout);
+		Assert.Contains("VY:," + vy, readout);
+		Assert.True(forwardY < -0.05f);
+		Assert.True(yaw < -0.1f);
+		Assert.Equal(-1.6f, Physics.gravity.y, 3);
+	}
+
+	[Fact]
+	public void SoftLandingsCaptureEveryBaseAndTheScoreIsReported()
+	{
+		string data = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
+		var l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		using (WebServicesServer.Start(port, data))
+		{
+			Environment.SetEnvironmentVariable("UNITY_URL_MAP", "https://scores.example/=http://127.0.0.1:" + port + "/");
+			SpaceFlightLandingSensor[] pads = null;
+			var r = Fly(Heightmap3, 520, onFrame: f => {
+				if (f == 180) pads = Sensors;
+				if (f == 200 || f == 320) Place(pads[f / 300].transform.position + Vector3.up * 3);
+			});
+			Environment.SetEnvironmentVariable("UNITY_URL_MAP", null);
+			for (int i = 0; i < 500 && !File.Exists(Path.Combine(data, "scores.log")); i++) Thread.Sleep(10);
+			Assert.Contains("\"CAPTURED 1 OF 2!\"", screen);
+			Assert.Contains("\"GOOD JOB!\"", screen);
+			Assert.Equal("results", r.ActiveScene);
+			Assert.Contains("\"Mission Outcome: Completed\"", screen);
+			Assert.Contains("Score:2 | ", File.ReadAllText(Path.Combine(data, "scores.log")));
+		}
+	}
+
+	[Fact]
+	public void FuelBurnsRefillsAtABaseWarnsAndRunningDryEndsTheMission()
+	{
+		float burnt = 0, refilled = 0;
+		var r = Fly(Heightmap3, 1000, "180 down Space; 300 up Space; 400 down Space", ",\"SpaceFlightFuelConfigSetting\":\"1\",\"SpaceFlightControlMarginSetting\":\"2\"", f => {
+			if (f == 300) { burnt = SpaceFlightTest1.FuelConsumer.GetFuelLevelAndState(out _); Place(Sensors[0].transform.position + Vector3.up * 2); }
+			if (f == 399) refilled = SpaceFlightTest1.FuelConsumer.GetFuelLevelAndState(out _);
+		});
+		Assert.InRange(burnt, 0.4f, 0.8f);
+		Assert.Equal(1f, refilled);
+		Assert.Contains("\"FILLING UP!\"", screen);
+		foreach (var s in new[] { "WarningLowFuel", "CriticalLowFuel", "FuelExhausted" }) Assert.Contains("\"" + s + "\"", screen);
+		Assert.Contains("\"FUEL EXHAUSTED!\"", screen);
+		Assert.Contains("\"Mission Outcome: FuelExhausted\"", screen);
 	}
 }

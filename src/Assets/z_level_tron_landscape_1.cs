@@ -5,6 +5,8 @@ public class level_tron_landscape_1 : MonoBehaviour
 	void Awake()
 	{
 		Instantiate(Resources.Load<GameObject>("Scenes/level_tron_landscape_1"));
-		GenericSiteSpawner.CreateLandingsAndFuel();
+		if (HighLevelGameModeUtility.IsJetpack()) {
+			GenericSiteSpawner.CreateLandingsAndFuel();
+		}
 	}
 }
