@@ -80,7 +80,6 @@ public class SpaceFlightTests
 			if (f == 350) forwardY = Ship.transform.forward.y;
 			if (f == 400) yaw = Ship.angularVelocity.y;
 		});
-		File.WriteAllText("/tmp/sf2.log", readout + "|" + alt + "|" + vyClimb + "|" + vyHold + "|" + forwardY + "|" + yaw);
 		Assert.True(vyClimb > 1f);
 		Assert.InRange(vyHold, vyClimb - 0.2f, vyClimb);
 		Assert.True(int.Parse(alt) > 3);
@@ -131,5 +130,40 @@ public class SpaceFlightTests
 		foreach (var s in new[] { "WarningLowFuel", "CriticalLowFuel", "FuelExhausted" }) Assert.Contains("\"" + s + "\"", screen);
 		Assert.Contains("\"FUEL EXHAUSTED!\"", screen);
 		Assert.Contains("\"Mission Outcome: FuelExhausted\"", screen);
+	}
+
+	static string Lit(SpaceFlightHUD2 h) => (h.WarningHighBankAngle.enabled ? "bank " : "") + (h.WarningUnusualAttitude.enabled ? "attitude " : "") + (h.WarningHighAltitude.enabled ? "altitude " : "")
+		+ (h.WarningUnevenGround.enabled ? "uneven " : "") + (h.WarningDescentRateRed.enabled || h.WarningDescentRateYellow.enabled ? "descent " : "");
+
+	[Fact]
+	public void HardImpactKillsAfterTheWarningsLight()
+	{
+		string lit = "";
+		var r = Fly(Heightmap3, 520, prefs: ",\"SpaceFlightDamageConfigSetting\":\"2\",\"Settings/SpaceFlightGravitySetting\":\"2\"", onFrame: f => {
+			if (f == 180) Place(Ship.position + Vector3.up * 100);
+			if (f > 180 && f <= 200) Ship.rotation = Quaternion.Euler(0, 0, f <= 190 ? 80 : 180);
+			if (f == 201) { Ship.rotation = Quaternion.identity; Ship.angularVelocity = Vector3.zero; }
+			if (f > 180 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h);
+		});
+		foreach (var w in new[] { "bank", "attitude", "altitude", "descent" }) Assert.Contains(w, lit);
+		Assert.Equal("Death", DSM.SpaceFlightZeroLandingGameResult.Value);
+		Assert.Contains("\"Mission Outcome: Perished\"", screen);
+	}
+
+	[Fact]
+	public void UnevenGroundWarnsAndADeadlySurfaceKills()
+	{
+		string lit = "";
+		Collider cube = null;
+		var r = Fly(CubeField, 400, onFrame: f => {
+			if (f == 180) { Place(Sensors[0].transform.position + new Vector3(5.5f, 2.5f, 0)); Physics.Raycast(Ship.position, Vector3.down, out RaycastHit hit); cube = hit.collider; }
+			if (f > 180 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h);
+			if (f > 175 && f < 260) File.AppendAllText("/tmp/sf3.log", f + " " + DSM.SpaceFlightGroundUnevenness.fValue + " " + DSM.SpaceFlightRadarAltitude.fValue + " " + Ship.position + Ship.velocity + "\n");
+			if (f == 250) { cube.gameObject.AddComponent<DamageProperties>().Deadly = true; Place(Ship.position + Vector3.up); }
+		});
+		File.WriteAllText("/tmp/sf2.log", lit);
+		Assert.Contains("uneven", lit);
+		Assert.Equal("Death", DSM.SpaceFlightZeroLandingGameResult.Value);
+		Assert.Contains("\"Mission Outcome: Perished\"", screen);
 	}
 }
