@@ -13,16 +13,14 @@ public class SpaceFlightTests
 	const string CubeField = "495 199", Heightmap3 = "923 199";
 	string screen = "";
 
-	UnityPlayer.HostResult Fly(string level, int frames, string keys = "", string prefs = "", Action<int> onFrame = null, string first = "")
+	UnityPlayer.HostResult Fly(string level, int frames, string keys = "", string prefs = "", Action<int> onFrame = null)
 	{
 		string p = Boot.NewPrefs();
 		File.WriteAllText(p, "{\"strings\":{\"SpaceFlightTutorial1/Completed\":\"COMPLETED\"" + prefs + "}}");
-		var rr = Boot.Run("jetpack_newgame", frames, first + "10 click 290 524; 30 click " + level + "; 90 key Return; " + keys, p, f => {
+		return Boot.Run("jetpack_newgame", frames, "10 click 290 524; 30 click " + level + "; 90 key Return; " + keys, p, f => {
 			screen += GUITranscript.Format(GUITranscript.Frame);
 			onFrame?.Invoke(f);
 		});
-		File.WriteAllLines("/tmp/sf.log", rr.Log.Select(x => x.Length > 3000 ? x.Substring(0, 3000) : x));
-		return rr;
 	}
 
 	static Rigidbody Ship => GameObject.Find("SpaceFlightPlayer").GetComponent<Rigidbody>();
@@ -41,8 +39,10 @@ public class SpaceFlightTests
 	{
 		int sensors = 0, tori = 0;
 		Vector3 v = Vector3.one;
+		bool atSpawn = false;
 		var r = Fly(level, 180, prefs: prefs, onFrame: f => {
 			if (f != 180) return;
+			atSpawn = SpaceFlightPlayerSpawnFinder.FindPlayerSpawns(true).Any(t => new Vector2(t.position.x - Ship.position.x, t.position.z - Ship.position.z).magnitude < 0.1f);
 			sensors = Sensors.Length;
 			tori = Sensors.Count(s => s.GetComponentInChildren<LandingTorusStateIndicator>());
 			v = Ship.velocity;
@@ -50,7 +50,7 @@ public class SpaceFlightTests
 		Assert.Equal(0, r.ExitCode);
 		Assert.Equal(bases, sensors);
 		Assert.Equal(bases, tori);
-		Assert.True(v.magnitude < 0.1f);
+		Assert.True(v.magnitude < 0.1f && atSpawn);
 		Assert.Contains("\"LAND ON " + bases + " BASES\"", screen);
 		Assert.Contains("\"radar_pip_", screen);
 	}
@@ -83,7 +83,6 @@ public class SpaceFlightTests
 		Assert.True(vyClimb > 1f);
 		Assert.InRange(vyHold, vyClimb - 0.2f, vyClimb);
 		Assert.True(int.Parse(alt) > 3);
-		Assert.Contains("VY:", readout);
 		Assert.Contains("VY:," + vy, readout);
 		Assert.True(forwardY < -0.05f);
 		Assert.True(yaw < -0.1f);
@@ -139,7 +138,7 @@ public class SpaceFlightTests
 	public void HardImpactKillsAfterTheWarningsLight()
 	{
 		string lit = "";
-		var r = Fly(Heightmap3, 520, prefs: ",\"SpaceFlightDamageConfigSetting\":\"2\",\"Settings/SpaceFlightGravitySetting\":\"2\"", onFrame: f => {
+		Fly(Heightmap3, 520, prefs: ",\"SpaceFlightDamageConfigSetting\":\"2\",\"Settings/SpaceFlightGravitySetting\":\"2\"", onFrame: f => {
 			if (f == 180) Place(Ship.position + Vector3.up * 100);
 			if (f > 180 && f <= 200) Ship.rotation = Quaternion.Euler(0, 0, f <= 190 ? 80 : 180);
 			if (f == 201) { Ship.rotation = Quaternion.identity; Ship.angularVelocity = Vector3.zero; }
@@ -155,15 +154,40 @@ public class SpaceFlightTests
 	{
 		string lit = "";
 		Collider cube = null;
-		var r = Fly(CubeField, 400, onFrame: f => {
-			if (f == 180) { Place(Sensors[0].transform.position + new Vector3(5.5f, 2.5f, 0)); Physics.Raycast(Ship.position, Vector3.down, out RaycastHit hit); cube = hit.collider; }
+		Fly(CubeField, 400, onFrame: f => {
+			if (f == 180)
+				foreach (var s in Sensors) foreach (var d in new[] { Vector3.right, Vector3.left, Vector3.forward, Vector3.back })
+					if (!Physics.Raycast(s.transform.position + d * 6.5f + Vector3.up * 50, Vector3.down, 55)) Place(s.transform.position + d * 5.5f + Vector3.up * 2.5f);
+			if (f == 181) { Physics.Raycast(Ship.position, Vector3.down, out RaycastHit hit, 5, MyLayers.MaskNotPlayer); cube = hit.collider; }
 			if (f > 180 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h);
-			if (f > 175 && f < 260) File.AppendAllText("/tmp/sf3.log", f + " " + DSM.SpaceFlightGroundUnevenness.fValue + " " + DSM.SpaceFlightRadarAltitude.fValue + " " + Ship.position + Ship.velocity + "\n");
 			if (f == 250) { cube.gameObject.AddComponent<DamageProperties>().Deadly = true; Place(Ship.position + Vector3.up); }
 		});
-		File.WriteAllText("/tmp/sf2.log", lit);
 		Assert.Contains("uneven", lit);
 		Assert.Equal("Death", DSM.SpaceFlightZeroLandingGameResult.Value);
 		Assert.Contains("\"Mission Outcome: Perished\"", screen);
+	}
+
+	[Fact]
+	public void ChooserAndPauseTogglesChangeWhatTheMissionUses()
+	{
+		float power = 0, drift = 0;
+		Vector3 com = Vector3.zero;
+		string lit = "";
+		var r = Fly(Heightmap3, 500, "12 click 696 680; 14 click 1144 680; 16 click 384 680; 18 click 1203 608; 20 click 637 608; 22 click 832 680; 180 down Space; 190 up Space;"
+			+ "200 key Escape; 210 click 1184 223; 215 click 1184 381; 220 click 1184 302; 230 click 166 122", onFrame: f => {
+			if (f == 185) power = DSM.SpaceFlightPowerLevel.fValue;
+			if (f == 240) { com = Ship.centerOfMass; Place(Ship.position + Vector3.up * 30); }
+			if (f > 240 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h);
+			if (f == 300) drift = new Vector2(Ship.velocity.x, Ship.velocity.z).magnitude;
+		});
+		Assert.Contains("-[NORMAL:2x]-[MARS:3.7g]", DSM.SpaceFlightModeID.Value);
+		Assert.Equal(-3.7f, Physics.gravity.y, 3);
+		Assert.Contains("SpaceFlightFuelHUD", r.SceneLoads);
+		Assert.Equal(1f, power);
+		Assert.Equal(new Vector3(0, -0.5f, 0), com);
+		Assert.True(drift > 0.05f);
+		Assert.True(DSM.Settings.SpaceFlightEnableSurveillanceCameras.bValue);
+		Assert.DoesNotContain("descent", lit);
+		Assert.Equal("Death", DSM.SpaceFlightZeroLandingGameResult.Value);
 	}
 }

@@ -60,24 +60,21 @@ public class WebTests : IDisposable
 	public void FinishedMissionScoreShowsAsGlobalHighScoreOnNextIntro()
 	{
 		string screen = "";
-		Boot.Run("blank", 600, onFrame: f =>
+		int score = 0;
+		Boot.Run("jetpack_newgame", 1400, "20 click 290 298; 60 click 744 226; 120 key Return; 800 key R", onFrame: f =>
 		{
-			if (f == 1)
+			var pad = UnityEngine.Object.FindObjectsOfType<PlayerInteractableCapturable>().FirstOrDefault(b => b.AmountCaptured == 0);
+			if (f % 120 == 0 && pad && Game1.pt1c && Game1.pt1c.enabled)
 			{
-				Game1.SetNextPlayable(Game1Playable.GetPlayablesEasy()[0]);
-				STATE.MissionScore = 1234;
-				STATE.MissionTimer = 42f;
-				Game1.GameOver(MissionStatusType.Completed);
+				Game1.pt1c.transform.position = pad.transform.position + Vector3.up * 1.6f;
+				Game1.pt1c.GetComponent<Rigidbody>().velocity = Vector3.zero;
 			}
-			if (f == 2)
-			{
-				Until(() => Store("scores.log").Contains("Score:1234"));
-				STATE.GotoScene("jetpack_gameintro");
-			}
-			if (f > 2 && !screen.Contains("Global High Score")) { Thread.Sleep(5); screen = Screen(); }
+			if (f == 790) score = STATE.MissionScore;
+			if (f > 800 && !screen.Contains("Global High Score")) { Thread.Sleep(5); screen = Screen(); }
 		});
-		Assert.Contains("\"Global High Score: 1234\"", screen);
-		Assert.Contains("Status:Completed", Store("scores.log"));
+		Assert.Contains("Score:" + score + " | Time:", Store("scores.log"));
+		Assert.Contains("Bases:3/3/Wind:CALM/Turb:None | Comment:Status:Completed", Store("scores.log"));
+		Assert.Contains("\"Global High Score: " + score + "\"", screen);
 		Assert.DoesNotContain("RetroactivelyReported", Store("scores.log"));
 	}
 

@@ -38,7 +38,7 @@ namespace UnityEngine
 	{
 		public static string deviceModel => "Linux Player";
 		public static DeviceType deviceType => DeviceType.Desktop;
-		public static string deviceUniqueIdentifier => "00000000000000000000000000000000";
+		public static string deviceUniqueIdentifier => new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + Environment.UserName))).ToString("N");
 		public static int graphicsDeviceID => 0;
 		public static string graphicsDeviceName => "Null Device";
 		public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
