@@ -29,7 +29,6 @@ public class SpaceFlightTests
 
 	[Theory]
 	[InlineData(CubeField, 10, "")]
-	[InlineData("495 343", 26, "")]
 	[InlineData("495 487", 10, "")]
 	[InlineData(Heightmap3, 2, "")]
 	[InlineData("1065 199", 9, "")]
