@@ -70,6 +70,7 @@ public class WebTests : IDisposable
 				Game1.pt1c.GetComponent<Rigidbody>().velocity = Vector3.zero;
 			}
 			if (f == 790) score = STATE.MissionScore;
+			if (f == 799) Until(() => Store("scores.log").Contains("Status:Completed"));
 			if (f > 800 && !screen.Contains("Global High Score")) { Thread.Sleep(5); screen = Screen(); }
 		});
 		Assert.Contains("Score:" + score + " | Time:", Store("scores.log"));

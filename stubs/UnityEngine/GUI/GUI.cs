@@ -54,7 +54,6 @@ namespace UnityEngine
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style = null) => Put("Label", position, text);
-		public static void Box(Rect position, string text, GUIStyle style = null) => Put("Box", position, text);
 		public static bool Button(Rect position, string text, GUIStyle style = null) => Put("Button", position, text) && Clicked(position);
 		public static bool Button(Rect position, Texture image, GUIStyle style = null) => Put("Button", position, image != null ? image.name : "") && Clicked(position);
 

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.white, 1) };
 		public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1, 0), new GradientAlphaKey(1, 1) };
 		public GradientMode mode;
-		public void SetKeys(GradientColorKey[] c, GradientAlphaKey[] a) { colorKeys = c; alphaKeys = a; }
 		public Color Evaluate(float t)
 		{
 			var c = Sample(colorKeys, k => k.time, (a, b, f) => Color.LerpUnclamped(a.color, b.color, f), Color.white);
@@ -57,7 +56,6 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-		public int length => keys.Length;
 		public float Evaluate(float t)
 		{
 			int n = keys?.Length ?? 0;
@@ -75,13 +73,6 @@ namespace UnityEngine
 				return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
 			}
 			return keys[n - 1].value;
-		}
-		public int AddKey(float time, float value)
-		{
-			var l = new System.Collections.Generic.List<Keyframe>(keys) { new Keyframe(time, value) };
-			l.Sort((x, y) => x.time.CompareTo(y.time));
-			keys = l.ToArray();
-			return l.FindIndex(k => k.time == time);
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -17,8 +16,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Color backgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
 
 		// Pixels of the screen (origin bottom-left) covered by rect.
 		public Rect pixelRect
@@ -37,23 +34,12 @@ namespace UnityEngine
 			float hy = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector2(hy * aspect, hy);
 		}
-		public Vector3 WorldToViewportPoint(Vector3 position)
-		{
-			var l = Quaternion.Inverse(transform.rotation) * (position - transform.position); var k = Half(l.z);
-			return new Vector3(0.5f + l.x / (2 * k.x), 0.5f + l.y / (2 * k.y), l.z);
-		}
 		public Vector3 ViewportToWorldPoint(Vector3 position)
 		{
 			var k = Half(position.z);
 			return transform.position + transform.rotation * new Vector3((2 * position.x - 1) * k.x, (2 * position.y - 1) * k.y, position.z);
 		}
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			var v = WorldToViewportPoint(position); var r = pixelRect;
-			return new Vector3(r.x + v.x * r.width, r.y + v.y * r.height, v.z);
-		}
 		Vector3 ScreenToViewport(Vector3 p) { var r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
-		public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewport(position));
 		public Ray ViewportPointToRay(Vector3 position)
 		{
 			var o = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));

@@ -22,9 +22,6 @@ namespace UnityEngine
 		public Collider collider { get; }
 		public Vector3 relativeVelocity { get; }
 		public ContactPoint[] contacts { get; }
-		public Rigidbody rigidbody => collider.attachedRigidbody;
-		public GameObject gameObject => transform.gameObject;
-		public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
 		public IEnumerator GetEnumerator() => contacts.GetEnumerator();
 	}
 
@@ -34,8 +31,6 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; internal set; }
-		public Transform transform => rigidbody != null ? rigidbody.transform : collider != null ? collider.transform : null;
-		public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
 	}
 
 	public struct LayerMask
@@ -45,18 +40,11 @@ namespace UnityEngine
 		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = -1;
+		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
 		internal static readonly HashSet<Collider> cols = new HashSet<Collider>();

@@ -46,7 +46,6 @@ namespace UnityEngine
 			else if (mode == ForceMode.Acceleration) aF += force;
 			else dV += mode == ForceMode.Impulse ? force / m : force;
 		}
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * force, mode);
 		// Torques go through the inertia (diagonal, from the colliders' extent) for Force and Impulse.
 		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
 		{
@@ -55,13 +54,11 @@ namespace UnityEngine
 			else if (mode == ForceMode.Acceleration) aW += torque;
 			else dW += mode == ForceMode.Impulse ? Vector3.Scale(torque, inI) / m : torque;
 		}
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.rotation * torque, mode);
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force)
 		{
 			AddForce(force, mode);
 			AddTorque(Vector3.Cross(position - worldCenterOfMass, force), mode);
 		}
-		public Vector3 GetPointVelocity(Vector3 worldPoint) => v + Vector3.Cross(w, worldPoint - worldCenterOfMass);
 
 		internal override void InternalOnAdded() { Physics.bodies.Add(this); Physics.bodyVersion++; }
 		internal override void InternalOnRemoved() { Physics.bodies.Remove(this); Physics.bodyVersion++; }

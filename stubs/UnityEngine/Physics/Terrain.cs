@@ -42,10 +42,5 @@ namespace UnityEngine
 	public class Terrain : Behaviour
 	{
 		public TerrainData terrainData { get; set; }
-		public float SampleHeight(Vector3 worldPosition)
-		{
-			var p = worldPosition - transform.position; var s = terrainData.size;
-			return terrainData.GetInterpolatedHeight(p.x / s.x, p.z / s.z);
-		}
 	}
 }

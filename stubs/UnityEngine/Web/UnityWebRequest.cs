@@ -9,7 +9,6 @@ namespace UnityEngine.Networking
 	public class DownloadHandler
 	{
 		internal byte[] bytes;
-		public byte[] data { get { return bytes; } }
 		public string text { get { return bytes == null ? null : System.Text.Encoding.UTF8.GetString(bytes); } }
 	}
 
@@ -34,7 +33,6 @@ namespace UnityEngine.Networking
 		public string url;
 		public DownloadHandler downloadHandler;
 		public string error { get; private set; }
-		public long responseCode { get; private set; }
 		public bool isDone { get { return done; } }
 
 		public UnityWebRequest(string url) { this.url = url; }
@@ -49,18 +47,16 @@ namespace UnityEngine.Networking
 			return new UnityWebRequest(uri) { downloadHandler = new DownloadHandlerBuffer(), method = "POST", body = formData.data };
 		}
 
-		public UnityWebRequestAsyncOperation SendWebRequest()
+		public UnityWebRequestAsyncOperation Send()
 		{
 			if (op != null) return op;
 			op = new UnityWebRequestAsyncOperation { request = this };
 			string target = MapUrl(url);
 			Uri uri;
-			if (!Uri.TryCreate(target, UriKind.Absolute, out uri) || !uri.IsLoopback) { Finish(0, null, "Cannot resolve destination host"); return op; }
+			if (!Uri.TryCreate(target, UriKind.Absolute, out uri) || !uri.IsLoopback) { Finish(null, "Cannot resolve destination host"); return op; }
 			Task.Run(() => Run(uri));
 			return op;
 		}
-
-		public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
 
 		async Task Run(Uri uri)
 		{
@@ -76,18 +72,17 @@ namespace UnityEngine.Networking
 				{
 					byte[] data = await resp.Content.ReadAsByteArrayAsync(cts.Token);
 					int code = (int)resp.StatusCode;
-					Finish(code, data, code >= 400 ? "HTTP/1.1 " + code + " " + resp.ReasonPhrase : null);
+					Finish(data, code >= 400 ? "HTTP/1.1 " + code + " " + resp.ReasonPhrase : null);
 				}
 			}
-			catch (OperationCanceledException) { Finish(0, null, "Request aborted"); }
-			catch (HttpRequestException e) { Finish(0, null, e.HttpRequestError == HttpRequestError.ConnectionError ? "Cannot connect to destination host" : e.Message); }
-			catch (Exception e) { Finish(0, null, e.Message); }
+			catch (OperationCanceledException) { Finish(null, "Request aborted"); }
+			catch (HttpRequestException e) { Finish(null, e.HttpRequestError == HttpRequestError.ConnectionError ? "Cannot connect to destination host" : e.Message); }
+			catch (Exception e) { Finish(null, e.Message); }
 		}
 
-		void Finish(long code, byte[] data, string err)
+		void Finish(byte[] data, string err)
 		{
 			if (done) return;
-			responseCode = code;
 			error = err;
 			if (downloadHandler != null) downloadHandler.bytes = data;
 			done = true;
@@ -109,7 +104,7 @@ namespace UnityEngine.Networking
 		public void Dispose()
 		{
 			cts.Cancel();
-			Finish(0, null, "Request aborted");
+			Finish(null, "Request aborted");
 		}
 
 		internal static void InternalReset()
