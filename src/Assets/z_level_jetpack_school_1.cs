@@ -9,6 +9,7 @@ public class level_jetpack_school_1 : MonoBehaviour {
 
 	void Awake()
 	{
+		ClubConfiguration = Resources.Load<GolfClubConfiguration>("GolfClubs/Driver");
 		GameObject ground = GameObject.CreatePrimitive(PrimitiveType.Plane);
 		ground.transform.localScale = Vector3.one * 10f;
 		ground.AddComponent<NPCDestination>();
