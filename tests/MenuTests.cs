@@ -53,6 +53,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void FreestyleChooserTogglesChangeTheirSettings()
+	{
+		var r = Boot.Run("jetpack_newgame", 40, "10 key Alpha6; 20 click 830 610; 25 click 380 680", gui: new[] { 35 });
+		Assert.Contains("\"WIND:\\nLOW\"", r.Gui[35]);
+		Assert.Equal(WeatherWindStrength.LOW, SETTINGS.WindStrength);
+		Assert.True(SETTINGS.EnableEngineTemperature);
+	}
+
+	[Fact]
 	public void EscapeBacksOutOfTheLevelChooser()
 	{
 		var r = Boot.Run("jetpack_newgame", 40, "10 key Alpha2; 25 key Escape", gui: new[] { 35 });
