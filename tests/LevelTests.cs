@@ -74,6 +74,7 @@ public class LevelTests
 		Assert.Contains("Waypoint 1 / 7\\nTime: 0:00.00", r.Gui[55]);
 		Assert.Contains("Waypoint 2 / 7", r.Gui[70]);
 		Assert.Matches("Course Complete!\\\\nTime: 0:01\\.[78]", r.Gui[165]);
+		Assert.Equal(0, r.Exceptions);
 	}
 
 	[Fact]
