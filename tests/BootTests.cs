@@ -13,11 +13,11 @@ public class BootTests
 	public void LaunchesAreCountedAndTheTutorialCoinIsTossedOnce()
 	{
 		string prefs = Boot.NewPrefs();
-		Boot.Run("zeroscene", 2, prefs: prefs, seed: 3);
+		Boot.Run("zeroscene", 2, prefs: prefs, seed: 2);
 		Assert.Equal(1, Statistics.AppLaunchCounter);
 		string choice = DSM.SpaceFlightTutorial1.SFChosenAsInitialFTUE.Value;
 		Assert.NotEqual("", choice);
-		for (int seed = 4; seed < 8; seed++)
+		for (int seed = 3; seed < 7; seed++)
 			Boot.Run("zeroscene", 2, prefs: prefs, seed: seed);
 		Assert.Equal(5, Statistics.AppLaunchCounter);
 		Assert.Equal(choice, DSM.SpaceFlightTutorial1.SFChosenAsInitialFTUE.Value);
