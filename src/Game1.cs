@@ -242,7 +242,6 @@ public static class Game1
                 case MissionStatusType.Failed:
                 case MissionStatusType.Perished:
                 case MissionStatusType.FuelExhausted:
-                case MissionStatusType.Incomplete:
                     timeOfMission = -1.0f;
                     break;
             }

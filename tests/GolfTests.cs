@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
@@ -9,8 +8,7 @@ public class GolfTests
 	// Taps "Golf Course Director" in the Creative chooser (preview levels on); the hole's craft faces its tee.
 	static HostResult Golf(int frames, string keys = "", Action<int> onFrame = null, params int[] gui)
 	{
-		string prefs = Boot.NewPrefs();
-		File.WriteAllText(prefs, "{\"ints\":{\"ActivatedChoice\":5},\"strings\":{\"SettingEnablePreviewLevels\":\"1\"}}");
+		string prefs = Boot.NewPrefs("{\"ints\":{\"ActivatedChoice\":5},\"strings\":{\"SettingEnablePreviewLevels\":\"1\"}}");
 		return Boot.Run("jetpack_newgame", frames, "30 click 1050 480; 50 key Return; " + keys, prefs, onFrame, gui);
 	}
 	const string Swing1 = "220 down UpArrow; 240 down W; 262 up UpArrow; 280 up W", Swing2 = "670 down UpArrow; 690 down W; 712 up UpArrow; 730 up W";
@@ -53,8 +51,7 @@ public class GolfTests
 	[Fact]
 	public void SchoolClubPushesTaggedBalls()
 	{
-		string prefs = Boot.NewPrefs();
-		File.WriteAllText(prefs, "{\"ints\":{\"ActivatedChoice\":0}}");
+		string prefs = Boot.NewPrefs("{\"ints\":{\"ActivatedChoice\":0}}");
 		Rigidbody ball = null;
 		float speed = 0;
 		Boot.Run("jetpack_newgame", 251, "20 click 530 440; 40 key Return; 120 down UpArrow; 140 down W; 162 up UpArrow; 180 up W", prefs, f => {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -12,8 +11,7 @@ public class LevelTests
 	// Starts the level as a tap on its tile in that mode's chooser does (preview levels on), then plays it.
 	static HostResult Play(string level, int frames, Action<int> onFrame = null, string keys = null, int choice = 5, int[] gui = null)
 	{
-		string prefs = Boot.NewPrefs();
-		File.WriteAllText(prefs, "{\"ints\":{\"ActivatedChoice\":" + choice + "},\"floats\":{},\"strings\":{\"SettingEnablePreviewLevels\":\"1\"}}");
+		string prefs = Boot.NewPrefs("{\"ints\":{\"ActivatedChoice\":" + choice + "},\"floats\":{},\"strings\":{\"SettingEnablePreviewLevels\":\"1\"}}");
 		return Boot.Run("levels_start", frames, keys, prefs, f => {
 			if (f == 1)
 			{

@@ -1,9 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +12,7 @@ public class SpaceFlightTests
 
 	UnityPlayer.HostResult Fly(string level, int frames, string keys = "", string prefs = "", Action<int> onFrame = null)
 	{
-		string p = Boot.NewPrefs();
-		File.WriteAllText(p, "{\"strings\":{\"SpaceFlightTutorial1/Completed\":\"COMPLETED\"" + prefs + "}}");
+		string p = Boot.NewPrefs("{\"strings\":{\"SpaceFlightTutorial1/Completed\":\"COMPLETED\"" + prefs + "}}");
 		return Boot.Run("jetpack_newgame", frames, "10 click 290 524; 30 click " + level + "; 90 key Return; " + keys, p, f => {
 			screen += GUITranscript.Format(GUITranscript.Frame);
 			onFrame?.Invoke(f);
@@ -92,20 +88,16 @@ public class SpaceFlightTests
 	public void SoftLandingsCaptureEveryBaseAndTheScoreIsReported()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		using (WebServicesServer.Start(port, data))
+		using (Boot.StartWeb(data, out string url))
 		{
-			Environment.SetEnvironmentVariable("UNITY_URL_MAP", "https://scores.example/=http://127.0.0.1:" + port + "/");
+			Environment.SetEnvironmentVariable("UNITY_URL_MAP", "https://scores.example/=" + url);
 			SpaceFlightLandingSensor[] pads = null;
 			var r = Fly(Heightmap3, 520, onFrame: f => {
 				if (f == 180) pads = Sensors;
 				if (f == 200 || f == 320) Place(pads[f / 300].transform.position + Vector3.up * 3);
 			});
 			Environment.SetEnvironmentVariable("UNITY_URL_MAP", null);
-			for (int i = 0; i < 500 && !File.Exists(Path.Combine(data, "scores.log")); i++) Thread.Sleep(10);
+			Boot.Until(() => File.Exists(Path.Combine(data, "scores.log")));
 			Assert.Contains("\"CAPTURED 1 OF 2!\"", screen);
 			Assert.Contains("\"GOOD JOB!\"", screen);
 			Assert.Equal("results", r.ActiveScene);

@@ -1,9 +1,6 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -16,7 +13,7 @@ public class WebTests : IDisposable
 
 	public WebTests()
 	{
-		server = WebServicesServer.Start(FreePort(out string url), data);
+		server = Boot.StartWeb(data, out string url);
 		Environment.SetEnvironmentVariable("UNITY_URL_MAP",
 			string.Join(",", new[] { "https://scores.example/", "https://events.example/", "https://www.motd-host.example/" }.Select(h => h + "=" + url)));
 	}
@@ -27,23 +24,7 @@ public class WebTests : IDisposable
 		Environment.SetEnvironmentVariable("UNITY_URL_MAP", null);
 	}
 
-	static int FreePort(out string url)
-	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		url = "http://127.0.0.1:" + port + "/";
-		return port;
-	}
-
 	string Store(string file) => File.Exists(Path.Combine(data, file)) ? File.ReadAllText(Path.Combine(data, file)) : "";
-
-	static void Until(Func<bool> done)
-	{
-		var sw = Stopwatch.StartNew();
-		while (!done() && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
-	}
 
 	static string Screen() => GUITranscript.Format(GUITranscript.Frame);
 
@@ -51,7 +32,7 @@ public class WebTests : IDisposable
 	public void LaunchSendsAppLaunchedEvent()
 	{
 		Boot.Run("zeroscene", 3);
-		Until(() => Store("events.log").Contains("AppLaunched/Launch:1/"));
+		Boot.Until(() => Store("events.log").Contains("AppLaunched/Launch:1/"));
 		Assert.Contains("\"gameid\":\"jetpack\"", Store("events.log"));
 		Assert.Contains("AppLaunched/Launch:1/", Store("events.log"));
 	}
@@ -65,12 +46,9 @@ public class WebTests : IDisposable
 		{
 			var pad = UnityEngine.Object.FindObjectsOfType<PlayerInteractableCapturable>().FirstOrDefault(b => b.AmountCaptured == 0);
 			if (f % 120 == 0 && pad && Game1.pt1c && Game1.pt1c.enabled)
-			{
-				Game1.pt1c.transform.position = pad.transform.position + Vector3.up * 1.6f;
-				Game1.pt1c.GetComponent<Rigidbody>().velocity = Vector3.zero;
-			}
+				MissionTests.Place(pad, 1.6f);
 			if (f == 790) score = STATE.MissionScore;
-			if (f == 799) Until(() => Store("scores.log").Contains("Status:Completed"));
+			if (f == 799) Boot.Until(() => Store("scores.log").Contains("Status:Completed"));
 			if (f > 800 && !screen.Contains("Global High Score")) { Thread.Sleep(5); screen = Screen(); }
 		});
 		Assert.Contains("Score:" + score + " | Time:", Store("scores.log"));
@@ -93,7 +71,7 @@ public class WebTests : IDisposable
 			}
 			if (f == 2)
 			{
-				Until(() => Store("scores.log").Contains("Score:100"));
+				Boot.Until(() => Store("scores.log").Contains("Score:100"));
 				STATE.GotoScene("jetpack_gameintro");
 			}
 			if (f > 2 && !screen.Contains("Global High Score: 5000")) { Thread.Sleep(5); screen = Screen(); }

@@ -16,7 +16,7 @@ public class SpaceFlightContentHeightmap : MonoBehaviour
 	private IEnumerator Start()
 	{
 		SpaceFlightContentHacks.Step1();
-		switch ((DSM.SpaceFlightContentArgument.Value ?? "").ToLower())
+		switch (DSM.SpaceFlightContentArgument.Value.ToLower())
 		{
 		case s_SFHMContentArg_Flattish:
 			HeightMapLevelController.DoHeightmapFlattish(0.1f);

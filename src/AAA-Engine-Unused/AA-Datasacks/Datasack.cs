@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Datasack : ScriptableObject
 {
-	public bool Persist;
+	bool Persist;
 	[SerializeField] string TheValue = "";
 
 	public event Action<Datasack> OnChanged;
@@ -31,9 +31,10 @@ public class Datasack : ScriptableObject
 		get { return TheValue; }
 		set
 		{
+			value = value ?? "";
 			if (Persist && TheValue != value)
 			{
-				PlayerPrefs.SetString(name, value ?? "");
+				PlayerPrefs.SetString(name, value);
 				PlayerPrefs.Save();
 			}
 			TheValue = value;
@@ -68,7 +69,7 @@ public class Datasack : ScriptableObject
 	{
 		get
 		{
-			string[] p = (TheValue ?? "").Split(',');
+			string[] p = TheValue.Split(',');
 			if (p.Length != 4)
 				return Color.white;
 			float[] c = new float[4];

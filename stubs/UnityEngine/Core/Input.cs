@@ -59,7 +59,7 @@ namespace UnityEngine
 			releaseNext.Clear();
 			if (mouseReleaseNext) { mouseHeld = false; mouseUp = true; mouseReleaseNext = false; }
 			live.RemoveAll(t => t.phase == TouchPhase.Ended);
-			for (int i = 0; i < live.Count; i++) live[i] = new Touch { fingerId = live[i].fingerId, position = live[i].position, phase = TouchPhase.Stationary };
+			for (int i = 0; i < live.Count; i++) live[i] = live[i] with { phase = TouchPhase.Stationary };
 			if (!script.TryGetValue(frame, out var evs)) return;
 			foreach (var e in evs)
 			{
@@ -74,11 +74,11 @@ namespace UnityEngine
 						int id = int.Parse(e[1]), j = live.FindIndex(t => t.fingerId == id);
 						var p = At(2);
 						if (j < 0) live.Add(new Touch { fingerId = id, position = p, phase = TouchPhase.Began });
-						else live[j] = new Touch { fingerId = id, position = p, phase = p == live[j].position ? TouchPhase.Stationary : TouchPhase.Moved };
+						else live[j] = live[j] with { position = p, phase = p == live[j].position ? TouchPhase.Stationary : TouchPhase.Moved };
 						break;
 					case "release":
 						int r = live.FindIndex(t => t.fingerId == int.Parse(e[1]));
-						if (r >= 0) live[r] = new Touch { fingerId = live[r].fingerId, position = live[r].position, phase = TouchPhase.Ended };
+						if (r >= 0) live[r] = live[r] with { phase = TouchPhase.Ended };
 						break;
 					default: throw new FormatException("unknown input verb: " + e[0]);
 				}

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	static class Cloner
 	{
-		internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
+		internal static Object Clone(Object original, Transform parent, (Vector3 pos, Quaternion rot)? at)
 		{
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -25,15 +25,8 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			foreach (var v in map.Values) if (v is Component c && c is not Transform) Remap(c, typeof(Component), map);
 			var rt = root.transform;
-			Vector3 wp = src.transform.position, ws = src.transform.lossyScale;
-			Quaternion wr = src.transform.rotation;
-			if (parent == null || worldStays) (rt.lp, rt.lr, rt.ls) = (wp, wr, ws);
-			if (parent != null)
-			{
-				rt.p = parent;
-				parent.kids.Add(rt);
-				if (worldStays) { var ps = parent.lossyScale; rt.ls = new Vector3(ws.x / ps.x, ws.y / ps.y, ws.z / ps.z); rt.position = wp; rt.rotation = wr; }
-			}
+			if (parent == null) (rt.lp, rt.lr, rt.ls) = (src.transform.position, src.transform.rotation, src.transform.lossyScale);
+			else { rt.p = parent; parent.kids.Add(rt); }
 			if (at is { } a) { rt.position = a.pos; rt.rotation = a.rot; }
 			var back = new Dictionary<Component, Component>(ReferenceEqualityComparer.Instance);
 			foreach (var kv in map) if (kv.Key is Component k) back[(Component)kv.Value] = k;

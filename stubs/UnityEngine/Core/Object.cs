@@ -35,10 +35,10 @@ namespace UnityEngine
 		public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target) => SceneManagement.SceneManager.MoveToDontDestroy(target);
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, null);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, false, (position, rotation));
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, (position, rotation));
+		public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, null);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, null);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, (position, rotation));
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, (position, rotation));
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindAll(typeof(T)).FirstOrDefault();
 		public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T)).Cast<T>().ToArray();
@@ -62,12 +62,8 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		byte[] data;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
-		internal TextAsset(byte[] bytes) { data = bytes; }
-		public string text => System.Text.Encoding.UTF8.GetString(data);
-		public byte[] bytes => data;
+		public TextAsset(string text) { this.text = text; }
+		public string text { get; }
 		public override string ToString() => text;
 	}
 }

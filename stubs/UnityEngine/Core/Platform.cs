@@ -36,7 +36,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceModel => "Linux Player";
+		// The machine's model as the firmware names it; Unity's SystemInfo.unsupportedIdentifier where there is none.
+		public static string deviceModel => System.IO.File.Exists("/sys/class/dmi/id/product_name") ? System.IO.File.ReadAllText("/sys/class/dmi/id/product_name").Trim() : "n/a";
 		public static DeviceType deviceType => DeviceType.Desktop;
 		public static string deviceUniqueIdentifier => new Guid(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName + Environment.UserName))).ToString("N");
 		public static int graphicsDeviceID => 0;

@@ -46,7 +46,7 @@ namespace UnityEngine
 			if (type == typeof(TextAsset))
 			{
 				var f = new[] { ".txt", ".json", ".bytes" }.Select(x => file + x).FirstOrDefault(File.Exists);
-				return f == null ? null : new TextAsset(File.ReadAllBytes(f)) { name = name };
+				return f == null ? null : new TextAsset(File.ReadAllText(f)) { name = name };
 			}
 			var json = File.Exists(file + ".json") ? JsonDocument.Parse(File.ReadAllText(file + ".json"), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }).RootElement : (JsonElement?)null;
 			if (typeof(Component).IsAssignableFrom(type)) return (Load(path, typeof(GameObject)) as GameObject)?.GetComponent(type);

@@ -68,7 +68,7 @@ namespace UnityEngine
 			scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0, Mathf.Max(0, viewRect.width - position.width));
 			scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0, Mathf.Max(0, viewRect.height - position.height));
 			groups.Push((off, clip));
-			var c = new Rect(position.position + off, position.size);
+			var c = position; c.position += off;
 			clip = clip.HasValue ? Rect.MinMaxRect(Mathf.Max(c.xMin, clip.Value.xMin), Mathf.Max(c.yMin, clip.Value.yMin), Mathf.Min(c.xMax, clip.Value.xMax), Mathf.Min(c.yMax, clip.Value.yMax)) : c;
 			off += position.position - scrollPosition - viewRect.position;
 			return scrollPosition;

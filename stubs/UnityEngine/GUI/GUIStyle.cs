@@ -8,7 +8,6 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Color textColor = Color.black;
-		internal GUIStyleState Copy() => (GUIStyleState)MemberwiseClone();
 	}
 
 	public class GUIStyle
@@ -23,14 +22,14 @@ namespace UnityEngine
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
-			foreach (var f in typeof(GUIStyle).GetFields()) f.SetValue(this, f.GetValue(other) is GUIStyleState s ? s.Copy() : f.GetValue(other));
+			name = other.name; font = other.font; fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; richText = other.richText;
+			normal = new GUIStyleState { textColor = other.normal.textColor };
 		}
 		public static implicit operator GUIStyle(string styleName) => new GUIStyle { name = styleName };
 	}
 
 	public class GUISkin : Object
 	{
-		static GUIStyle Make(string n, TextAnchor a, bool wrap) { var s = new GUIStyle { name = n, alignment = a, wordWrap = wrap }; s.normal.textColor = Color.white; return s; }
-		public GUIStyle button = Make("button", TextAnchor.MiddleCenter, false);
+		public GUIStyle button = new GUIStyle { name = "button", alignment = TextAnchor.MiddleCenter, normal = new GUIStyleState { textColor = Color.white } };
 	}
 }

@@ -14,6 +14,5 @@ namespace UnityEngine
 		public static Vector3 onUnitSphere { get { float z = Range(-1f, 1f), t = Range(0f, 2f * MathF.PI), r = MathF.Sqrt(1f - z * z); return new Vector3(r * MathF.Cos(t), r * MathF.Sin(t), z); } }
 		public static Vector3 insideUnitSphere => onUnitSphere * MathF.Cbrt(value);
 		public static Vector2 insideUnitCircle { get { float t = Range(0f, 2f * MathF.PI), r = MathF.Sqrt(value); return new Vector2(r * MathF.Cos(t), r * MathF.Sin(t)); } }
-		public static Quaternion rotation => Quaternion.AngleAxis(Range(0f, 360f), onUnitSphere);
 	}
 }

@@ -12,8 +12,7 @@ namespace UnityEngine
 			get { foreach (var c in all) if (c != null && c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c; return null; }
 		}
 
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f;
-		public bool orthographic;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
@@ -31,7 +30,7 @@ namespace UnityEngine
 		// Half width and height of the view at distance z along the camera's +Z.
 		Vector2 Half(float z)
 		{
-			float hy = orthographic ? orthographicSize : z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float hy = z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector2(hy * aspect, hy);
 		}
 		public Vector3 ViewportToWorldPoint(Vector3 position)
@@ -43,7 +42,7 @@ namespace UnityEngine
 		public Ray ViewportPointToRay(Vector3 position)
 		{
 			var o = ViewportToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
-			return new Ray(o, orthographic ? transform.forward : o - transform.position);
+			return new Ray(o, o - transform.position);
 		}
 		public Ray ScreenPointToRay(Vector3 position) => ViewportPointToRay(ScreenToViewport(position));
 

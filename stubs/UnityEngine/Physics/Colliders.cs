@@ -5,13 +5,8 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
-
-	public class PhysicMaterial : Object
-	{
-		public float dynamicFriction = 0.6f, bounciness;
-		public PhysicMaterialCombine frictionCombine, bounceCombine;
-	}
+	// Only named by an inspector field here; colliders all act with Unity's default material (friction 0.6, no bounce).
+	public class PhysicMaterial : Object { }
 
 	public abstract class Collider : Component
 	{
@@ -21,8 +16,6 @@ namespace UnityEngine
 
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public PhysicMaterial sharedMaterial { get; set; }
-		public PhysicMaterial material { get => sharedMaterial; set => sharedMaterial = value; }
 		public Rigidbody attachedRigidbody
 		{
 			get
@@ -90,14 +83,13 @@ namespace UnityEngine
 		public Vector3 center { get; set; }
 		public float radius { get; set; } = 0.5f;
 		public float height { get; set; } = 2f;
-		public int direction { get; set; } = 1;
-		internal override double Param => H(center) + 5.3 * radius + 9.1 * height + 13 * direction;
+		internal override double Param => H(center) + 5.3 * radius + 9.1 * height;
+		// Along the local Y axis (Unity's default direction).
 		internal override void Refresh()
 		{
 			var k = Geo.Abs(transform.lossyScale);
-			float along = direction == 0 ? k.x : direction == 1 ? k.y : k.z, across = direction == 0 ? Math.Max(k.y, k.z) : direction == 1 ? Math.Max(k.x, k.z) : Math.Max(k.x, k.y);
-			float r = radius * across, half = Math.Max(0, height * 0.5f * along - r);
-			var ax = transform.rotation * (direction == 0 ? Vector3.right : direction == 1 ? Vector3.up : Vector3.forward) * half;
+			float r = radius * Math.Max(k.x, k.z), half = Math.Max(0, height * 0.5f * k.y - r);
+			var ax = transform.rotation * Vector3.up * half;
 			var c = transform.TransformPoint(center);
 			Seg(c + ax, c - ax, r);
 		}

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-
 	public struct ContactPoint
 	{
 		internal ContactPoint(Vector3 p, Vector3 n, Collider a, Collider b) { point = p; normal = n; thisCollider = a; otherCollider = b; }
@@ -36,9 +34,6 @@ namespace UnityEngine
 	public struct LayerMask
 	{
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "player", "motes", "Markers" };
-		public int value { get; set; }
-		public static implicit operator int(LayerMask m) => m.value;
-		public static implicit operator LayerMask(int v) => new LayerMask { value = v };
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
 	}
 
@@ -55,6 +50,7 @@ namespace UnityEngine
 		static readonly List<Tri> tris = new List<Tri>();
 		static readonly List<Vector3> sup = new List<Vector3>();
 		static bool pairs;
+		const float Friction = 0.6f; // Unity's default material (no bounce): nothing here gives a collider another
 		class Rec { public long k; public Collider a, b; public bool trig; public Vector3 p, n, rv; }
 		static Dictionary<long, Rec> cur = new Dictionary<long, Rec>(), prev = new Dictionary<long, Rec>();
 
@@ -207,12 +203,9 @@ namespace UnityEngine
 				Vector3 ca = b.worldCenterOfMass, cb = od ? ob.worldCenterOfMass : ca, rb = od ? Geo.Lever(o.s, -n, cb, p, null) - cb : Vector3.zero, ra = Geo.Lever(c.s, n, ca, p, sup) - ca;
 				var rel = Rel(b, ra, ob, od, rb);
 				float vn = Vector3.Dot(rel, n), jn = 0, ko = od ? K(ob, rb, n) : 0;
-				PhysicMaterial ma = c.sharedMaterial, mb = o.sharedMaterial;
-				float mu = Combine(ma?.dynamicFriction ?? 0.6f, mb?.dynamicFriction ?? 0.6f, ma?.frictionCombine ?? 0, mb?.frictionCombine ?? 0);
 				if (vn < 0)
 				{
-					float e = -vn < 2 ? 0 : Combine(ma?.bounciness ?? 0, mb?.bounciness ?? 0, ma?.bounceCombine ?? 0, mb?.bounceCombine ?? 0);
-					jn = -(1 + e) * vn / (K(b, ra, n) + ko);
+					jn = -vn / (K(b, ra, n) + ko);
 					Push(b, ra, n * jn); if (od) Push(ob, rb, -n * jn);
 				}
 				// a support point still moving in is stopped (rocking dies out); friction acts at each support point (stops sliding and spinning)
@@ -227,7 +220,7 @@ namespace UnityEngine
 						var r = q - ca; var vt = Rel(b, r, ob, od, rb); vt -= n * Vector3.Dot(vt, n); float vm = vt.magnitude;
 						if (vm < 1e-6f) continue;
 						vt /= vm;
-						float jt = Math.Min(mu * jn / sup.Count, vm / (K(b, r, vt) + (od ? K(ob, rb, vt) : 0)));
+						float jt = Math.Min(Friction * jn / sup.Count, vm / (K(b, r, vt) + (od ? K(ob, rb, vt) : 0)));
 						Push(b, r, -vt * jt); if (od) Push(ob, rb, vt * jt);
 					}
 				if (d < 1e-4f || !o.Tris) return;
@@ -238,12 +231,6 @@ namespace UnityEngine
 		static Vector3 Iw(Rigidbody b, Vector3 x) => Vector3.Scale(x, b.inI) / b.mass;
 		static float K(Rigidbody b, Vector3 r, Vector3 dir) => 1 / b.mass + Vector3.Dot(dir, Vector3.Cross(Iw(b, Vector3.Cross(r, dir)), r));
 		static void Push(Rigidbody b, Vector3 r, Vector3 j) { b.v += j / b.mass; b.w += Iw(b, Vector3.Cross(r, j)); }
-		static float Combine(float a, float b, PhysicMaterialCombine ca, PhysicMaterialCombine cb)
-		{
-			static int Rank(PhysicMaterialCombine m) => m == PhysicMaterialCombine.Minimum ? 1 : m == PhysicMaterialCombine.Multiply ? 2 : (int)m;
-			var m = Rank(ca) >= Rank(cb) ? ca : cb;
-			return m == PhysicMaterialCombine.Multiply ? a * b : m == PhysicMaterialCombine.Minimum ? Math.Min(a, b) : m == PhysicMaterialCombine.Maximum ? Math.Max(a, b) : (a + b) / 2;
-		}
 		static void Shift(Rigidbody b, Vector3 d)
 		{
 			b.transform.position += d;
@@ -288,36 +275,34 @@ namespace UnityEngine
 			if (c.body != null && c.body.gameObject != g) c.body.gameObject.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Queries see the current transforms.
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		// Queries see the current transforms and hit triggers too (Unity's default).
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			Sync();
 			hitInfo = default;
 			float best = maxDistance; bool any = false; Vector3 o = ray.origin, d = ray.direction.normalized;
 			foreach (var c in live)
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && !(c.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore)
-					&& Geo.RayAabb(o, d, c.mn, c.mx, best, out _, out _) && c.Ray(o, d, best, out float t, out var n) && t <= best)
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Geo.RayAabb(o, d, c.mn, c.mx, best, out _, out _) && c.Ray(o, d, best, out float t, out var n) && t <= best)
 				{
 					best = t; any = true;
 					hitInfo = new RaycastHit { point = o + d * t, normal = n, distance = t, collider = c };
 				}
 			return any;
 		}
-		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-			Raycast(ray, out _, maxDistance, layerMask, queryTriggerInteraction);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-			Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask, queryTriggerInteraction);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal) =>
-			Raycast(new Ray(origin, direction), out _, maxDistance, layerMask, queryTriggerInteraction);
+		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(ray, out _, maxDistance, layerMask);
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out _, maxDistance, layerMask);
 
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction queryTriggerInteraction = QueryTriggerInteraction.UseGlobal)
+		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
 		{
 			Sync();
 			var s = new Shp { a = position, b = position, c = position, r = radius };
 			Geo.Aabb(s, out var lo, out var hi);
 			foreach (var c in live)
-				if ((layerMask & (1 << c.gameObject.layer)) != 0 && !(c.isTrigger && queryTriggerInteraction == QueryTriggerInteraction.Ignore)
-					&& Geo.Overlap(lo, hi, c.mn, c.mx, 0) && Touch(s, c, out _, out float d, out _) && d > 0) return true;
+				if ((layerMask & (1 << c.gameObject.layer)) != 0 && Geo.Overlap(lo, hi, c.mn, c.mx, 0) && Touch(s, c, out _, out float d, out _) && d > 0) return true;
 			return false;
 		}
 	}

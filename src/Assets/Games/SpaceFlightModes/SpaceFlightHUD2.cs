@@ -17,13 +17,10 @@ public class SpaceFlightHUD2 : MonoBehaviour {
         DSM.SpaceFlightGroundUnevenness.fValue = 0.0f;
     }
     void Awake() {
-        Image[] w = new Image[6];
-        for(int i=0;i<6;i++) {
-            w[i] = new GameObject("Warning" + i).AddComponent<Image>();
-        }
-        WarningDescentRateRed = w[0]; WarningDescentRateYellow = w[1]; WarningHighAltitude = w[2];
-        WarningUnevenGround = w[3]; WarningHighBankAngle = w[4]; WarningUnusualAttitude = w[5];
+        WarningDescentRateRed = Warning(); WarningDescentRateYellow = Warning(); WarningHighAltitude = Warning();
+        WarningUnevenGround = Warning(); WarningHighBankAngle = Warning(); WarningUnusualAttitude = Warning();
     }
+    static Image Warning() { return new GameObject("Warning").AddComponent<Image>(); }
     void OnDisable() {
         rb = null;
     }

@@ -11,7 +11,7 @@ public class ServiceCeiling : MonoBehaviour
 		var sc = new GameObject("ServiceCeiling").AddComponent<ServiceCeiling>();
 		sc.transform.SetParent(parent);
 		sc.transform.position = position;
-		sc.band = Mathf.Max(band, 0.01f);
+		sc.band = band;
 		Instance = sc;
 		return sc;
 	}
