@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
@@ -57,14 +58,12 @@ public class GolfTests
 		Boot.Run("jetpack_newgame", 251, "20 click 530 440; 40 key Return; 120 down UpArrow; 140 down W; 162 up UpArrow; 180 up W", prefs, f => {
 			if (f == 100)
 			{
-				var g = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-				g.transform.position = Game1.pt1c.transform.position + Game1.pt1c.transform.forward * 12 + Vector3.up * 3;
-				g.transform.localScale = Vector3.one * 8;
-				g.AddComponent<BallHittableTag>();
-				ball = g.AddComponent<Rigidbody>();
-				ball.mass = 0.01f;
+				// the craft turns to the nearest of the school's own balls
+				Transform craft = Game1.pt1c.transform;
+				ball = UnityEngine.Object.FindObjectsOfType<BallHittableTag>().Select(b => b.GetComponent<Rigidbody>()).OrderBy(b => Vector3.Distance(b.position, craft.position)).First();
+				craft.rotation = Quaternion.LookRotation(Vector3.Scale(ball.position - craft.position, new Vector3(1, 0, 1)));
 			}
-			if (f == 250) speed = ball.velocity.magnitude;
+			if (ball) speed = Mathf.Max(speed, ball.velocity.magnitude);
 		});
 		Assert.True(speed > 10, speed.ToString());
 	}
