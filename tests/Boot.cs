@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using UnityPlayer;
 using Xunit;
 
@@ -34,12 +32,5 @@ static class Boot
 		l.Stop();
 		url = "http://127.0.0.1:" + port + "/";
 		return WebServicesServer.Start(port, data);
-	}
-
-	// Waits (up to 5 s) for what the web stand-in does on its own threads.
-	public static void Until(Func<bool> done)
-	{
-		var sw = Stopwatch.StartNew();
-		while (!done() && sw.ElapsedMilliseconds < 5000) Thread.Sleep(5);
 	}
 }

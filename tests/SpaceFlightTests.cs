@@ -97,7 +97,6 @@ public class SpaceFlightTests
 				if (f == 200 || f == 320) Place(pads[f / 300].transform.position + Vector3.up * 3);
 			});
 			Environment.SetEnvironmentVariable("UNITY_URL_MAP", null);
-			Boot.Until(() => File.Exists(Path.Combine(data, "scores.log")));
 			Assert.Contains("\"CAPTURED 1 OF 2!\"", screen);
 			Assert.Contains("\"GOOD JOB!\"", screen);
 			Assert.Equal("results", r.ActiveScene);

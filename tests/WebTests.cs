@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -32,7 +31,6 @@ public class WebTests : IDisposable
 	public void LaunchSendsAppLaunchedEvent()
 	{
 		Boot.Run("zeroscene", 3);
-		Boot.Until(() => Store("events.log").Contains("AppLaunched/Launch:1/"));
 		Assert.Contains("\"gameid\":\"jetpack\"", Store("events.log"));
 		Assert.Contains("AppLaunched/Launch:1/", Store("events.log"));
 	}
@@ -42,14 +40,13 @@ public class WebTests : IDisposable
 	{
 		string screen = "";
 		int score = 0;
-		Boot.Run("jetpack_newgame", 1400, "20 click 290 298; 60 click 744 226; 120 key Return; 800 key R", onFrame: f =>
+		Boot.Run("jetpack_newgame", 720, "20 click 290 298; 60 click 744 226; 120 key Return; 660 key R", onFrame: f =>
 		{
 			var pad = UnityEngine.Object.FindObjectsOfType<PlayerInteractableCapturable>().FirstOrDefault(b => b.AmountCaptured == 0);
 			if (f % 120 == 0 && pad && Game1.pt1c && Game1.pt1c.enabled)
 				MissionTests.Place(pad, 1.6f);
-			if (f == 790) score = STATE.MissionScore;
-			if (f == 799) Boot.Until(() => Store("scores.log").Contains("Status:Completed"));
-			if (f > 800 && !screen.Contains("Global High Score")) { Thread.Sleep(5); screen = Screen(); }
+			if (f == 650) score = STATE.MissionScore;
+			if (f > 660 && !screen.Contains("Global High Score")) screen = Screen();
 		});
 		Assert.Contains("Score:" + score + " | Time:", Store("scores.log"));
 		Assert.Contains("Bases:3/3/Wind:CALM/Turb:None | Comment:Status:Completed", Store("scores.log"));
@@ -69,14 +66,9 @@ public class WebTests : IDisposable
 				GlobalHighScoreTable.ReportScore(new GlobalHighScoreEntry(Game1.MissionDisplayedName, 100, 50f));
 				Game1.HighScoreTable.ReportBestTimeAndScore(30f, 5000);
 			}
-			if (f == 2)
-			{
-				Boot.Until(() => Store("scores.log").Contains("Score:100"));
-				STATE.GotoScene("jetpack_gameintro");
-			}
-			if (f > 2 && !screen.Contains("Global High Score: 5000")) { Thread.Sleep(5); screen = Screen(); }
+			if (f == 2) STATE.GotoScene("jetpack_gameintro");
+			if (f > 2 && !screen.Contains("Global High Score: 5000")) screen = Screen();
 		});
-		Thread.Sleep(200);
 		Assert.Contains("\"Global High Score: 5000\"", screen);
 		Assert.Single(Store("scores.log").Split('\n'), l => l.Contains("Score:5000 | Time:30 | Comment:RetroactivelyReported"));
 	}
@@ -87,11 +79,11 @@ public class WebTests : IDisposable
 		File.WriteAllText(Path.Combine(data, "motd.txt"), "; note\nServed news|two lines\n");
 		File.WriteAllText(Path.Combine(data, "jetpack.txt"), "");
 		string screen = "";
-		Action<int> slow = f => { if (MOTDStrings.motd.Count == 0) Thread.Sleep(10); screen = Screen(); };
-		Boot.Run("jetpack_newgame", 200, onFrame: slow);
+		Action<int> look = f => screen = Screen();
+		Boot.Run("jetpack_newgame", 200, onFrame: look);
 		Assert.Contains("\"Served news\\ntwo lines\"", screen);
 		server.Dispose();
-		Boot.Run("jetpack_newgame", 200, onFrame: slow);
+		Boot.Run("jetpack_newgame", 200, onFrame: look);
 		Assert.Contains("\"Welcome to JETPACK OBVOVIO!\"", screen);
 	}
 

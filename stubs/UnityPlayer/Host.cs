@@ -66,6 +66,7 @@ namespace UnityPlayer
 			}
 			r.ActiveScene = SceneManager.GetActiveScene().name;
 			o.Out.WriteLine("active scene: " + r.ActiveScene);
+			EngineLoop.WaitForRequests(System.Diagnostics.Stopwatch.GetTimestamp(), 5);
 			PlayerPrefs.Save();
 			r.SceneLoads = EngineLoop.SceneLoads.ToList();
 			r.Errors = EngineLoop.Errors;

@@ -2,8 +2,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -53,6 +55,7 @@ namespace UnityEngine
 
 		public static void Step()
 		{
+			long start = Stopwatch.GetTimestamp();
 			Time.Advance();
 			SceneManager.ProcessPending();
 			for (int n = 0; n < 100; n++)
@@ -83,6 +86,14 @@ namespace UnityEngine
 			pending.RemoveAll(p => p.t <= Time.time);
 			foreach (var p in due) DestroyNow(p.o, false);
 			Sweep();
+			// as in the player, a frame takes its 0.02 s of real time while a web request is in flight
+			WaitForRequests(start, 0.02);
+		}
+
+		// Waits until no web request is in flight, or until the given real time since start has passed.
+		public static void WaitForRequests(long start, double seconds)
+		{
+			while (Volatile.Read(ref Networking.UnityWebRequest.inFlight) > 0 && Stopwatch.GetElapsedTime(start).TotalSeconds < seconds) Thread.Sleep(1);
 		}
 
 		static void Safe(Action a) { try { a(); } catch (Exception e) { Debug.LogException(e); } }

@@ -24,6 +24,7 @@ namespace UnityEngine.Networking
 	{
 		static readonly HttpClient client = new HttpClient();
 		static CancellationTokenSource all = new CancellationTokenSource();
+		internal static int inFlight;
 		readonly CancellationTokenSource cts = CancellationTokenSource.CreateLinkedTokenSource(all.Token);
 		volatile bool done;
 		UnityWebRequestAsyncOperation op;
@@ -54,6 +55,7 @@ namespace UnityEngine.Networking
 			string target = MapUrl(url);
 			Uri uri;
 			if (!Uri.TryCreate(target, UriKind.Absolute, out uri) || !uri.IsLoopback) { Finish(null, "Cannot resolve destination host"); return op; }
+			Interlocked.Increment(ref inFlight);
 			Task.Run(() => Run(uri));
 			return op;
 		}
@@ -78,6 +80,7 @@ namespace UnityEngine.Networking
 			catch (OperationCanceledException) { Finish(null, "Request aborted"); }
 			catch (HttpRequestException e) { Finish(null, e.HttpRequestError == HttpRequestError.ConnectionError ? "Cannot connect to destination host" : e.Message); }
 			catch (Exception e) { Finish(null, e.Message); }
+			finally { Interlocked.Decrement(ref inFlight); }
 		}
 
 		void Finish(byte[] data, string err)
