@@ -22,8 +22,10 @@ public class MenuTests
 	public void OptionsButtonsChangeTheirSettings()
 	{
 		string prefs = Boot.NewPrefs();
-		var r = Boot.Run("options", 30, "5 click 745 183; 10 click 233 587; 15 key K", prefs, gui: new[] { 20 });
+		var r = Boot.Run("options", 30, "5 click 745 183; 10 click 233 587; 15 key K", prefs, gui: new[] { 3, 20 });
 		Assert.True(DSM.SettingEnableCameraShakingFromPower.bValue);
+		Assert.Contains("\"POWER SHAKE\" RGBA(0.800, 0.800, 0.800, 1.000)", r.Gui[3]);
+		Assert.Contains("\"POWER SHAKE\" RGBA(0.000, 1.000, 0.000, 1.000)", r.Gui[20]);
 		Assert.Contains("\"SHDWS:\\nNONE\"", r.Gui[20]);
 		Assert.Contains("Player Skin Type:6/7", r.Gui[20]);
 		Assert.Equal("stats", Boot.Run("options", 10, "5 key S", prefs).ActiveScene);

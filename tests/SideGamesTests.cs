@@ -16,9 +16,10 @@ public class SideGamesTests
 			if (f == 180) tilt = Vector3.Angle(rb.transform.up, Vector3.up);
 			if (f == 185) afterTab = Vector3.Angle(rb.transform.up, Vector3.up);
 			if (f == 300) help &= !GameObject.Find("HelpCanvasKeyboard(Clone)");
-		});
+		}, gui: new[] { 100 });
 		Assert.Equal(new[] { "fourcorners_newgame", "fourcorners_playing", "futurepreviewmenu" }, r.SceneLoads.ToArray());
 		Assert.True(help);
+		Assert.Contains("Text \"Q A Z: left thrusters", r.Gui[100]);
 		Assert.True(lifted > 2, "lifted " + lifted);
 		Assert.True(tilt > 2 && afterTab < 0.01f, tilt + " " + afterTab);
 	}

@@ -135,6 +135,7 @@ public class SpaceFlightTests
 			if (f > 180 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h);
 		});
 		foreach (var w in new[] { "bank", "attitude", "altitude", "descent" }) Assert.Contains(w, lit);
+		Assert.Contains("Image \"WarningHighBankAngle\"", screen);
 		Assert.Equal("Death", DSM.SpaceFlightZeroLandingGameResult.Value);
 		Assert.Contains("\"Mission Outcome: Perished\"", screen);
 	}

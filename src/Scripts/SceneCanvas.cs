@@ -15,11 +15,10 @@ public class SceneCanvas : MonoBehaviour
 		texts.Add(text);
 	}
 
+	// a uGUI Text of the canvas: the host's transcript shows it
 	public Text AddText()
 	{
-		Text t = new GameObject("Text").AddComponent<Text>();
-		AddText(() => t.text);
-		return t;
+		return new GameObject("Text").AddComponent<Text>();
 	}
 
 	public void AddButton(string label, Action click)

@@ -5,13 +5,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class GUIRecord { public string kind; public Rect rect; public string text; }
+	public class GUIRecord { public string kind; public Rect? rect; public string text; public Color? color; }
 
 	public static class GUITranscript
 	{
 		public static List<GUIRecord> Frame = new List<GUIRecord>();
-		public static string Format(List<GUIRecord> records) => string.Join("\n", records.Select(r => string.Format(CultureInfo.InvariantCulture,
-			"{0} [{1:0.##},{2:0.##},{3:0.##},{4:0.##}] \"{5}\"", r.kind, r.rect.x, r.rect.y, r.rect.width, r.rect.height, r.text.Replace("\n", "\\n"))));
+		// IMGUI controls with their screen rect, then uGUI Text and Image with none; a colour where GUI.color was not white
+		public static string Format(List<GUIRecord> records) => string.Join("\n", records.Select(r => r.kind
+			+ (r.rect is Rect x ? string.Format(CultureInfo.InvariantCulture, " [{0:0.##},{1:0.##},{2:0.##},{3:0.##}]", x.x, x.y, x.width, x.height) : "")
+			+ " \"" + r.text.Replace("\n", "\\n") + "\"" + (r.color is Color c ? " " + c : "")));
 	}
 
 	public static class GUI
@@ -28,7 +30,12 @@ namespace UnityEngine
 
 		internal static void InternalReset() { InternalBeginFrame(); GUITranscript.Frame = new List<GUIRecord>(); depth = 0; _skin = null; RenderSettings.InternalReset(); }
 		internal static void InternalBeginFrame() { cur = new List<GUIRecord>(); matrix = Matrix4x4.identity; color = Color.white; off = Vector2.zero; clip = null; groups.Clear(); }
-		internal static void InternalEndFrame() { GUITranscript.Frame = cur; cur = new List<GUIRecord>(); }
+		internal static void InternalEndFrame()
+		{
+			foreach (var g in EngineLoop.behaviours.OfType<UI.Graphic>())
+				if (g.enabled && !g.destroyed && g.go.activeInHierarchy) cur.Add(new GUIRecord { kind = g.GetType().Name, text = g is UI.Text t ? t.text ?? "" : g.go.name });
+			GUITranscript.Frame = cur; cur = new List<GUIRecord>();
+		}
 
 		// Records a control with its screen rect (group offset, then GUI.matrix); false when clipped away.
 		static bool Put(string kind, Rect r, string text)
@@ -41,7 +48,7 @@ namespace UnityEngine
 				var p = matrix.MultiplyPoint3x4(c);
 				x0 = Mathf.Min(x0, p.x); y0 = Mathf.Min(y0, p.y); x1 = Mathf.Max(x1, p.x); y1 = Mathf.Max(y1, p.y);
 			}
-			cur.Add(new GUIRecord { kind = kind, rect = Rect.MinMaxRect(x0, y0, x1, y1), text = text ?? "" });
+			cur.Add(new GUIRecord { kind = kind, rect = Rect.MinMaxRect(x0, y0, x1, y1), text = text ?? "", color = color != Color.white ? color : null });
 			return true;
 		}
 

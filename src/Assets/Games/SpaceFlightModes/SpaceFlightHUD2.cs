@@ -17,10 +17,11 @@ public class SpaceFlightHUD2 : MonoBehaviour {
         DSM.SpaceFlightGroundUnevenness.fValue = 0.0f;
     }
     void Awake() {
-        WarningDescentRateRed = Warning(); WarningDescentRateYellow = Warning(); WarningHighAltitude = Warning();
-        WarningUnevenGround = Warning(); WarningHighBankAngle = Warning(); WarningUnusualAttitude = Warning();
+        WarningDescentRateRed = Warning(nameof(WarningDescentRateRed)); WarningDescentRateYellow = Warning(nameof(WarningDescentRateYellow));
+        WarningHighAltitude = Warning(nameof(WarningHighAltitude)); WarningUnevenGround = Warning(nameof(WarningUnevenGround));
+        WarningHighBankAngle = Warning(nameof(WarningHighBankAngle)); WarningUnusualAttitude = Warning(nameof(WarningUnusualAttitude));
     }
-    static Image Warning() { return new GameObject("Warning").AddComponent<Image>(); }
+    static Image Warning(string name) { return new GameObject(name).AddComponent<Image>(); }
     void OnDisable() {
         rb = null;
     }
