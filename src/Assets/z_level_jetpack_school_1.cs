@@ -14,10 +14,11 @@ public class level_jetpack_school_1 : MonoBehaviour {
 		ground.transform.localScale = Vector3.one * 10f;
 		ground.AddComponent<NPCDestination>();
 		for (int i = 0; i < 8; i++) {
-			SiteMarker.Create(Quaternion.Euler(0, i * 45, 0) * Vector3.forward * 25f);
+			Vector3 direction = Quaternion.Euler(0, i * 45, 0) * Vector3.forward;
+			SiteMarker.Create(direction * 25f);
 			// a ball beside each pad that the player may start on, for the club to hit
 			GameObject ball = GameObject.CreatePrimitive(PrimitiveType.Sphere);
-			ball.transform.position = Quaternion.Euler(0, i * 45, 0) * Vector3.forward * 15f + Vector3.up * 4f;
+			ball.transform.position = direction * 15f + Vector3.up * 4f;
 			ball.transform.localScale = Vector3.one * 8f;
 			ball.AddComponent<BallHittableTag>();
 			ball.AddComponent<Rigidbody>().mass = 0.01f;
