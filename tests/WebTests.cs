@@ -40,13 +40,13 @@ public class WebTests : IDisposable
 	{
 		string screen = "";
 		int score = 0;
-		Boot.Run("jetpack_newgame", 720, "20 click 290 298; 60 click 744 226; 120 key Return; 660 key R", onFrame: f =>
+		Boot.Run("jetpack_newgame", 800, "20 click 290 298; 60 click 744 226; 120 key Return; 740 key R", onFrame: f =>
 		{
 			var pad = UnityEngine.Object.FindObjectsOfType<PlayerInteractableCapturable>().FirstOrDefault(b => b.AmountCaptured == 0);
 			if (f % 120 == 0 && pad && Game1.pt1c && Game1.pt1c.enabled)
 				MissionTests.Place(pad, 1.6f);
 			if (f == 650) score = STATE.MissionScore;
-			if (f > 660 && !screen.Contains("Global High Score")) screen = Screen();
+			if (f > 740 && !screen.Contains("Global High Score")) screen = Screen();
 		});
 		Assert.Contains("Score:" + score + " | Time:", Store("scores.log"));
 		Assert.Contains("Bases:3/3/Wind:CALM/Turb:None | Comment:Status:Completed", Store("scores.log"));
