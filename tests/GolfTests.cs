@@ -24,6 +24,19 @@ public class GolfTests
 	}
 
 	[Fact]
+	public void TheDirectorPlaysTheCourseItIsGiven()
+	{
+		var r = Boot.Run("mainmenu", 60, "5 key Return", onFrame: f => {
+			if (f != 1) return;
+			var course = UnityEngine.Object.Instantiate(Resources.Load<GolfCourseDefinition>("Golf/Course"));
+			course.LongName = "Test Links";
+			new Game1Playable("Test Links", () => level_golf_game_director.PlayGolf(course)).StartThisPlayableOnly();
+			STATE.GotoScene("jetpack_gameintro");
+		}, gui: new[] { 60 });
+		Assert.Contains("\"Welcome to Test Links\"", r.Gui[60]);
+	}
+
+	[Fact]
 	public void TabChangesTheClub()
 	{
 		var r = Golf(241, "235 key Tab", null, 230, 240);

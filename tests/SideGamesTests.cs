@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,21 @@ public class SideGamesTests
 	}
 
 	[Fact]
+	public void FourCornersBriefCenterTapsDoNotReload()
+	{
+		var r = Boot.Run("fourcorners_playing", 200, "20 touch 0 640 360; 60 release 0; 70 touch 0 640 360; 110 release 0; 120 touch 0 640 360; 150 release 0");
+		Assert.Equal(new[] { "fourcorners_playing" }, r.SceneLoads.ToArray());
+	}
+
+	[Fact]
+	public void TerrainCopyingLandsTheShapeInTheTarget()
+	{
+		float[,] copied = null;
+		Boot.Run("ztestonly_terrain_copying", 2, onFrame: f => copied = Object.FindObjectOfType<ztestonly_terrain_copying>().TerrainTarget.GetHeights(0, 0, 2, 2));
+		Assert.Equal(new[,] { { 0.2f, 0.4f }, { 0.4f, 0.2f } }, copied);
+	}
+
+	[Fact]
 	public void JumpjetStartsOneWaveAndEscapeLeaves()
 	{
 		var r = Boot.Run("playing_jumpjet", 60, "30 key Escape; 50 click 400 380");
@@ -40,5 +56,14 @@ public class SideGamesTests
 		Assert.Contains("\"Level Choice 2/5:\\nSpaceFlightContentOriginalCubes\"", r.Gui[35]);
 		Assert.Contains("GOALS:", r.Gui[35]);
 		Assert.Equal(new[] { "SpaceFlightNewGame", "SpaceFlightTest1", "SpaceFlightContentOriginalCubes" }, r.SceneLoads.GetRange(0, 3).ToArray());
+		// the same list saved with Windows line endings
+		string list = Path.Combine(System.AppContext.BaseDirectory, "Resources", "SpaceFlightNewGame", "PossibleLevels.txt"), text = File.ReadAllText(list);
+		try
+		{
+			File.WriteAllText(list, text.Replace("\n", "\r\n"));
+			r = Boot.Run("SpaceFlightNewGame", 20, "10 key DownArrow", gui: new[] { 15 });
+		}
+		finally { File.WriteAllText(list, text); }
+		Assert.Contains("\"Level Choice 5/5:\\nlevel_tron_landscape_1\"", r.Gui[15]);
 	}
 }

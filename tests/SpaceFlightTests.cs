@@ -85,6 +85,18 @@ public class SpaceFlightTests
 	}
 
 	[Fact]
+	public void PlayTimeIsCountedOnceWhenTheAccumulatorPausesAndResumes()
+	{
+		float clock = 0;
+		Fly(Heightmap3, 240, onFrame: f => {
+			if (f == 200 || f == 240) CommonStatisticsAccumulator.SetActive(false);
+			if (f == 201) CommonStatisticsAccumulator.SetActive(true);
+			if (f == 240) clock = Time.time;
+		});
+		Assert.InRange(Statistics.TotalPlayTime, 1f, clock);
+	}
+
+	[Fact]
 	public void SoftLandingsCaptureEveryBaseAndTheScoreIsReported()
 	{
 		string data = Path.Combine(Path.GetTempPath(), "web-" + Guid.NewGuid().ToString("N"));
@@ -132,9 +144,10 @@ public class SpaceFlightTests
 			if (f == 180) Place(Ship.position + Vector3.up * 100);
 			if (f > 180 && f <= 200) Ship.rotation = Quaternion.Euler(0, 0, f <= 190 ? 80 : 180);
 			if (f == 201) { Ship.rotation = Quaternion.identity; Ship.angularVelocity = Vector3.zero; }
-			if (f > 180 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h);
+			if (f > 180 && UnityEngine.Object.FindObjectOfType<SpaceFlightHUD2>() is { } h) lit += Lit(h) + (h.WarningHighBankAngle.transform.parent == h.transform ? "" : "off-HUD ");
 		});
 		foreach (var w in new[] { "bank", "attitude", "altitude", "descent" }) Assert.Contains(w, lit);
+		Assert.DoesNotContain("off-HUD", lit);
 		Assert.Contains("Image \"WarningHighBankAngle\"", screen);
 		Assert.Equal("Death", DSM.SpaceFlightZeroLandingGameResult.Value);
 		Assert.Contains("\"Mission Outcome: Perished\"", screen);

@@ -8,8 +8,11 @@ public class level_golf_game_director : MonoBehaviour {
 
 	public static bool ReadyForNextLevel = false;
 
+	static GolfCourseDefinition NextGolfCourse;
+
 	public static void PlayGolf(GolfCourseDefinition gcd)
 	{
+		NextGolfCourse = gcd;
 		LoadingOverlay.SetGuestLevelWillControl(true);
 		SceneManager.LoadScene("level_golf_game_director", LoadSceneMode.Additive);
 	}
@@ -21,7 +24,7 @@ public class level_golf_game_director : MonoBehaviour {
 
 	IEnumerator Start()
 	{
-		GolfCourse = Resources.Load<GolfCourseDefinition>("Golf/Course");
+		GolfCourse = NextGolfCourse ? NextGolfCourse : Resources.Load<GolfCourseDefinition>("Golf/Course");
 		ReadyForNextLevel = false;
 
 		SlidingMessage.Reset();

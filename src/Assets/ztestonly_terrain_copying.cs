@@ -79,6 +79,6 @@ public class ztestonly_terrain_copying : MonoBehaviour {
         }
 
 
-        TerrainTarget.SetHeights(SoMinx, SoMinz, target);
+        TerrainTarget.SetHeights(0, 0, target);
 	}
 }

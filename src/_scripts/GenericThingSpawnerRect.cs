@@ -59,7 +59,7 @@ public class GenericThingSpawnerRect : MonoBehaviour
     {
         if (!plane)
         {
-            GameObject quad = GameObject.CreatePrimitive(PrimitiveType.Quad);
+            GameObject quad = GameObject.CreatePrimitive(PrimitiveType.Plane);
 
             plane = quad.GetComponent<MeshFilter>().sharedMesh;
             DestroyImmediate(quad);

@@ -143,7 +143,7 @@ public class PlayerType1Colliders : MonoBehaviour
 				effectiveDamage *= dp.DamageMultiplier;
 			}
 			if (effectiveDamage > totalDamage) {
-				totalDamage += effectiveDamage;
+				totalDamage = effectiveDamage;
 			}
 		}
 

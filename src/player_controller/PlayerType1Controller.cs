@@ -840,7 +840,6 @@ public class PlayerType1Controller : MonoBehaviour
 		}
 		else
 		{
-			DSM.POIShowFuelWhenLow.bValue = true;
 			soundPack.as_Warning1.volume = 0f;
 			soundPack.as_Warning2.volume = 0f;
 		}

@@ -87,8 +87,8 @@ public class SpaceFlightAttitudeIndicator2 : MonoBehaviour
 		Vector2 vector = Vector2.one / 2f;
 		float num = 0.25f;
 		vector.x = 0.5f;
-		float num2 = Mathf.Asin(rb.transform.forward.y);
-		float num3 = Mathf.Asin(rb.transform.right.y / Mathf.Cos(num2));
+		float num2 = Mathf.Asin(Mathf.Clamp(rb.transform.forward.y, -1f, 1f));
+		float num3 = Mathf.Asin(Mathf.Clamp(rb.transform.right.y / Mathf.Cos(num2), -1f, 1f));
 		if (rb.transform.up.y < 0f)
 		{
 			num3 = 3.14159274f - num3;

@@ -62,7 +62,7 @@ public class SpaceFlightControlMargin : ScriptableObject
 			if (_AvailableControlMargins == null)
 			{
 				_AvailableControlMargins = Resources.LoadAll<SpaceFlightControlMargin>("SpaceFlightControlMargins/");
-				Array.Sort(_AvailableControlMargins, (SpaceFlightControlMargin a, SpaceFlightControlMargin b) => (int)Mathf.Sign(b.ControlMargin - a.ControlMargin));
+				Array.Sort(_AvailableControlMargins, (SpaceFlightControlMargin a, SpaceFlightControlMargin b) => b.ControlMargin.CompareTo(a.ControlMargin));
 				Debug.Log(string.Format("SpaceFlightControlMargin: found {0} defined control margin settings.", _AvailableControlMargins.Length));
 			}
 			return _AvailableControlMargins;

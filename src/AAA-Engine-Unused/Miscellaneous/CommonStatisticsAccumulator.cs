@@ -40,6 +40,9 @@ public class CommonStatisticsAccumulator : MonoBehaviour
 	{
 		Statistics.TotalPlayTime += accumulatedTime;
 		Statistics.TotalDistanceFlown += accumulatedDistance;
+		accumulatedTime = 0;
+		accumulatedDistance = 0;
+		PlayerLastLocation = null;
 		PlayerPrefs.Save();
 	}
 }

@@ -321,7 +321,7 @@ public class Game1Playable
 		},
 		Resources.Load<Texture2D>(s_ThumbnailDir + "hmheightmap")));
 		ThePlayables.Add(
-			CreatePlayableFromSceneCommaName("level_simpletown_demoscene", "Metropolis Toon Town", 
+			CreatePlayableFromSceneCommaName("level_simpletown_demoscene", "Metropolis Toon Town Hard", 
 				delegate()
 				{
 					SETTINGS.SetTypicallyUsefulBaseCount(10);
@@ -526,8 +526,6 @@ public class Game1Playable
 		ThePlayables.AddRange(ftue.GetPlayablesTutorial());
 
 		ThePlayables.AddRange(GetPlayablesSmall());
-
-		AddAngryBots(ThePlayables);
 
 		ThePlayables.AddRange(GetPlayablesHard());
 

@@ -142,6 +142,7 @@ public class PlayerType1EngineManager : MonoBehaviour {
 			if (transform.position.y > InitialBlastoffYGoal) {
 				InitialBlastoffTimer = 0f;
 				CurrentNeutralPower = 0f;
+				return;
 			}
 			CurrentNeutralPower = .2f;
 			return;

@@ -23,7 +23,7 @@ public class RandomObjectSpawner : MonoBehaviour {
 	{
 		// Choose ONE of the defaults, and pick a count
 		var goc = GOCs[Random.Range(0, GOCs.Length)];
-		int iCount = Random.Range(MinimumCount, MaximumCount);
+		int iCount = Random.Range(MinimumCount, MaximumCount + 1);
 
 
 		// Look for extra count rolls
@@ -31,7 +31,7 @@ public class RandomObjectSpawner : MonoBehaviour {
 			int iExtraCountRolls = Mathf.Abs(ExtraCountRolls);
 
 			for (int ii = iExtraCountRolls; ii > 0; ii--) {
-				int newICount = Random.Range(MinimumCount, MaximumCount);
+				int newICount = Random.Range(MinimumCount, MaximumCount + 1);
 
 
 				if (ExtraCountRolls < 0) {

@@ -37,6 +37,13 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
+		// What nothing needs to keep: the art placeholders leave the cache (a later Load makes them anew); data and prefabs stay.
+		public static AsyncOperation UnloadUnusedAssets()
+		{
+			foreach (var k in cache.Keys.Where(k => IsArt(k.Item2) && k.Item2 != typeof(GameObject)).ToList()) cache.Remove(k);
+			return new AsyncOperation { done = true };
+		}
+
 		static bool IsArt(Type t) => !typeof(ScriptableObject).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(TextAsset) && t != typeof(Object);
 
 		static Object Make(string path, Type type)

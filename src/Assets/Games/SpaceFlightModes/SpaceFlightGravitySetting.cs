@@ -51,7 +51,7 @@ public class SpaceFlightGravitySetting : ScriptableObject {
 			if(_AvailableGravitySettings==null) {
 				_AvailableGravitySettings = Resources.LoadAll<SpaceFlightGravitySetting>("SpaceFlightGravitySettings/");
 				System.Array.Sort(_AvailableGravitySettings, (a,b)=>{
-					return (int) Mathf.Sign(a.GravityMagnitude -b.GravityMagnitude);
+					return a.GravityMagnitude.CompareTo(b.GravityMagnitude);
 				});
 				Debug.Log(string.Format("SpaceFlightGravitySetting: found {0} defined gravity settings.", _AvailableGravitySettings.Length) );
 			}

@@ -17,11 +17,19 @@ public class SpaceFlightHUD2 : MonoBehaviour {
         DSM.SpaceFlightGroundUnevenness.fValue = 0.0f;
     }
     void Awake() {
-        WarningDescentRateRed = Warning(nameof(WarningDescentRateRed)); WarningDescentRateYellow = Warning(nameof(WarningDescentRateYellow));
-        WarningHighAltitude = Warning(nameof(WarningHighAltitude)); WarningUnevenGround = Warning(nameof(WarningUnevenGround));
-        WarningHighBankAngle = Warning(nameof(WarningHighBankAngle)); WarningUnusualAttitude = Warning(nameof(WarningUnusualAttitude));
+        WarningDescentRateRed = Warning(WarningDescentRateRed, nameof(WarningDescentRateRed)); WarningDescentRateYellow = Warning(WarningDescentRateYellow, nameof(WarningDescentRateYellow));
+        WarningHighAltitude = Warning(WarningHighAltitude, nameof(WarningHighAltitude)); WarningUnevenGround = Warning(WarningUnevenGround, nameof(WarningUnevenGround));
+        WarningHighBankAngle = Warning(WarningHighBankAngle, nameof(WarningHighBankAngle)); WarningUnusualAttitude = Warning(WarningUnusualAttitude, nameof(WarningUnusualAttitude));
     }
-    static Image Warning(string name) { return new GameObject(name).AddComponent<Image>(); }
+    // the scene's own image where one is assigned, else a new one on the HUD
+    Image Warning(Image assigned, string name) {
+        if(assigned) {
+            return assigned;
+        }
+        var go = new GameObject(name);
+        go.transform.SetParent(transform);
+        return go.AddComponent<Image>();
+    }
     void OnDisable() {
         rb = null;
     }

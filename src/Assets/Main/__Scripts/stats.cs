@@ -26,6 +26,11 @@ public class stats : MonoBehaviour
         esc.WhereTo = mainmenu.s_Options;
     }
 
+    void OnDestroy()
+    {
+        OnMenu = null;
+    }
+
     float LEFT
     {
         get

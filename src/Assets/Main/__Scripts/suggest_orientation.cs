@@ -73,7 +73,7 @@ public class suggest_orientation : MonoBehaviour
 
         Escape esc = gameObject.AddComponent<Escape>();
         esc.NeedConfirmation = false;
-        esc.WhereTo = mainmenu.s_TopLevelMenu;
+        esc.OnEscape = DoProceed;
     }
 	
 	// Update is called once per frame
@@ -81,8 +81,7 @@ public class suggest_orientation : MonoBehaviour
     {
         CheckCorrectOrientation();
 
-        if (Input.GetKeyDown(KeyCode.Return)
- || Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Return))
         {
             DoProceed();
         }

@@ -54,7 +54,8 @@ public class SurveillanceController:MonoBehaviour
             {
                 SurveillanceCamera sc = AllCameras[i];
                 bool on = i == lastActiveCamera;
-                sc.enabled = on;
+                if (sc)
+                    sc.enabled = on;
             }
         }
     }

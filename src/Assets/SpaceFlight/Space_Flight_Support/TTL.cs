@@ -15,9 +15,3 @@ public class TTL : MonoBehaviour
         GameObject.Destroy(gameObject);
     }
 }
-
-[CreateAssetMenu]
-public class Texture2DCollection : ScriptableObject
-{
-    public Texture2D[] Texture2Ds;
-}

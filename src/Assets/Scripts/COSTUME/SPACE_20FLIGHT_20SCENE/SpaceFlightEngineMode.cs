@@ -56,7 +56,7 @@ public class SpaceFlightEngineMode : ScriptableObject
 				System.Array.Sort(
 					_AvailableEngineModes,
 					(SpaceFlightEngineMode a, SpaceFlightEngineMode b) =>
-					{	return	(int)Mathf.Sign( (float)a.name.CompareTo(b.name) )	;	}
+					{	return	a.name.CompareTo(b.name)	;	}
 				)	;
 				Debug.Log(
 					string.Format(

@@ -70,11 +70,11 @@ public class SpaceFlightFuelConsumer : MonoBehaviour {
 		float	rem = FuelRemaining	;	//	for playing the end-of-fuel sound, at the very end, one time
 		float	frac = FuelRemaining / SpaceFlightFuelConfig.Current.MaxFuelQuantity	;
 		if	( frac < FractionLowFuelWarning  )	{	IsLowFuelWarning  = true	;	}
-		if	( frac < FractionLowFuelCritical )	{	IsLowFuelCritical = true	;	}
 		float	deltaCritical = SpaceFlightFuelConfig.Current.MaxFuelQuantity * FractionLowFuelCritical	;
 		if	( SecondsLowFuelCritical < deltaCritical )	{
 			deltaCritical = SecondsLowFuelCritical	;
 		}
+		if	( FuelRemaining < deltaCritical )	{	IsLowFuelCritical = true	;	}
 		if	( FuelRemaining <= 0f )	{
 			//	CATCH THIS IN A CONSTRAINED CASE (no fuel!)
 			power        = 0f	;

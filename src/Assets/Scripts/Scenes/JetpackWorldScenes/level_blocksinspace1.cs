@@ -13,6 +13,7 @@ public class level_blocksinspace1 : MonoBehaviour {
 		}
 
 		var or = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		or.transform.SetParent(transform);
 		or.transform.localScale = Vector3.one * CubeSize;
 		Vector3 p = new Vector3(v2.x, 0, v2.y);
 		p *= CubeSize;

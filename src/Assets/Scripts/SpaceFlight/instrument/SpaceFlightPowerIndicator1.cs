@@ -30,10 +30,15 @@ public class SpaceFlightPowerIndicator1 : MonoBehaviour
         Renderer r = LightObject.GetComponent<Renderer>();
 
         // equivalent to normal material, but this one will get it's own
-        mtl = new Material(r.material);
+        mtl = new Material(r.sharedMaterial);
 
         r.material = mtl;
         r.sharedMaterial = mtl;
+    }
+
+    void OnDestroy()
+    {
+        Destroy(mtl);
     }
 
     // Update is called once per frame

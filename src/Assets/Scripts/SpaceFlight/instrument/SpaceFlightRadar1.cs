@@ -165,7 +165,7 @@ public class SpaceFlightRadar1 : MonoBehaviour
 
             // look up the texture to draw here.
             b.t2d = LAZY.t2d_radar_pip_flat;
-            if (delta.y < 0.0f)
+            if (delta.y < -5.0f)
                 b.t2d = LAZY.t2d_radar_pip_up;
             if (delta.y > 5.0f)
                 b.t2d = LAZY.t2d_radar_pip_down;

@@ -31,6 +31,8 @@ public class SpaceFlightRefueler : MonoBehaviour
 
             // and now shut down.
             DestroyThyself();
+            enabled = false;
+            return;
         }
 
         if (FillErUp)

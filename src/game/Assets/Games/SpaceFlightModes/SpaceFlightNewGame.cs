@@ -11,7 +11,7 @@ public class SpaceFlightNewGame : MonoBehaviour {
 		get {
 			if(_parts==null) {
 				_parts = PossibleLevelsTA.text.Split( 
-					new string[] { System.Environment.NewLine },
+					new string[] { "\r\n", "\n", "\r" },
 					System.StringSplitOptions.RemoveEmptyEntries
 		        );
 			}

@@ -87,6 +87,7 @@ public class MakeCubeStackLevel : MonoBehaviour
                 }
                 
             }
+            placed.Add(pos);
 
             var ob = CreateStack();
             ob.transform.SetParent(lvl.transform);
