@@ -269,7 +269,7 @@ public static class Game1
 
     public static void SelectSceneToLoad(string s)
     {
-        theLevel = (SceneLoadingStub.Create(s)).gameObject;
+        theLevel = SceneLoadingStub.Create(s).gameObject;
     }
 
     #region Player_Control

@@ -4,7 +4,7 @@ public class HideMeOnPauseOverlay : MonoBehaviour {
 	public static HideMeOnPauseOverlay AttachOnlyOne(GameObject go)
 	{
 		HideMeOnPauseOverlay hopo = go.GetComponent<HideMeOnPauseOverlay>();
-		if (!(bool) hopo)
+		if (!hopo)
 		{
 			hopo = go.AddComponent<HideMeOnPauseOverlay>();
 		}

@@ -28,7 +28,7 @@ public class PlayerType1DemiseBurstIntoFlames : MonoBehaviour {
 
 
 		GameObject prefab = Resources.Load<GameObject>("Prefabs/PlayerBurstsIntoFlames_prefab");
-		GameObject flames = (GameObject) Object.Instantiate(prefab);
+		GameObject flames = Object.Instantiate(prefab);
 		flames.SetActive(false);
 		flames.transform.position = go.transform.position;
 		flames.SetActive(true);

@@ -72,7 +72,7 @@ public class RandomObjectSpawner : MonoBehaviour {
 			}
 
 
-			GameObject go = (GameObject) Instantiate(goc.PickNextShuffled(), transform);
+			GameObject go = Instantiate(goc.PickNextShuffled(), transform);
 			go.transform.position = newPosition;
 			go.transform.rotation = Quaternion.Euler(0.0f, Random.Range(0.0f, 360.0f), 0.0f) * go.transform.rotation;
 		}

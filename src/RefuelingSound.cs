@@ -13,7 +13,7 @@ public class RefuelingSound : MonoBehaviour {
 		// Ensure you got a valid reference
 		if (!instance) {
 			GameObject prefab = Resources.Load<GameObject>("Prefabs/RefuelingSound_prefab");
-			GameObject sound = (GameObject) Object.Instantiate(prefab);
+			GameObject sound = Object.Instantiate(prefab);
 			instance = sound.GetComponent<RefuelingSound>();
 		}
 

@@ -14,7 +14,7 @@ public class ScoreReportingSignPost : MonoBehaviour
 		}
 		var o = new GameObject(typeof(ScoreReportingSignPost).Name+".Create();").AddComponent<ScoreReportingSignPost>();
 		var prefab = UnityEngine.Resources.Load<GameObject>("Prefabs/score_sign_1_prefab");
-		var instance = Instantiate(prefab) as GameObject;
+		var instance = Instantiate(prefab);
 		instance.transform.SetParent(o.transform);
 		instance.transform.localPosition = Vector3.zero;
 		instance.transform.localRotation = Quaternion.identity;
