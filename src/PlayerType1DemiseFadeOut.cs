@@ -12,8 +12,7 @@ public class PlayerType1DemiseFadeOut : MonoBehaviour {
 
 	public static PlayerType1DemiseFadeOut Attach(GameObject go)
 	{
-		PlayerType1DemiseFadeOut pt1dfo = go.AddComponent<PlayerType1DemiseFadeOut>();
-		return pt1dfo;
+		return go.AddComponent<PlayerType1DemiseFadeOut>();
 	}
 
 	void Update()

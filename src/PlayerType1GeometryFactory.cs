@@ -5,8 +5,7 @@ public static class PlayerType1GeometryFactory {
 
 	public static GameObject CreateGeometry_Capsule(int subtype)
 	{
-		var go = GameObject.CreatePrimitive(PrimitiveType.Capsule);
-		return go;
+		return GameObject.CreatePrimitive(PrimitiveType.Capsule);
 	}
 	public static GameObject CreateGeometry_vehicle1(int subtype)
 	{
@@ -26,7 +25,7 @@ public static class PlayerType1GeometryFactory {
 	}
 	public static GameObject CreateGeometry_oldrocket1(int subtype)
 	{
-		GameObject go = (GameObject) UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/oldrocket1b"));
+		GameObject go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/oldrocket1b"));
 		go.transform.localPosition = Vector3.up * 0.45f;
 		go.transform.localScale = Vector3.one * 0.65f;
 		go.transform.localRotation = Quaternion.identity;

@@ -10,10 +10,7 @@ public class PlayerType1SoundPack : MonoBehaviour {
 
 	public static PlayerType1SoundPack Create()
 	{
-		PlayerType1SoundPack pt1sp = Object.Instantiate(Resources.Load<PlayerType1SoundPack>("Prefabs/PlayerType1SoundPack_prefab"));
-
-
-		return pt1sp;
+		return Object.Instantiate(Resources.Load<PlayerType1SoundPack>("Prefabs/PlayerType1SoundPack_prefab"));
 	}
 
 

@@ -5,15 +5,13 @@ static public class ScoreAdvanceTable
 	public static int AccuracyDistanceToScore(float InitialContactDistanceFromZero)
 	{
 		float score = 2500f / (1f + 5f * InitialContactDistanceFromZero);
-		int iscore = (int)score;
-		return iscore;
+		return (int)score;
 	}
 	
 	public static int SmoothnessSpeedToScore(float InitialImpactSpeed)
 	{
 		float score = 1000f / (1f + 2f * InitialImpactSpeed);
-		int iscore = (int)score;
-		return iscore;
+		return (int)score;
 	}
 
 	public static bool GotScoreForNoAltitudeHold(out int score)

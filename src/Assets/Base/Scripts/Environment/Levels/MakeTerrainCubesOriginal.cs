@@ -46,8 +46,7 @@ public class MakeTerrainCubesOriginal : MonoBehaviour
                 float xpos = x * config.scale.x;
                 float zpos = z * config.scale.z;
 
-                float ypos = 0f;
-                ypos = Random.Range(-config.scale.y, config.scale.y);
+                float ypos = Random.Range(-config.scale.y, config.scale.y);
 
                 var pos = new Vector3(xpos, ypos, zpos);
 
