@@ -8,18 +8,18 @@ public static class HighLevelGameModeUtility
 	
 	public static bool IsJetpack()
 	{
-		return DSM.HighLevelGameModeType.iValue == 1;
+		return DSM.HighLevelGameModeType.iValue == JETPACK;
 	}
 	public static bool IsSpaceFlight()
 	{
-		return DSM.HighLevelGameModeType.iValue == 2;
+		return DSM.HighLevelGameModeType.iValue == SPACEFLIGHT;
 	}
 	public static void SelectJetpack()
 	{
-		DSM.HighLevelGameModeType.iValue = 1;
+		DSM.HighLevelGameModeType.iValue = JETPACK;
 	}
 	public static void SelectSpaceFlight()
 	{
-		DSM.HighLevelGameModeType.iValue = 2;
+		DSM.HighLevelGameModeType.iValue = SPACEFLIGHT;
 	}
 }
