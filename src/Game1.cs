@@ -218,11 +218,11 @@ public static class Game1
         string nameFuelConfig = "Short20s";
         switch (jetpack_newgame_choose_mode.Choice)
         {
-            case 0:
-            case 1:
+            case jetpack_newgame_choose_mode.CHOICE_PRACTICE:
+            case jetpack_newgame_choose_mode.CHOICE_EASY:
                 nameFuelConfig = "Short40s";
                 break;
-            case 2:
+            case jetpack_newgame_choose_mode.CHOICE_HARD:
                 nameFuelConfig = "Short30s";
                 break;
         }
@@ -346,7 +346,7 @@ public static class Game1
 
     public static void PreconfigurePractice()
     {
-        jetpack_newgame_choose_mode.Choice = 0;
+        jetpack_newgame_choose_mode.Choice = jetpack_newgame_choose_mode.CHOICE_PRACTICE;
         ConfigureCommonStart();
         CapturableBaseSize = CapturableBaseSizeType.LARGE;
         FuelingBaseSize = FuelingBaseSizeType.LARGE;
@@ -451,23 +451,23 @@ public static class Game1
     {
         switch(jetpack_newgame_choose_mode.Choice)
         {
-            case 0:
+            case jetpack_newgame_choose_mode.CHOICE_PRACTICE:
                 PreconfigurePractice();
                 break;
-            case 1:
+            case jetpack_newgame_choose_mode.CHOICE_EASY:
             default:    // set FreeSkies params
                 PreconfigureEasy();
                 break;
-            case 2:
+            case jetpack_newgame_choose_mode.CHOICE_HARD:
                 PreconfigureHard();
                 break;
-            case 3:
+            case jetpack_newgame_choose_mode.CHOICE_REALITY:
                 PreconfigureReality();
                 break;
-            case 4:
+            case jetpack_newgame_choose_mode.CHOICE_SPACE:
                 PreconfigureSpace();
                 break;
-            case 5:
+            case jetpack_newgame_choose_mode.CHOICE_FREESTYLE:
                 PreconfigureFreestyle();
                 break;
         }
@@ -483,14 +483,14 @@ public static class Game1
     {
         switch(jetpack_newgame_choose_mode.Choice)
         {
-            case 0:
-            case 1:
+            case jetpack_newgame_choose_mode.CHOICE_PRACTICE:
+            case jetpack_newgame_choose_mode.CHOICE_EASY:
             default:
-            case 2:
-            case 3:
-            case 4:
+            case jetpack_newgame_choose_mode.CHOICE_HARD:
+            case jetpack_newgame_choose_mode.CHOICE_REALITY:
+            case jetpack_newgame_choose_mode.CHOICE_SPACE:
                 break;
-            case 5:
+            case jetpack_newgame_choose_mode.CHOICE_FREESTYLE:
                 PostconfigureFreestyle();
                 break;
         }

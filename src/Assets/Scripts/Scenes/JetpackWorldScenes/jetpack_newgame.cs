@@ -89,7 +89,7 @@ public class jetpack_newgame : MonoBehaviour {
 		esc.NeedConfirmation = false;
 		esc.OnEscape = delegate() {
 			jetpack_newgame_choose_mode.Continue = false;
-			jetpack_newgame_choose_mode.Choice = -1;
+			jetpack_newgame_choose_mode.Choice = jetpack_newgame_choose_mode.CHOICE_UNKNOWN;
 			EscapeLevelChooser = true;
 		};
 		FENVOLIXLogoEtc.Create();
@@ -104,7 +104,7 @@ public class jetpack_newgame : MonoBehaviour {
 				jetpack_newgame_choose_mode.Instance.enabled = false;
 				if (jetpack_newgame_choose_mode.Choice == jetpack_newgame_choose_mode.CHOICE_OPTIONS)
 				{
-					jetpack_newgame_choose_mode.Choice = -1;
+					jetpack_newgame_choose_mode.Choice = jetpack_newgame_choose_mode.CHOICE_UNKNOWN;
 					STATE.GotoScene("options", false, false);
 					yield break;
 				}

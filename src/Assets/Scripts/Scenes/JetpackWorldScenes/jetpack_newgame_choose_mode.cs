@@ -37,7 +37,7 @@ public class jetpack_newgame_choose_mode : MonoBehaviour {
 
 	public static int Choice {
 		get {
-			return PlayerPrefs.GetInt(s_ActivatedChoice, -1);
+			return PlayerPrefs.GetInt(s_ActivatedChoice, CHOICE_UNKNOWN);
 		}
 		set {
 			PlayerPrefs.SetInt(s_ActivatedChoice, value);
@@ -98,7 +98,7 @@ public class jetpack_newgame_choose_mode : MonoBehaviour {
 	void Update() {
 		if (Input.GetKeyDown(KeyCode.Return)) {
 			AUDIO.PlayAccept();
-			Choice = 3;
+			Choice = CHOICE_REALITY;
 			Continue = true;
 		}
 		if (Input.GetKeyDown(KeyCode.O)) {
@@ -106,7 +106,7 @@ public class jetpack_newgame_choose_mode : MonoBehaviour {
 			Choice = CHOICE_OPTIONS;
 			Continue = true;
 		}
-		for (int n = 0; n < 7; ++n) {
+		for (int n = 0; n < CHOICE_MAXIMUM; ++n) {
 			if (Input.GetKeyDown(KeyCode.Alpha1+n)) {
 				AUDIO.PlayAccept();
 				Choice = n;
