@@ -732,7 +732,7 @@ public class PlayerType1Controller : MonoBehaviour
 
 		if( false == SETTINGS.FirstPersonCameraEnabled ) // we've switched to third person
 		{
-			sff.Cacalate(true);
+			sff.Calculate(true);
 		}
 	}
 	void SetFirstPersonCamera(bool onoff)
@@ -752,7 +752,7 @@ public class PlayerType1Controller : MonoBehaviour
 		}
 		else
 		{
-			sff.Cacalate(true);
+			sff.Calculate(true);
 		}
 	}
 	void UpdateEnforceFirstThirdPersonAvailability()

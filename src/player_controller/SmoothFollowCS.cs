@@ -16,21 +16,21 @@ public class SmoothFollowCS : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if (UseFixed) Cacalate(false);
+		if (UseFixed) Calculate(false);
 	}
 
 	void Update()
 	{
-		if (UseUpdate) Cacalate(false);
+		if (UseUpdate) Calculate(false);
 	}
 
 	void LateUpdate()
 	{
-		if (!UseFixed && !UseUpdate) Cacalate(false);
+		if (!UseFixed && !UseUpdate) Calculate(false);
 	}
 
 	// immediately: no damping, e.g. after a teleport or a camera switch
-	public void Cacalate(bool immediately)
+	public void Calculate(bool immediately)
 	{
 		if (!target) return;
 		float yaw = target.eulerAngles.y;
