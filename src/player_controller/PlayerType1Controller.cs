@@ -808,12 +808,12 @@ public class PlayerType1Controller : MonoBehaviour
 		CurrentFuelWarningLevel = 0;
 		if(fraction>0)
 		{
-			if(fraction < 0.16667f)
+			if(fraction < HUD_FUEL.WarningLowerFraction)
 			{
 				CurrentFuelWarningLevel = 2;
 			}
 			else
-			if(fraction < 0.33333f)
+			if(fraction < HUD_FUEL.WarningUpperFraction)
 			{
 				CurrentFuelWarningLevel = 1;
 			}
