@@ -21,9 +21,9 @@ public class PlayerType1DemiseBurstIntoFlames : MonoBehaviour {
 		pt1dbif.originalRotation = go.transform.rotation;
 
 
-		Renderer[] rrr = go.GetComponentsInChildren<Renderer>();
-		foreach (var rr in rrr) {
-			Object.Destroy(rr);
+		Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
+		foreach (var r in renderers) {
+			Object.Destroy(r);
 		}
 
 

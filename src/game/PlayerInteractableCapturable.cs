@@ -85,7 +85,7 @@ public class PlayerInteractableCapturable : PlayerInteractable
 			OnCapture ();
 
 			float t = 0.25f;
-			float q = 0.25f;
+			float delayStep = 0.25f;
 
 			{
 				Vector3 d = transform.position - Game1.pt1c.transform.position;
@@ -96,13 +96,13 @@ public class PlayerInteractableCapturable : PlayerInteractable
 
 
 
-			bool w = false;
+			bool use3DScoreSign = false;
 
 			if (SETTINGS.FirstPersonCameraEnabled) {
-				w = DSM.SettingsUse3DScoreSign.bValue;
+				use3DScoreSign = DSM.SettingsUse3DScoreSign.bValue;
 			}
 
-			if (w) {
+			if (use3DScoreSign) {
 				Quaternion rot = Quaternion.Euler (0f, Game1.pt1c.GetPlayerFacing (), 0f);
 
 				Vector3 down = transform.position;
@@ -132,7 +132,7 @@ public class PlayerInteractableCapturable : PlayerInteractable
 				});
 			}
 
-			t += q;
+			t += delayStep;
 
 			{
 				int score = ScoreAdvanceTable.SmoothnessSpeedToScore (InitialImpactSpeed);
@@ -143,7 +143,7 @@ public class PlayerInteractableCapturable : PlayerInteractable
 				});
 			}
 
-			t += q;
+			t += delayStep;
 
 			if (Game1.DamageConfig.CanTakeDamage ()) {
 				int score;
@@ -159,7 +159,7 @@ public class PlayerInteractableCapturable : PlayerInteractable
 						DSM.ScoreSign1_RIGHT.Value += "<color=#ff4040>+0</color>\n";
 					});
 				}
-				t += q;
+				t += delayStep;
 			}
 
 			{
@@ -170,7 +170,7 @@ public class PlayerInteractableCapturable : PlayerInteractable
 						DSM.ScoreSign1_LEFT.Value += "Manual Ctrl:\n";
 						DSM.ScoreSign1_RIGHT.Value += "+" + score.ToString () + "\n";
 					});
-					t += q;
+					t += delayStep;
 				}
 			}
 
@@ -182,14 +182,14 @@ public class PlayerInteractableCapturable : PlayerInteractable
 						DSM.ScoreSign1_LEFT.Value += "Cam. Bonus:\n";
 						DSM.ScoreSign1_RIGHT.Value += "+" + score.ToString () + "\n";
 					});
-					t += q;
+					t += delayStep;
 				}
 			}
 
 			CallAfterDelay.Create (t, () => {
 				DSM.ScoreSign1_FOOTER.Value = "Score: " + STATE.MissionScore.ToString ();
 			});
-			t += q;
+			t += delayStep;
 
 			ScoreAdvanceTable.ResetBonusesForNextLegOfTravel ();
 

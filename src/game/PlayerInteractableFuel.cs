@@ -14,8 +14,8 @@ public class PlayerInteractableFuel : PlayerInteractable
 
 	public override bool OnStaying ()
 	{
-		bool f = Game1.RefuelPlayer ();
-		if (f) {
+		bool refueled = Game1.RefuelPlayer ();
+		if (refueled) {
 			fuelingAnnunciatorTimer = 0.1f;
 			RefuelingSound.MyUpdate (Game1.GetPlayerFuelFraction ());
 			return true;

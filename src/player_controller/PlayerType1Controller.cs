@@ -78,9 +78,9 @@ public class PlayerType1Controller : MonoBehaviour
 		pt1c.rb.angularDrag = 10f;
 		pt1c.rb.drag = 0.2f;
 
-		var go2 = new GameObject("LookAtPoint");
-		go2.transform.SetParent(pt1c.transform);
-		go2.transform.localPosition = Vector3.down*2f;
+		var lookAtPoint = new GameObject("LookAtPoint");
+		lookAtPoint.transform.SetParent(pt1c.transform);
+		lookAtPoint.transform.localPosition = Vector3.down*2f;
 
 		var trGimbal = new GameObject("Gimbal").transform;
 		trGimbal.SetParent(pt1c.transform);
@@ -92,14 +92,14 @@ public class PlayerType1Controller : MonoBehaviour
 		Destroy( trVisible.GetComponent<Collider>() );
 		pt1c.trVisible = trVisible;
 
-		var go1 = new GameObject("EngineAttachPoint");
-		go1.transform.SetParent(trVisible);
-		go1.transform.localPosition = Vector3.down*1;
+		var engineAttachPoint = new GameObject("EngineAttachPoint");
+		engineAttachPoint.transform.SetParent(trVisible);
+		engineAttachPoint.transform.localPosition = Vector3.down*1;
 
 		var goPrefab = Resources.Load<GameObject>("Prefabs/engine2local");
 		var engineBlast = GameObject.Instantiate(goPrefab);
 		var ps = engineBlast.transform.GetChild(0).GetComponent<ParticleSystem>();
-		ps.transform.SetParent(go1.transform);
+		ps.transform.SetParent(engineAttachPoint.transform);
 		ps.transform.localPosition = Vector3.zero;
 		ps.transform.localPosition = Vector3.up*0.5f + Vector3.back*0.25f;
 		pt1c.ps = ps;
@@ -125,7 +125,7 @@ public class PlayerType1Controller : MonoBehaviour
 
 		var sff = pt1c.cam.gameObject.AddComponent<SmoothFollowCS>();
 		pt1c.sff = sff;
-		sff.target = go2.transform;
+		sff.target = lookAtPoint.transform;
 		sff.heightDamping = 20f;
 		sff.distance = 15f;
 		sff.UseFixed = true;
