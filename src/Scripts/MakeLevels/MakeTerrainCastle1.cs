@@ -41,31 +41,31 @@ public class MakeTerrainCastle1 : MonoBehaviour
         {
             for (int across = 0; across < w; across++)
             {
-                var bottomOfCanyon = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/cube_cement"),
+                var cube = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/cube_cement"),
                     basePos + Vector3.right*scale*across + Vector3.up*scale*pileUp,
                     Quaternion.identity);
-                bottomOfCanyon.transform.SetParent(transform);
-                bottomOfCanyon.transform.localScale = Vector3.one * scale;
+                cube.transform.SetParent(transform);
+                cube.transform.localScale = Vector3.one * scale;
 
                 if (pileUp == y - 1 && gotFuel)
                 {
                     gotFuel = false;
-                    GenericSiteSpawner.PlaceFuel(transform, bottomOfCanyon.transform.position + Vector3.up * scale*0.5f);
+                    GenericSiteSpawner.PlaceFuel(transform, cube.transform.position + Vector3.up * scale*0.5f);
                 }
                 
                 else if (pileUp == y - 1)
                 {
-                    Game1.PlayerSpawns.AddGround(bottomOfCanyon.transform.position + Vector3.up * scale * 0.5f);
+                    Game1.PlayerSpawns.AddGround(cube.transform.position + Vector3.up * scale * 0.5f);
                 }
 
-                bottomOfCanyon = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/cube_cement"),
+                cube = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/cube_cement"),
                     basePos + Vector3.forward * (h-1) * scale + Vector3.right * scale * across + Vector3.up * scale * pileUp,
                     Quaternion.identity);
-                bottomOfCanyon.transform.SetParent(transform);
-                bottomOfCanyon.transform.localScale = Vector3.one * scale;
+                cube.transform.SetParent(transform);
+                cube.transform.localScale = Vector3.one * scale;
                 if (pileUp == y-1)
                 {
-                    Game1.PlayerSpawns.AddGround(bottomOfCanyon.transform.position + Vector3.up * scale * 0.5f);
+                    Game1.PlayerSpawns.AddGround(cube.transform.position + Vector3.up * scale * 0.5f);
                 }
             }
         }

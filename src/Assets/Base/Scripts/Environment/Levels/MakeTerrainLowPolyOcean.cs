@@ -170,8 +170,8 @@ public class MakeTerrainLowPolyOcean : MonoBehaviour
         colliderPlane.transform.parent = lvl.transform;
         colliderPlane.transform.localPosition = Vector3.zero;
         Destroy(colliderPlane.GetComponent<Renderer>());
-        var rrrr = colliderPlane.AddComponent<DamageProperties>();
-        rrrr.Deadly = true;
+        var damage = colliderPlane.AddComponent<DamageProperties>();
+        damage.Deadly = true;
         colliderPlane.transform.localScale = new Vector3(w / 10.0f, 1f, h * Mathf.Sqrt(0.75f) / 10.0f) * edgelen;
 
         var distanceFromCenter = 50f * edgelen;
