@@ -298,8 +298,7 @@ public class PlayerType1Controller : MonoBehaviour
 
 		// add the jet blast feeler to the ps object, not the transform, so it changes with it.
 		jetblast_feeler.Attach(ps.transform, ()=>ThrusterOutput, ()=>{
-			float jbba = 3f + 3f * ThrusterFraction;
-			return jbba;
+			return 3f + 3f * ThrusterFraction;
 		} );
 
 
