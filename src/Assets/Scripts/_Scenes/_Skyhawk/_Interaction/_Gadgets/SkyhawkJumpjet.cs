@@ -501,8 +501,8 @@ public class SpaceFlightTest1 : MonoBehaviour
 	void UpdateInstrumentReadouts( )
 	{
 		Vector3 vel = rb.velocity;
-		float velmagnitude = vel.sqrMagnitude;
-		if ( velmagnitude < .05f ) {
+		float velSqrMagnitude = vel.sqrMagnitude;
+		if ( velSqrMagnitude < .05f ) {
 			if ( FuelKaputTimer >= FuelKaputTimerLimit ) {
 				Game1.GameOver( MissionStatusType.FuelExhausted );
 			}
@@ -511,13 +511,11 @@ public class SpaceFlightTest1 : MonoBehaviour
 		}
 		vel.y = 0;
 		float velxz = vel.magnitude;
-		string str = velxz.ToString( "0.0" );
-		string str2;
-		Vector3 ve2 = rb.velocity;
-		str2 = ve2.y.ToString( "0.0" );
+		string vxText = velxz.ToString( "0.0" );
+		string vyText = rb.velocity.y.ToString( "0.0" );
 
-		DSM.SpaceFlightVelocityX.Value = str;
-		DSM.SpaceFlightVelocityY.Value = str2;
+		DSM.SpaceFlightVelocityX.Value = vxText;
+		DSM.SpaceFlightVelocityY.Value = vyText;
 
 		float heightAlarmThreshold = ( 10f + vel.magnitude ); // when to warn of being too close to ground
 		bool warnVx = DSM.SpaceFlightRadarAltitude.fValue > 0 && DSM.SpaceFlightRadarAltitude.fValue < heightAlarmThreshold;
@@ -538,14 +536,14 @@ public class SpaceFlightTest1 : MonoBehaviour
 		DSM.SpaceFlightVxColor.colorValue = foreverWarnVx ? Color.yellow : Color.green;
 		DSM.SpaceFlightVyColor.colorValue = vyColor;
 		DSM.SpaceFlightAltColor.colorValue = warnVx ? Color.yellow : Color.green;
-		string str3 = null;
+		string altitudeText = null;
 		if ( DSM.SpaceFlightRadarAltitudeValid.bValue ) {
-			str3 = DSM.SpaceFlightRadarAltitude.fValue.ToString( "0" );
+			altitudeText = DSM.SpaceFlightRadarAltitude.fValue.ToString( "0" );
 		} else {
 			DSM.SpaceFlightAltColor.colorValue = Color.yellow;
-			str3 = "OFF";
+			altitudeText = "OFF";
 		}
-		DSM.SpaceFlightRadarAltimeterString.Value = str3;
+		DSM.SpaceFlightRadarAltimeterString.Value = altitudeText;
 	}
 
 
@@ -671,6 +669,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 	public static bool EnableDamageDebugging;
 	float ImpulseDamageAccumulator;
 	const float ImpulseDamageFadeRate = 2f;
+	const float ImpulseDamageScale = 10f;
 	void TrackAppliedDamage( float damageDelta )
 	{
 		int idd = (int)damageDelta;
@@ -747,7 +746,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 
 			if ( valueDelta >= conf.DamageImpulseValue ) {
 				valueDelta -= conf.DamageImpulseValue;
-				TrackAppliedDamage( 1f + valueDelta * LookAroundSnappiness );
+				TrackAppliedDamage( 1f + valueDelta * ImpulseDamageScale );
 				ImpulseDamageCooldown = ImpulseDamageCooldownInterval;
 				ImpulseDamageAccumulator += valueDelta;
 				if ( EnableDamageDebugging ) {
@@ -818,8 +817,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 					}
 				}
 				Transform nresult = spawns[whichhighest];
-				float angle = 0;
-				angle = 360f / ( 2f * Mathf.PI ) * Mathf.Atan2( nresult.position.x, nresult.position.z );
+				float angle = 360f / ( 2f * Mathf.PI ) * Mathf.Atan2( nresult.position.x, nresult.position.z );
 				angle += 180f;
 				nresult.rotation = Quaternion.Euler( 0, angle, 0 );
 				result = nresult;
@@ -892,11 +890,11 @@ public class SpaceFlightTest1 : MonoBehaviour
 
 		SpaceFlightStabilityAugmentationType levelauto =
 			(SpaceFlightStabilityAugmentationType)DSM.SpaceFlightStabilityAugmentationLevel.iValue;
-		float autof = 0;
-		float autoii = 0;
+		float autoStart = 0;
+		float autoFull = 0;
 		switch ( levelauto ) {
 			default:
-				DSM.SpaceFlightStabilityAugmentationLevel.iValue = 2;
+				DSM.SpaceFlightStabilityAugmentationLevel.iValue = (int)SpaceFlightStabilityAugmentationType.MED;
 				return;
 			case SpaceFlightStabilityAugmentationType.STBY:
 				rb.angularDrag = 0;
@@ -909,29 +907,29 @@ public class SpaceFlightTest1 : MonoBehaviour
 			case SpaceFlightStabilityAugmentationType.MED:
 				rb.angularDrag = .5f;
 				rb.drag = .02f;
-				autof = .5f;
-				autoii = .6f;
+				autoStart = .5f;
+				autoFull = .6f;
 				break;
 			case SpaceFlightStabilityAugmentationType.HIGH:
 				rb.angularDrag = .5f;
 				rb.drag = .02f;
-				autof = .5f;
-				autoii = .6f;
+				autoStart = .5f;
+				autoFull = .6f;
 				break;
 		}
 
-		if ( Mathf.Abs( forw.y ) > autof ) {
+		if ( Mathf.Abs( forw.y ) > autoStart ) {
 			float polarity = Mathf.Sign(forw.y);
 			pitch = polarity * .1f;
 
-			float parvalue = ( Mathf.Abs( forw.y ) - autof ) / ( autoii - autof );
+			float parvalue = ( Mathf.Abs( forw.y ) - autoStart ) / ( autoFull - autoStart );
 			pitch = polarity * Mathf.Lerp( .1f, .5f, parvalue );
 		}
-		if ( Mathf.Abs( right.y ) > autof ) {
+		if ( Mathf.Abs( right.y ) > autoStart ) {
 			float polarity = -Mathf.Sign(right.y);
 			roll = polarity * .1f;
 
-			float parvalue = ( Mathf.Abs( right.y ) - autof ) / ( autoii - autof );
+			float parvalue = ( Mathf.Abs( right.y ) - autoStart ) / ( autoFull - autoStart );
 			roll = polarity * Mathf.Lerp( .1f, .5f, parvalue );
 		}
 	}
