@@ -52,11 +52,11 @@ public class level_golf_game_director : MonoBehaviour {
 
 			while (true)
 			{
-				var ltdg2 = FindObjectOfType<level_texture_driven_golf>();
-				if (ltdg2)
+				var holeLevel = FindObjectOfType<level_texture_driven_golf>();
+				if (holeLevel)
 				{
-					ltdg2.t2d = GolfCourse.TextureHoles[holeNo];
-					ltdg2.GetRandomTree = () =>
+					holeLevel.t2d = GolfCourse.TextureHoles[holeNo];
+					holeLevel.GetRandomTree = () =>
 					{
 						return GameObject.Instantiate(GolfCourse.TreeCollection.PickRandom());
 					};

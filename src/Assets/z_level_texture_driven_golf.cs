@@ -11,14 +11,14 @@ public class level_texture_driven_golf : MonoBehaviour
 	public Material GolfballMaterial;
 	public PhysicMaterial GolfballPhysicMaterial;
 
-	public static int argiefunc(float channel)
+	public static int ChannelLevel(float channel)
 	{
 		return (int)(channel * 2.99f);
 	}
 
-	public static string argies(Color c)
+	public static string ColorCode(Color c)
 	{
-		return string.Format("{0}{1}{2}", argiefunc(c.r), argiefunc(c.g), argiefunc(c.b));
+		return string.Format("{0}{1}{2}", ChannelLevel(c.r), ChannelLevel(c.g), ChannelLevel(c.b));
 	}
 
 	void Awake()
@@ -46,7 +46,7 @@ public class level_texture_driven_golf : MonoBehaviour
 				Vector3 place = Vector3.zero;
 
 				System.Action<Vector3> action = null;
-				if (argies(c) == "200")
+				if (ColorCode(c) == "200")
 				{
 					action = (Vector3 pos) =>
 					{
@@ -70,7 +70,7 @@ public class level_texture_driven_golf : MonoBehaviour
 					};
 				}
 
-				if (argies(c) == "022")
+				if (ColorCode(c) == "022")
 				{
 					action = (Vector3 pos) =>
 					{
@@ -88,7 +88,7 @@ public class level_texture_driven_golf : MonoBehaviour
 					};
 				}
 
-				if (argies(c) == "020")
+				if (ColorCode(c) == "020")
 				{
 					action = (Vector3 pos) =>
 					{

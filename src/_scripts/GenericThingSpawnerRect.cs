@@ -27,7 +27,7 @@ public class GenericThingSpawnerRect : MonoBehaviour
 
         for (int i = 0; i < Count; i++)
         {
-            float x = (((float)i) * Size.x / ((float)Count)) - Size.x / 2f;
+            float x = (i * Size.x / Count) - Size.x / 2f;
 
             float z = UnityEngine.Random.Range(-Size.z / 2f, Size.z / 2f);
 
