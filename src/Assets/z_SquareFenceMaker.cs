@@ -16,12 +16,12 @@ public class SquareFenceMaker : MonoBehaviour {
 	// Counters are passed BY REFERENCE
 	GameObject GetPrefab(ref int counter, int which)
 	{
-		GameObject gab = Fence_40_prefab;
+		GameObject prefab = Fence_40_prefab;
 		if (counter == which) {
-			gab = Fence_40_Gapped_prefab;
+			prefab = Fence_40_Gapped_prefab;
 		}
 		counter++;
-		return gab;
+		return prefab;
 	}
 
 	void Start ()
@@ -38,40 +38,40 @@ public class SquareFenceMaker : MonoBehaviour {
 			// North
 			{
 				Vector3 pos = new Vector3(i * size, 0f, 100f);
-				GameObject newg = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
-				GameObject gab = Instantiate(newg) as GameObject;
-				gab.transform.SetParent(entireFence.transform);
-				gab.transform.position = pos;
+				GameObject prefab = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
+				GameObject fence = Instantiate(prefab);
+				fence.transform.SetParent(entireFence.transform);
+				fence.transform.position = pos;
 			}
 
 			// South
 			{
 				Vector3 pos = new Vector3(i * size, 0f, -100f);
-				GameObject newg = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
-				GameObject gab = Instantiate(newg) as GameObject;
-				gab.transform.SetParent(entireFence.transform);
-				gab.transform.position = pos;
-				gab.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+				GameObject prefab = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
+				GameObject fence = Instantiate(prefab);
+				fence.transform.SetParent(entireFence.transform);
+				fence.transform.position = pos;
+				fence.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			}
 
 			// East
 			{
 				Vector3 pos = new Vector3(100, 0f, i * size);
-				GameObject newg = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
-				GameObject gab = Instantiate(newg) as GameObject;
-				gab.transform.SetParent(entireFence.transform);
-				gab.transform.position = pos;
-				gab.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+				GameObject prefab = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
+				GameObject fence = Instantiate(prefab);
+				fence.transform.SetParent(entireFence.transform);
+				fence.transform.position = pos;
+				fence.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
 			}
 
 			// West
 			{
 				Vector3 pos = new Vector3(-100, 0f, i * size);
-				GameObject newg = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
-				GameObject gab = Instantiate(newg) as GameObject;
-				gab.transform.SetParent(entireFence.transform);
-				gab.transform.position = pos;
-				gab.transform.rotation = Quaternion.Euler(0f, 270f, 0f);
+				GameObject prefab = GetPrefab(ref counter, whereShouldTheGappedSectionGo);
+				GameObject fence = Instantiate(prefab);
+				fence.transform.SetParent(entireFence.transform);
+				fence.transform.position = pos;
+				fence.transform.rotation = Quaternion.Euler(0f, 270f, 0f);
 			}
 
 		}
@@ -85,9 +85,9 @@ public class SquareFenceMaker : MonoBehaviour {
 				for (int sign = -1; sign <= 1; sign += 2)
 				{
 					Vector3 pos = Quaternion.Euler(0f, j * 90, 0f) * new Vector3((i + 0.5f) * size * sign, 0f, 100f);
-					GameObject gab = Instantiate(FrncePost_prefab) as GameObject;
-					gab.transform.SetParent(entireFence.transform);
-					gab.transform.position = pos;
+					GameObject post = Instantiate(FrncePost_prefab);
+					post.transform.SetParent(entireFence.transform);
+					post.transform.position = pos;
 				}
 			}
 		}

@@ -100,18 +100,18 @@ public class level_lunar_ground_1 : MonoBehaviour
 				cpos.z = Mathf.Lerp(zMin, zMax, Random.value);
 
 				// Make sure it doesn't intersect any craters
-				bool gutItOut = false;
-				foreach (var fred in locs)
+				bool overlaps = false;
+				foreach (var loc in locs)
 				{
-					Vector3 delta = fred.position - cpos;
+					Vector3 delta = loc.position - cpos;
 					delta.y = 0f;
-					if (delta.magnitude < fred.outerRadius)
+					if (delta.magnitude < loc.outerRadius)
 					{
-						gutItOut = true;
+						overlaps = true;
 					}
 				}
 
-				if (!gutItOut)
+				if (!overlaps)
 				{
 					break;
 				}
@@ -145,11 +145,11 @@ public class level_lunar_ground_1 : MonoBehaviour
 			if (HighLevelGameModeUtility.IsJetpack())
 			{
 				// Make a structure
-				var gabby = GameObject.CreatePrimitive(PrimitiveType.Cube);
-				gabby.transform.SetParent(parent.transform);
+				var structure = GameObject.CreatePrimitive(PrimitiveType.Cube);
+				structure.transform.SetParent(parent.transform);
 				float height = Random.Range(2f, 5f);
-				gabby.transform.localScale = new Vector3(1f, height, 1f);
-				gabby.transform.position = spawnPos;
+				structure.transform.localScale = new Vector3(1f, height, 1f);
+				structure.transform.position = spawnPos;
 				spawnPos += Vector3.up * height;
 			}
 

@@ -33,7 +33,7 @@ public class level_one_big_crater : MonoBehaviour
 		float noiseOffsetY = Random.Range(0f, 1000f);
 		float noiseScaleX = Random.Range(0.01f, 0.02f);
 		float noiseScaleY = Random.Range(0.01f, 0.02f);
-		float noiseStrength = Random.Range(0.03f, 0.07f);;
+		float noiseStrength = Random.Range(0.03f, 0.07f);
 		float noiseOffsetX2 = Random.Range(0f, 1000f);
 		float noiseOffsetY2 = Random.Range(0f, 1000f);
 		float noiseScaleX2 = Random.Range(0.001f, 0.007f);
@@ -118,8 +118,8 @@ public class level_one_big_crater : MonoBehaviour
 					padCenter = hit.point;
 				}
 
-				GameObject asdf = Instantiate(LandingPadPossibilities.PickRandom()) as GameObject;
-				asdf.transform.position = padCenter;
+				GameObject pad = Instantiate(LandingPadPossibilities.PickRandom());
+				pad.transform.position = padCenter;
 
 				var sm = SiteMarker.Create(padCenter);
 				sm.transform.SetParent(transform);
