@@ -22,8 +22,7 @@ public class GenericSiteSpawner : MonoBehaviour
 
     static GenericSiteSpawner Create()
     {
-        GenericSiteSpawner spawner = new GameObject("GenericSiteSpawner.Create();").AddComponent<GenericSiteSpawner>();
-        return spawner;
+        return new GameObject("GenericSiteSpawner.Create();").AddComponent<GenericSiteSpawner>();
     }
 
 

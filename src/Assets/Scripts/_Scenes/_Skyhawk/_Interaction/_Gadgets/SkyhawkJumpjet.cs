@@ -200,8 +200,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 		nozzle.transform.localPosition = new Vector3( 0, 0, .5f );
 
 		jetblast_feeler.Attach( nozzle.transform, ( ) => {
-			float distance = 30f * indicatedPower;
-			return distance;
+			return 30f * indicatedPower;
 		}, ( ) => { return 8; } );
 
 
@@ -335,8 +334,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 			if ( SpaceFlightEngineMode.Current.FingerDown == SpaceFlightEngineMode.FingerDownBehavior.MAXIMUM ) {
 				return 1;
 			} else {
-				float neutral = 1f / SpaceFlightControlMargin.CurrentControlMargin;
-				return neutral;
+				return 1f / SpaceFlightControlMargin.CurrentControlMargin;
 			}
 		} }
 	float RampUp( ref float x )
@@ -858,8 +856,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 			}
 			if ( CanPlaceBaseHere( tr ) ) {
 				SpaceFlightLandingSensor sfls = SpaceFlightLandingSensor.Create( tr.position, ( ) => {
-					Vector3 location = player.transform.position + player.transform.up * ( -1.5f );
-					return location;
+					return player.transform.position + player.transform.up * ( -1.5f );
 				}, () => {
 					if ( YouHaveDied ) {
 						return false;
