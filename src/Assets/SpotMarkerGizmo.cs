@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Marks a spot (an editor gizmo in the original).
+// Marks a spot in a level; it has no behaviour of its own.
 public class SpotMarkerGizmo : MonoBehaviour
 {
 }
