@@ -452,9 +452,9 @@ public class SpaceFlightTest1 : MonoBehaviour
 		if ( power > 1 ) {
 			power = 1; // no full throttle override
 		}
-		float power2 = power;
+		float displayedPower = power;
 		bool kaput=false;
-		power = FuelConsumer.CheckWeHaveFuel( power, out power2, out kaput );
+		power = FuelConsumer.CheckWeHaveFuel( power, out displayedPower, out kaput );
 		if ( kaput ) {
 			pitch = 0;
 			roll = 0;
@@ -463,9 +463,9 @@ public class SpaceFlightTest1 : MonoBehaviour
 		} else {
 			FuelKaputTimer = 0;
 		}
-		fpsf.NotifyCurrentPower( power2 );
-		DSM.SpaceFlightPowerLevel.fValue = power2;
-		DSM.SpaceFlightEnginePSLevel.fValue = power2;
+		fpsf.NotifyCurrentPower( displayedPower );
+		DSM.SpaceFlightPowerLevel.fValue = displayedPower;
+		DSM.SpaceFlightEnginePSLevel.fValue = displayedPower;
 
 		pitch = ControlLawFunctions.ApplyFilter(pitch, DSM.Settings.CyclicControlFilter.iValue );
 		if ( SETTINGS.InvertPitchAxis ) {
@@ -476,7 +476,7 @@ public class SpaceFlightTest1 : MonoBehaviour
 
 		UpdateStabilityAugmentation( ref roll, ref pitch, ref power, ref yaw );
 
-		sfeaaa.Pompit( power2, roll, pitch, yaw );
+		sfeaaa.Pompit( displayedPower, roll, pitch, yaw );
 		power *= GravityMagnitude;
 		Vector3 f = rb.transform.up * power * SpaceFlightControlMargin.CurrentControlMargin;
 		if ( f.y > 0 ) {
@@ -726,14 +726,14 @@ public class SpaceFlightTest1 : MonoBehaviour
 		if ( conf.DeathImpulseValue > 0 ) {
 			float valueDelta = ImpulseV3.magnitude;
 			if ( EnableDamageDebugging ) {
-				string str = valueDelta.ToString( "0.0" );
+				string impulseText = valueDelta.ToString( "0.0" );
 				if ( !smDebug2 ) {
 					impactList = null;
 				}
 				if ( impactList == null ) {
-					impactList = str;
+					impactList = impulseText;
 				} else {
-					impactList = impactList + ", " + str;
+					impactList = impactList + ", " + impulseText;
 				}
 				if ( smDebug2 ) {
 					smDebug2.SetMessage( impactList );
