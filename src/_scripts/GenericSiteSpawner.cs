@@ -433,8 +433,8 @@ public class GenericSiteSpawner : MonoBehaviour
     {
         if (Escape.AreaAvailable())
         {
-            Rect fatBase = MR.SR(0.01f, 0.01f, 0.25f, 0.1f);
-            GUI.Label(fatBase, string.Format("BASE{0}: {1}", (GenericSiteSpawner.RemainingBases == 1) ? string.Empty : "S", GenericSiteSpawner.RemainingBases), OurStyles.LABELCJ(14));
+            Rect baseCountRect = MR.SR(0.01f, 0.01f, 0.25f, 0.1f);
+            GUI.Label(baseCountRect, string.Format("BASE{0}: {1}", (GenericSiteSpawner.RemainingBases == 1) ? string.Empty : "S", GenericSiteSpawner.RemainingBases), OurStyles.LABELCJ(14));
         }
     }
 
