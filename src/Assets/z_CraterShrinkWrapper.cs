@@ -37,8 +37,8 @@ public static class CraterShrinkWrapper
 		craterMesh = MonoBehaviour.Instantiate(craterMesh);
 		int vCount = craterMesh.vertices.Length;
 		Vector3[] craterV = new Vector3[vCount];
-		float scaleXZRandom = craterSpec.radius;
-		float scaleY = scaleXZRandom * Random.Range(0.8f, 2.5f);
+		float scaleXZ = craterSpec.radius;
+		float scaleY = scaleXZ * Random.Range(0.8f, 2.5f);
 		float scaleZ = Random.Range(1f, 1.5f);
 		Vector3 craterPos = craterSpec.position;
 		craterPos.y = 0f;
@@ -47,9 +47,9 @@ public static class CraterShrinkWrapper
 		{
 			Vector3 vert = craterMesh.vertices[i];
 
-			vert.x *= scaleXZRandom;
+			vert.x *= scaleXZ;
 			vert.y *= scaleY;
-			vert.z *= scaleXZRandom * scaleZ;
+			vert.z *= scaleXZ * scaleZ;
 
 			vert = rotationChanger * vert;
 
