@@ -1,5 +1,4 @@
 using System.Collections;
-using LIGHTSHADOWS = UnityEngine.LightShadows;
 using UnityEngine;
 
 public class DSEnableShadowsOnLight : MonoBehaviour
@@ -16,9 +15,9 @@ public class DSEnableShadowsOnLight : MonoBehaviour
 			foreach (var light in AllLights) {
 				if (!light) continue;
 				var temp = light.shadows;
-				temp = (LIGHTSHADOWS)(DSM.SettingsEnableShadows.iValue);
+				temp = (LightShadows)DSM.SettingsEnableShadows.iValue;
 				if (true == DSM.Settings.DarkNightMode.bValue) {
-					temp = LIGHTSHADOWS.None;
+					temp = LightShadows.None;
 				}
 				Debug.Log(GetType()+".Start(): setting shadow mode to "+temp);
 				light.shadows = temp;
