@@ -41,7 +41,7 @@ void Start ()
 				{
 					v3 = rch.point;
 
-					GameObject go = (GameObject) GameObject.Instantiate(gocTrees.PickRandom());
+					GameObject go = GameObject.Instantiate(gocTrees.PickRandom());
 					go.transform.SetParent(transform);
 					go.transform.position = v3;
 				}

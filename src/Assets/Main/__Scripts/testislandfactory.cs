@@ -15,7 +15,7 @@ public class testislandfactory : MonoBehaviour
 
         for (int i = 0; i < 3; i++)
         {
-            GameObject go = (IslandFactory.Create(t2d_color, i, 16, 1));
+            GameObject go = IslandFactory.Create(t2d_color, i, 16, 1);
             go.transform.position = Vector3.forward * (i - 1) * 40;
         }
     }

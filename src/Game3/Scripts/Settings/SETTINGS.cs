@@ -252,7 +252,7 @@ static public class SETTINGS
 			int ivalue = (int)value;
 			if (ivalue < 0)
 			{
-				ivalue = (int)0;
+				ivalue = 0;
 			}
 			if (ivalue >= 5)
 			{
@@ -272,7 +272,7 @@ static public class SETTINGS
 			int ivalue = (int)value;
 			if (ivalue < 0)
 			{
-				ivalue = (int)0;
+				ivalue = 0;
 			}
 			if (ivalue >= 3)
 			{
