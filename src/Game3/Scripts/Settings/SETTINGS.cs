@@ -440,8 +440,7 @@ static public class SETTINGS
 	{
 		get
 		{
-			int vp = UnityEngine.PlayerPrefs.GetInt(s_ManuallyEnabledAltitudeHoldAutomaticMode, 1);
-			return vp != 0;
+			return UnityEngine.PlayerPrefs.GetInt(s_ManuallyEnabledAltitudeHoldAutomaticMode, 1) != 0;
 		}
 		set
 		{
@@ -493,7 +492,7 @@ static public class SETTINGS
 	
 	public static void SetFreestyleBaseCountIfFreestyle()
 	{
-		if (jetpack_newgame_choose_mode.Choice == 5)
+		if (jetpack_newgame_choose_mode.Choice == jetpack_newgame_choose_mode.CHOICE_FREESTYLE)
 		{
 			SetTypicallyUsefulBaseCount(FreeStyleGoalCurrentCount);
 		}
@@ -505,8 +504,7 @@ static public class SETTINGS
 	{
 		get
 		{
-			int r = UnityEngine.PlayerPrefs.GetInt(s_ApproachCameraMode, 0);
-			return (ApproachCameraMode)r;
+			return (ApproachCameraMode)UnityEngine.PlayerPrefs.GetInt(s_ApproachCameraMode, 0);
 		}
 		set
 		{
@@ -534,8 +532,7 @@ static public class SETTINGS
 	{
 		get
 		{
-			int ti = UnityEngine.PlayerPrefs.GetInt(s_CurrentTurbulenceIndex, 0);
-			return ti;
+			return UnityEngine.PlayerPrefs.GetInt(s_CurrentTurbulenceIndex, 0);
 		}
 		set
 		{
