@@ -7,9 +7,9 @@ public class ColoredMaterials
   static public Material Get(Color c)
   {
     if (false == coloredMaterials.ContainsKey(c)) {
-      var obreezHerd = Object.Instantiate(Resources.Load<Material>("Materials/colorizable_mtl"));
-      obreezHerd.color = c;
-      coloredMaterials[c] = obreezHerd;
+      var material = Object.Instantiate(Resources.Load<Material>("Materials/colorizable_mtl"));
+      material.color = c;
+      coloredMaterials[c] = material;
     }
     return coloredMaterials[c];
   }
