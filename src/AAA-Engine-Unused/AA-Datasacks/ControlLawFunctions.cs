@@ -114,7 +114,7 @@ public static class ControlLawFunctions
     }
     
     if (CUBIC == filterSetting) {
-      return Mathf.Sign(input) * Mathf.Pow(Mathf.Abs(input), 0.33333334f);
+      return Mathf.Sign(input) * Mathf.Pow(Mathf.Abs(input), 1f / 3f);
     }
     if (QUADRATIC == filterSetting) {
       return Mathf.Sign(input) * Mathf.Sqrt(Mathf.Abs(input));
