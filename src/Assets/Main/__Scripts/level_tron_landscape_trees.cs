@@ -9,13 +9,13 @@ void Start ()
 		SiteMarker[] asm = GameObject.FindObjectsOfType<SiteMarker>();
 
 		int n = UnityEngine.Random.Range(10, 25);
-		float r_ = 190;
+		float spread = 190;
 
 		const float CLOSEOUT = 5;
 
 		for (int i = 0; i < n; i++)
 		{
-			Vector3 v3 = transform.position + new Vector3(UnityEngine.Random.Range(-r_, r_), 250, UnityEngine.Random.Range(-r_, r_));
+			Vector3 v3 = transform.position + new Vector3(UnityEngine.Random.Range(-spread, spread), 250, UnityEngine.Random.Range(-spread, spread));
 
 			bool bDoIt = true;
 

@@ -200,13 +200,13 @@ public class options : MonoBehaviour
            }
        }
 
-       LightShadows types = (LightShadows) DSM.SettingsEnableShadows.iValue;
+       LightShadows shadows = (LightShadows) DSM.SettingsEnableShadows.iValue;
 
        r = SRL(n);
 
        GUI.color = DSM.SettingsEnableShadows.bValue ? LevelChooser1.ButtonActiveColor : LevelChooser1.ButtonOffColor;
 
-       if (GUI.Button(r, "SHDWS:\n" + types.ToString().ToUpper(), OurStyles.BUTTONBASE(nButton)))
+       if (GUI.Button(r, "SHDWS:\n" + shadows.ToString().ToUpper(), OurStyles.BUTTONBASE(nButton)))
        {
            DSM.SettingsEnableShadows.iValue++;
 

@@ -14,13 +14,13 @@ public class DSEnableShadowsOnLight : MonoBehaviour
 		if (AllLights != null && AllLights.Length > 0) {
 			foreach (var light in AllLights) {
 				if (!light) continue;
-				var temp = light.shadows;
-				temp = (LightShadows)DSM.SettingsEnableShadows.iValue;
+				var shadows = light.shadows;
+				shadows = (LightShadows)DSM.SettingsEnableShadows.iValue;
 				if (true == DSM.Settings.DarkNightMode.bValue) {
-					temp = LightShadows.None;
+					shadows = LightShadows.None;
 				}
-				Debug.Log(GetType()+".Start(): setting shadow mode to "+temp);
-				light.shadows = temp;
+				Debug.Log(GetType()+".Start(): setting shadow mode to "+shadows);
+				light.shadows = shadows;
 			}
 		}
 		else {
