@@ -9,13 +9,13 @@ void Start ()
 		SiteMarker[] asm = GameObject.FindObjectsOfType<SiteMarker>();
 
 		int n = UnityEngine.Random.Range(10, 25);
-		float r_ = 190;
+		float spread = 190;
 
 		const float CLOSEOUT = 5;
 
 		for (int i = 0; i < n; i++)
 		{
-			Vector3 v3 = transform.position + new Vector3(UnityEngine.Random.Range(-r_, r_), 250, UnityEngine.Random.Range(-r_, r_));
+			Vector3 v3 = transform.position + new Vector3(UnityEngine.Random.Range(-spread, spread), 250, UnityEngine.Random.Range(-spread, spread));
 
 			bool bDoIt = true;
 
@@ -41,7 +41,7 @@ void Start ()
 				{
 					v3 = rch.point;
 
-					GameObject go = (GameObject) GameObject.Instantiate(gocTrees.PickRandom());
+					GameObject go = GameObject.Instantiate(gocTrees.PickRandom());
 					go.transform.SetParent(transform);
 					go.transform.position = v3;
 				}
