@@ -1,5 +1,3 @@
-using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class SpaceFlightAttitudeIndicator2 : MonoBehaviour
@@ -30,26 +28,26 @@ public class SpaceFlightAttitudeIndicator2 : MonoBehaviour
 		gameObject.transform.SetParent(parent);
 		gameObject.transform.localPosition = Vector3.forward * -0.025f;
 		gameObject.transform.localRotation = Quaternion.identity;
-		GameObject gameObject2 = new GameObject("Disc");
-		gameObject2.transform.SetParent(gameObject.transform);
-		gameObject2.transform.localPosition = Vector3.back * 0.4f / 1.8f;
-		gameObject2.transform.localRotation = Quaternion.identity;
-		GameObject gameObject3 = GameObject.CreatePrimitive(PrimitiveType.Cube);
-		gameObject3.transform.SetParent(gameObject.transform);
-		gameObject3.transform.localPosition = Vector3.zero;
-		gameObject3.transform.localRotation = Quaternion.identity;
-		gameObject3.transform.localScale = new Vector3(1f, 1f, 0.4f);
-		GameObject gameObject4 = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("InstrumentLabels/instrument_labels_1_prefab"));
-		GameObject gameObject5 = gameObject4.transform.Find("text_att").gameObject;
-		gameObject5.transform.SetParent(gameObject.transform);
-		gameObject5.transform.localPosition = new Vector3(0f, 0.27f, -0.2f);
-		gameObject5.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
-		gameObject5.transform.localScale = Vector3.one * 0.5f;
-		UnityEngine.Object.Destroy(gameObject4);
+		GameObject disc = new GameObject("Disc");
+		disc.transform.SetParent(gameObject.transform);
+		disc.transform.localPosition = Vector3.back * INSTRUMENT_DEPTH / 1.8f;
+		disc.transform.localRotation = Quaternion.identity;
+		GameObject body = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		body.transform.SetParent(gameObject.transform);
+		body.transform.localPosition = Vector3.zero;
+		body.transform.localRotation = Quaternion.identity;
+		body.transform.localScale = new Vector3(1f, 1f, INSTRUMENT_DEPTH);
+		GameObject labels = UnityEngine.Object.Instantiate<GameObject>(Resources.Load<GameObject>("InstrumentLabels/instrument_labels_1_prefab"));
+		GameObject label = labels.transform.Find("text_att").gameObject;
+		label.transform.SetParent(gameObject.transform);
+		label.transform.localPosition = new Vector3(0f, 0.27f, -0.2f);
+		label.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
+		label.transform.localScale = Vector3.one * 0.5f;
+		UnityEngine.Object.Destroy(labels);
 		gameObject.transform.localScale = Vector3.one * 0.05f;
 		SpaceFlightAttitudeIndicator2 spaceFlightAttitudeIndicator = gameObject.AddComponent<SpaceFlightAttitudeIndicator2>();
 		spaceFlightAttitudeIndicator.rb = rb;
-		spaceFlightAttitudeIndicator.mf = gameObject2.AddComponent<MeshFilter>();
+		spaceFlightAttitudeIndicator.mf = disc.AddComponent<MeshFilter>();
 		Vector3[] array = new Vector3[33];
 		for (int i = 1; i <= 32; i++)
 		{
@@ -77,7 +75,7 @@ public class SpaceFlightAttitudeIndicator2 : MonoBehaviour
 			array2[j * 3 + 2] = num2;
 		}
 		spaceFlightAttitudeIndicator.mf.mesh.triangles = array2;
-		MeshRenderer meshRenderer = gameObject2.AddComponent<MeshRenderer>();
+		MeshRenderer meshRenderer = disc.AddComponent<MeshRenderer>();
 		meshRenderer.material = Resources.Load<Material>("attitude_indicator2_mtl");
 		return spaceFlightAttitudeIndicator;
 	}
@@ -87,13 +85,13 @@ public class SpaceFlightAttitudeIndicator2 : MonoBehaviour
 		Vector2 vector = Vector2.one / 2f;
 		float num = 0.25f;
 		vector.x = 0.5f;
-		float num2 = Mathf.Asin(Mathf.Clamp(rb.transform.forward.y, -1f, 1f));
-		float num3 = Mathf.Asin(Mathf.Clamp(rb.transform.right.y / Mathf.Cos(num2), -1f, 1f));
+		float pitch = Mathf.Asin(Mathf.Clamp(rb.transform.forward.y, -1f, 1f));
+		float roll = Mathf.Asin(Mathf.Clamp(rb.transform.right.y / Mathf.Cos(pitch), -1f, 1f));
 		if (rb.transform.up.y < 0f)
 		{
-			num3 = 3.14159274f - num3;
+			roll = Mathf.PI - roll;
 		}
-		vector.y += num2 * 0.25f / 0.785398185f;
+		vector.y += pitch * 0.25f / MAXPITCH;
 		if (vector.y < 0.25f)
 		{
 			vector.y = 0.25f;
@@ -102,14 +100,14 @@ public class SpaceFlightAttitudeIndicator2 : MonoBehaviour
 		{
 			vector.y = 0.75f;
 		}
-		float num4 = Mathf.Atan2(rb.transform.forward.x, rb.transform.forward.z);
-		num4 /= 6.28318548f;
-		vector.x += num4;
+		float heading = Mathf.Atan2(rb.transform.forward.x, rb.transform.forward.z);
+		heading /= Mathf.PI * 2f;
+		vector.x += heading;
 		uvs[0] = vector;
 		for (int i = 1; i <= 32; i++)
 		{
-			float num5 = num3 + 6.28318548f * (float)i / 32f;
-			uvs[i] = new Vector2(Mathf.Cos(num5), Mathf.Sin(num5)) * num + vector;
+			float angle = roll + Mathf.PI * 2f * i / NUMVERTICES;
+			uvs[i] = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * num + vector;
 		}
 		mf.mesh.uv = uvs;
 	}
