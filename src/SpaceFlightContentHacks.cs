@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public static class SpaceFlightContentHacks
@@ -31,33 +30,27 @@ public static class SpaceFlightContentHacks
 			yield return null;
 			spots = UnityEngine.Object.FindObjectsOfType<MarkerMustBeCaptured>();
 		}
+		List<Transform> spawnPoints = new List<Transform>();
+		foreach (MarkerMustBeCaptured spot in spots)
 		{
-			List<Transform> spawnPoints = new List<Transform>();
-			MarkerMustBeCaptured[] array = spots;
-			foreach (MarkerMustBeCaptured markerMustBeCaptured in array)
-			{
-				spawnPoints.Add(markerMustBeCaptured.transform);
-				UnityEngine.Object @object = markerMustBeCaptured;
-				@object.name = "PlayerSpawn + " + @object.name;
-			}
-			SpaceFlightSpawnPointPropertiesRandomMarkings.AddSpawnPointProperitesAndMarkThem(spawnPoints.ToArray());
+			spawnPoints.Add(spot.transform);
+			spot.name = "PlayerSpawn + " + spot.name;
 		}
+		SpaceFlightSpawnPointPropertiesRandomMarkings.AddSpawnPointProperitesAndMarkThem(spawnPoints.ToArray());
 		yield return null;
 		ChevronIdentifier[] chevrons = UnityEngine.Object.FindObjectsOfType<ChevronIdentifier>();
-		ChevronIdentifier[] array2 = chevrons;
-		foreach (ChevronIdentifier chevronIdentifier in array2)
+		foreach (ChevronIdentifier chevron in chevrons)
 		{
-			UnityEngine.Object.Destroy(chevronIdentifier.gameObject);
+			UnityEngine.Object.Destroy(chevron.gameObject);
 		}
-		GenericSiteSpawner[] array3 = UnityEngine.Object.FindObjectsOfType<GenericSiteSpawner>();
-		Debug.Log("gsses.Length = " + array3.Length);
-		GenericSiteSpawner[] array4 = array3;
-		foreach (GenericSiteSpawner obj in array4)
+		GenericSiteSpawner[] gsses = UnityEngine.Object.FindObjectsOfType<GenericSiteSpawner>();
+		Debug.Log("gsses.Length = " + gsses.Length);
+		foreach (GenericSiteSpawner gss in gsses)
 		{
-			UnityEngine.Object.Destroy(obj);
+			UnityEngine.Object.Destroy(gss);
 		}
 		RadarDisc1Controller radarDisc = UnityEngine.Object.FindObjectOfType<RadarDisc1Controller>();
-		if ((bool)radarDisc)
+		if (radarDisc)
 		{
 			UnityEngine.Object.Destroy(radarDisc.gameObject);
 		}
