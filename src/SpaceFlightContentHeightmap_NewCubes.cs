@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public class SpaceFlightContentNewCubes : MonoBehaviour
@@ -41,20 +40,17 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 	{
 		for (int dy = 0; dy < ysz; dy++)
 		{
-			int i = 0;
-			while (i < xsz)
+			for (int dx = 0; dx < xsz; dx++)
 			{
-				yield return new v2i(x + i, y + dy);
-				int num = i + 1;
-				i = num;
+				yield return new v2i(x + dx, y + dy);
 			}
 		}
 	}
 
 	private void MakeTheLevel(NewCubesLevelConfig nclc)
 	{
-		float num = 0f;
-		float num2 = 0f;
+		float minY = 0f;
+		float maxY = 0f;
 		Transform parent = new GameObject("TheLevel").transform;
 		float masterScaling = nclc.GOC.MasterScaling;
 		nclc.PotentialLandingSites = new List<Transform>();
@@ -63,37 +59,35 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		{
 			if (!(UnityEngine.Random.value < nclc.ChanceOfHole))
 			{
-				GameObject original = nclc.GOC.PickNextShuffled();
-				GameObject gameObject = UnityEngine.Object.Instantiate(original, parent);
+				GameObject prefab = nclc.GOC.PickNextShuffled();
+				GameObject cube = UnityEngine.Object.Instantiate(prefab, parent);
 				int x = item.x;
 				int y = item.y;
-				float num3 = UnityEngine.Random.Range(0f, nclc.RandomHeight);
-				float x2 = (float)item.x * nclc.PerlinScale.x + nclc.PerlinOffset.x;
-				float y2 = (float)item.y * nclc.PerlinScale.y + nclc.PerlinOffset.y;
-				float num4 = Mathf.PerlinNoise(x2, y2) * nclc.PerlinHeight;
-				num3 += num4;
-				Vector3 position = new Vector3((float)x * masterScaling, num3, (float)y * masterScaling);
-				gameObject.transform.position = position;
-				if (position.y < num)
+				float height = UnityEngine.Random.Range(0f, nclc.RandomHeight);
+				float perlinX = item.x * nclc.PerlinScale.x + nclc.PerlinOffset.x;
+				float perlinY = item.y * nclc.PerlinScale.y + nclc.PerlinOffset.y;
+				float perlin = Mathf.PerlinNoise(perlinX, perlinY) * nclc.PerlinHeight;
+				height += perlin;
+				Vector3 position = new Vector3(x * masterScaling, height, y * masterScaling);
+				cube.transform.position = position;
+				if (position.y < minY)
 				{
-					num = position.y;
+					minY = position.y;
 				}
-				if (position.y > num2)
+				if (position.y > maxY)
 				{
-					num2 = position.y;
+					maxY = position.y;
 				}
-				int num5 = UnityEngine.Random.Range(0, 4) * 90;
-				gameObject.transform.localRotation = Quaternion.Euler(0f, num5, 0f);
-				SiteMarkerEmpty[] componentsInChildren = gameObject.GetComponentsInChildren<SiteMarkerEmpty>();
-				SiteMarkerEmpty[] array = componentsInChildren;
-				foreach (SiteMarkerEmpty siteMarkerEmpty in array)
+				int yaw = UnityEngine.Random.Range(0, 4) * 90;
+				cube.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
+				foreach (SiteMarkerEmpty siteMarkerEmpty in cube.GetComponentsInChildren<SiteMarkerEmpty>())
 				{
 					nclc.PotentialLandingSites.Add(siteMarkerEmpty.transform);
 				}
 			}
 		}
-		GameObject gameObject2 = new GameObject("PlayerSpawns");
-		gameObject2.transform.SetParent(parent);
+		GameObject playerSpawns = new GameObject("PlayerSpawns");
+		playerSpawns.transform.SetParent(parent);
 		for (int k = 0; k <= DSM.SpaceFlightGoalCount.iValue; k++)
 		{
 			if (nclc.PotentialLandingSites.Count < 1)
@@ -102,17 +96,17 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 				break;
 			}
 			int index = UnityEngine.Random.Range(0, nclc.PotentialLandingSites.Count);
-			Transform transform = nclc.PotentialLandingSites[index];
+			Transform site = nclc.PotentialLandingSites[index];
 			nclc.PotentialLandingSites.RemoveAt(index);
-			GameObject gameObject3 = new GameObject(k.ToString());
-			gameObject3.transform.SetParent(gameObject2.transform);
-			gameObject3.transform.position = transform.position;
-			SpaceFlightSpawnPointProperties spaceFlightSpawnPointProperties = gameObject3.AddComponent<SpaceFlightSpawnPointProperties>();
+			GameObject spawn = new GameObject(k.ToString());
+			spawn.transform.SetParent(playerSpawns.transform);
+			spawn.transform.position = site.position;
+			SpaceFlightSpawnPointProperties spaceFlightSpawnPointProperties = spawn.AddComponent<SpaceFlightSpawnPointProperties>();
 			spaceFlightSpawnPointProperties.DisallowBaseHere = (k == 0);
 			spaceFlightSpawnPointProperties.DisallowPlayerHere = (k != 0);
 		}
-		ServiceCeiling.Create(Vector3.up * (num2 + (float)UnityEngine.Random.Range(50, 100)), parent, 50f);
-		YKillPlane.Create(Vector3.up * (num - 50f), parent);
+		ServiceCeiling.Create(Vector3.up * (maxY + UnityEngine.Random.Range(50, 100)), parent, 50f);
+		YKillPlane.Create(Vector3.up * (minY - 50f), parent);
 		ApplySkybox.CreateAlternating();
 		SpawnPreferenceStrategy.Create(new SelectionStrategy(SelectionStrategy.Strategy.RANDOM), new OrientationStrategy(OrientationStrategy.Strategy.NEAREST));
 	}
@@ -141,11 +135,10 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		{
 		default:
 		{
-			int num19 = UnityEngine.Random.Range(20, 28);
-			int num20 = UnityEngine.Random.Range(5, 11);
-			int xsz2 = num20;
-			int num21 = num19 - num20;
-			IEnumerable<v2i> enumerable = SimpleGridAtXY(-xsz2 / 2, -num21 / 2, xsz2, num21);
+			int total = UnityEngine.Random.Range(20, 28);
+			int xsz = UnityEngine.Random.Range(5, 11);
+			int ysz = total - xsz;
+			IEnumerable<v2i> enumerable = SimpleGridAtXY(-xsz / 2, -ysz / 2, xsz, ysz);
 			foreach (v2i item in enumerable)
 			{
 				hashSet.Add(item);
@@ -154,16 +147,15 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		}
 		case 1:
 		{
-			int num15 = UnityEngine.Random.Range(30, 45);
-			int num16 = UnityEngine.Random.Range(3, 7);
-			int xsz = num16;
-			int num17 = num15 - num16;
-			IEnumerable<v2i> enumerable = SimpleGridAtXY(-UnityEngine.Random.Range(0, xsz), -UnityEngine.Random.Range(0, num17), xsz, num17);
+			int total = UnityEngine.Random.Range(30, 45);
+			int width = UnityEngine.Random.Range(3, 7);
+			int length = total - width;
+			IEnumerable<v2i> enumerable = SimpleGridAtXY(-UnityEngine.Random.Range(0, width), -UnityEngine.Random.Range(0, length), width, length);
 			foreach (v2i item2 in enumerable)
 			{
 				hashSet.Add(item2);
 			}
-			IEnumerable<v2i> enumerable2 = SimpleGridAtXY(-UnityEngine.Random.Range(0, num17), -UnityEngine.Random.Range(0, xsz), num17, xsz);
+			IEnumerable<v2i> enumerable2 = SimpleGridAtXY(-UnityEngine.Random.Range(0, length), -UnityEngine.Random.Range(0, width), length, width);
 			foreach (v2i item3 in enumerable2)
 			{
 				hashSet.Add(item3);
@@ -172,19 +164,19 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		}
 		case 2:
 		{
-			float num11 = UnityEngine.Random.Range(0.1f, 0.5f);
-			int num12 = UnityEngine.Random.Range(30, 45);
-			num12 = (int)((float)num12 / num11);
-			int num13 = (int)Mathf.Sqrt(num12);
-			int num14 = -num13 / 2;
-			int num15 = -(num13 + 1) / 2;
-			for (int l = 0; l < num12; l++)
+			float sparseness = UnityEngine.Random.Range(0.1f, 0.5f);
+			int count = UnityEngine.Random.Range(30, 45);
+			count = (int)(count / sparseness);
+			int side = (int)Mathf.Sqrt(count);
+			int x0 = -side / 2;
+			int y0 = -(side + 1) / 2;
+			for (int l = 0; l < count; l++)
 			{
-				if (UnityEngine.Random.value >= num11)
+				if (UnityEngine.Random.value >= sparseness)
 				{
-					int x = UnityEngine.Random.Range(0, num13);
-					int y = UnityEngine.Random.Range(0, num13 + 1);
-					v2i item = new v2i(num14 + x, num15 + y);
+					int x = UnityEngine.Random.Range(0, side);
+					int y = UnityEngine.Random.Range(0, side + 1);
+					v2i item = new v2i(x0 + x, y0 + y);
 					hashSet.Add(item);
 					if (UnityEngine.Random.Range(0, 2) == 0)
 					{
@@ -204,15 +196,15 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		}
 		case 3:
 		{
-			float num8 = UnityEngine.Random.Range(25f, 50f);
-			num8 = 25f;
-			int num9 = UnityEngine.Random.Range(500, 1000);
-			for (int n = 0; n < num9; n++)
+			float radius = UnityEngine.Random.Range(25f, 50f);
+			radius = 25f;
+			int count = UnityEngine.Random.Range(500, 1000);
+			for (int n = 0; n < count; n++)
 			{
-				float y2 = UnityEngine.Random.Range(0f, 360f);
-				float num10 = UnityEngine.Random.Range(0f, num8);
-				Vector3 point = Vector3.forward * num10;
-				point = Quaternion.Euler(0f, y2, 0f) * point;
+				float yaw = UnityEngine.Random.Range(0f, 360f);
+				float distance = UnityEngine.Random.Range(0f, radius);
+				Vector3 point = Vector3.forward * distance;
+				point = Quaternion.Euler(0f, yaw, 0f) * point;
 				v2i item4 = new v2i((int)point.x, (int)point.z);
 				hashSet.Add(item4);
 			}
@@ -220,20 +212,19 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		}
 		case 4:
 		{
-			int num3 = UnityEngine.Random.Range(15, 25);
-			int num4 = 20;
-			int xsz3 = num4;
-			int num5 = num4 + 1;
-			int num6 = -xsz3 / 2;
-			int num7 = -num5 / 2;
-			for (int i = 0; i < num3; i++)
+			int walks = UnityEngine.Random.Range(15, 25);
+			int xsz = 20;
+			int ysz = xsz + 1;
+			int x0 = -xsz / 2;
+			int y0 = -ysz / 2;
+			for (int i = 0; i < walks; i++)
 			{
-				int x2 = UnityEngine.Random.Range(0, xsz3);
-				int y2 = UnityEngine.Random.Range(0, num5);
-				v2i item5 = new v2i(num6 + x2, num7 + y2);
-				int num18 = UnityEngine.Random.Range(3, 8);
-				int b = UnityEngine.Random.Range(3, 8);
-				for (int num8 = Mathf.Min(num18, b); num8 > 0; num8--)
+				int x = UnityEngine.Random.Range(0, xsz);
+				int y = UnityEngine.Random.Range(0, ysz);
+				v2i item5 = new v2i(x0 + x, y0 + y);
+				int steps1 = UnityEngine.Random.Range(3, 8);
+				int steps2 = UnityEngine.Random.Range(3, 8);
+				for (int steps = Mathf.Min(steps1, steps2); steps > 0; steps--)
 				{
 					hashSet.Add(item5);
 					item5 = item5.AtDir4(UnityEngine.Random.Range(0, 4), 1);
