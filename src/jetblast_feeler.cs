@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,9 +24,9 @@ public class jetblast_feeler : MonoBehaviour
 		jetblast_feeler.nozzle = nozzle;
 		jetblast_feeler.GetAmount = GetAmount;
 		jetblast_feeler.GetDistance = GetDistance;
-		GameObject original = Resources.Load<GameObject>("Prefabs/jetblast_basic_prefab");
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-		Transform child = gameObject.transform.GetChild(0);
+		GameObject prefab = Resources.Load<GameObject>("Prefabs/jetblast_basic_prefab");
+		GameObject blast = UnityEngine.Object.Instantiate(prefab);
+		Transform child = blast.transform.GetChild(0);
 		jetblast_feeler.ps = child.GetComponent<ParticleSystem>();
 		jetblast_feeler.em = jetblast_feeler.ps.emission;
 		jetblast_feeler.multiplier = jetblast_feeler.em.rateOverTimeMultiplier;
@@ -36,35 +35,35 @@ public class jetblast_feeler : MonoBehaviour
 
 	private void Update()
 	{
-		bool flag = false;
-		float num = GetAmount();
-		if (num > 0f)
+		bool hit = false;
+		float amount = GetAmount();
+		if (amount > 0f)
 		{
-			Vector3 vector = Quaternion.Euler(90f, 0f, 0f) * UnityEngine.Random.insideUnitCircle * 0.1f;
-			Ray ray = new Ray(nozzle.position, nozzle.forward + vector);
+			Vector3 spread = Quaternion.Euler(90f, 0f, 0f) * UnityEngine.Random.insideUnitCircle * 0.1f;
+			Ray ray = new Ray(nozzle.position, nozzle.forward + spread);
 			RaycastHit hitInfo;
 			if (Physics.Raycast(ray, out hitInfo, GetDistance()) && !hitInfo.collider.isTrigger)
 			{
-				flag = true;
-				this.ps.transform.position = hitInfo.point;
-				this.ps.transform.LookAt(hitInfo.point + hitInfo.normal);
-				num *= 1f - hitInfo.distance / GetDistance();
+				hit = true;
+				ps.transform.position = hitInfo.point;
+				ps.transform.LookAt(hitInfo.point + hitInfo.normal);
+				amount *= 1f - hitInfo.distance / GetDistance();
 			}
 			else
 			{
-				num = 0f;
+				amount = 0f;
 			}
 		}
-		em.enabled = (enaDelay && flag);
-		em.rateOverTimeMultiplier = num * multiplier;
-		enaDelay = flag;
+		em.enabled = (enaDelay && hit);
+		em.rateOverTimeMultiplier = amount * multiplier;
+		enaDelay = hit;
 	}
 
 	private void OnDrawGizmos()
 	{
 		Vector3 position = nozzle.position;
-		float num = GetDistance();
-		Vector3 to = position + nozzle.forward * num;
+		float distance = GetDistance();
+		Vector3 to = position + nozzle.forward * distance;
 		Gizmos.DrawLine(position, to);
 	}
 }
