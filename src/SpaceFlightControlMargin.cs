@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 [CreateAssetMenu]
@@ -19,14 +18,14 @@ public class SpaceFlightControlMargin : ScriptableObject
 	{
 		get
 		{
-			float num = this.ControlMargin;
-			if (SpaceFlightFuelConfig.Current.DoesUseFuel() && (bool)SpaceFlightTest1.FuelConsumer)
+			float margin = ControlMargin;
+			if (SpaceFlightFuelConfig.Current.DoesUseFuel() && SpaceFlightTest1.FuelConsumer)
 			{
 				SpaceFlightFuelState state = SpaceFlightFuelState.MAXIMUM;
-				num = Mathf.Lerp(this.ControlMarginNoFuel, this.ControlMargin, SpaceFlightTest1.FuelConsumer.GetFuelLevelAndState(out state));
+				margin = Mathf.Lerp(ControlMarginNoFuel, ControlMargin, SpaceFlightTest1.FuelConsumer.GetFuelLevelAndState(out state));
 			}
-			AltitudePerformanceLimiter.LerpMeToUnityPowerLevel(ref num);
-			return num;
+			AltitudePerformanceLimiter.LerpMeToUnityPowerLevel(ref margin);
+			return margin;
 		}
 	}
 
@@ -42,8 +41,7 @@ public class SpaceFlightControlMargin : ScriptableObject
 	{
 		get
 		{
-			SpaceFlightControlMargin availableControlMargins = GetAvailableControlMargins(ControllingDatasack.iValue);
-			return availableControlMargins.EffectiveControlMargin;
+			return GetAvailableControlMargins(ControllingDatasack.iValue).EffectiveControlMargin;
 		}
 	}
 
@@ -73,8 +71,8 @@ public class SpaceFlightControlMargin : ScriptableObject
 	{
 		get
 		{
-			int num = Wrap(ControllingDatasack.iValue);
-			return GetAvailableControlMargins(num);
+			int n = Wrap(ControllingDatasack.iValue);
+			return GetAvailableControlMargins(n);
 		}
 	}
 
@@ -100,11 +98,11 @@ public class SpaceFlightControlMargin : ScriptableObject
 	{
 		for (int i = 0; i < 1000; i++)
 		{
-			int num = UnityEngine.Random.Range(0, Count);
-			SpaceFlightControlMargin spaceFlightControlMargin = AvailableControlMargins[num];
-			if (spaceFlightControlMargin.UsableForTutorial)
+			int n = UnityEngine.Random.Range(0, Count);
+			SpaceFlightControlMargin c = AvailableControlMargins[n];
+			if (c.UsableForTutorial)
 			{
-				ControllingDatasack.iValue = num;
+				ControllingDatasack.iValue = n;
 				break;
 			}
 		}
