@@ -141,14 +141,14 @@ public class SpaceFlightRadar1 : MonoBehaviour
         }
 
         // calculate how wide the screen is.
-        float FrustrumHalfWidth = ((float)Screen.width) * TheCamera.fieldOfView / Screen.height;
+        float FrustrumHalfWidth = Screen.width * TheCamera.fieldOfView / Screen.height;
 
         // adjust for banking rotation
-        float blah2 = ThePlayer.eulerAngles.z;
-        FrustrumHalfWidth *= Mathf.Cos(blah2 * Mathf.Deg2Rad);
+        float bank = ThePlayer.eulerAngles.z;
+        FrustrumHalfWidth *= Mathf.Cos(bank * Mathf.Deg2Rad);
 
         // and again, adjust for heading
-        float blah1 = ThePlayer.eulerAngles.y;
+        float heading = ThePlayer.eulerAngles.y;
 
         foreach (BlipEntry b in Blips)
         {
@@ -180,7 +180,7 @@ public class SpaceFlightRadar1 : MonoBehaviour
                 // figure out the heading.
                 float atan = Mathf.Atan2(delta.x, delta.z)*Mathf.Rad2Deg;
 
-                float deltaAngle = Mathf.DeltaAngle(blah1, atan);
+                float deltaAngle = Mathf.DeltaAngle(heading, atan);
 
                 // set it to edge
                 if (deltaAngle < -FrustrumHalfWidth / 2)
@@ -260,14 +260,14 @@ public class SpaceFlightRadar1 : MonoBehaviour
                 if (b.DecidedVisible && b.t2d && isClosestPass == b.IsClosest)
                 {
                     // ok, now find where to plot this.
-                    float aa = blipSize;
+                    float size = blipSize;
                     if (b.IsClosest)
                     {
-                        aa *= 1.75f;
+                        size *= 1.75f;
                     }
 
                     // lazily make a unit rect
-                    Rect rr = new Rect(0, 0, aa, aa);
+                    Rect rr = new Rect(0, 0, size, size);
                     rr.center = new Vector2(Screen.width / 2 + b.ProjectedX * Screen.width, blipSize);
 
                     GUI.color = Color.green;
