@@ -73,7 +73,7 @@ public class SpaceFlightLandingSensor : MonoBehaviour,IMissionObjective
                 vbase = position;
                 vbasehit = SpawnUtilities.ProgressiveLiftAndCastDown(ref vbase);
                 if(vbasehit) {
-                    mainbase = UnityEngine.Object.Instantiate(vehiclebase) as GameObject;
+                    mainbase = UnityEngine.Object.Instantiate(vehiclebase);
                     if(vbasehit) {
                         mainbase.transform.position = vbase;
                     }
@@ -100,15 +100,15 @@ public class SpaceFlightLandingSensor : MonoBehaviour,IMissionObjective
             mainbase.transform.SetParent(sfls.transform);
         }
 
-        var obj = GameObject.Instantiate( Resources.Load<GameObject>("Prefabs/LandingTorus1/LandingTorus1_prefab") ) as GameObject;
+        var torus = GameObject.Instantiate( Resources.Load<GameObject>("Prefabs/LandingTorus1/LandingTorus1_prefab") );
 
-        obj.transform.SetParent(sfls.transform);
-        obj.transform.localPosition = Vector3.zero;
+        torus.transform.SetParent(sfls.transform);
+        torus.transform.localPosition = Vector3.zero;
         if(vbasehit) {
-            obj.transform.up = grounded; ;             // for slopes
+            torus.transform.up = grounded;             // for slopes
         }
 
-        sfls.statusIndicator = obj.gameObject.GetComponent<ISensorStateIndicator>();
+        sfls.statusIndicator = torus.GetComponent<ISensorStateIndicator>();
 
         SpaceFlightMissionManager.I.AddObjective(sfls);
 
