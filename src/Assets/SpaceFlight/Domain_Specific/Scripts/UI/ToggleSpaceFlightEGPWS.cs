@@ -12,11 +12,11 @@ public class ToggleSpaceFlightEGPWS : MonoBehaviour
 
         int fs = 13;
 
-        SpaceFlightStabilityEGPWSType nextDesiredEGPWSType = (SpaceFlightStabilityEGPWSType)DSM.SpaceFlightStabilityEGPWSLevel.iValue;
+        SpaceFlightStabilityEGPWSType egpws = (SpaceFlightStabilityEGPWSType)DSM.SpaceFlightStabilityEGPWSLevel.iValue;
 
         Rect r = MR.SR(.85f, .48f, .15F, .1f);
-        GUI.color = SpaceFlightStabilityEGPWSTypeName.ButtonColor((SpaceFlightStabilityEGPWSType)DSM.SpaceFlightStabilityEGPWSLevel.iValue);
-        string egpwsLevel = "EGPWS\n" + SpaceFlightStabilityEGPWSTypeName.Description((SpaceFlightStabilityEGPWSType)DSM.SpaceFlightStabilityEGPWSLevel.iValue);
+        GUI.color = SpaceFlightStabilityEGPWSTypeName.ButtonColor(egpws);
+        string egpwsLevel = "EGPWS\n" + SpaceFlightStabilityEGPWSTypeName.Description(egpws);
         if (GUI.Button(r, egpwsLevel, OurStyles.BUTTONBASE(fs) ))
         {
             AUDIO.PlayAccept();
