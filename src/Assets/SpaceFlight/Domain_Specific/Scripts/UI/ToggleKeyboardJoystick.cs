@@ -8,8 +8,8 @@ public class ToggleKeyboardJoystick : MonoBehaviour
 
     public static ToggleKeyboardJoystick Attach(GameObject go)
     {
-        ToggleKeyboardJoystick tfcacu = go.AddComponent<ToggleKeyboardJoystick>();
-        return tfcacu;
+        ToggleKeyboardJoystick tkj = go.AddComponent<ToggleKeyboardJoystick>();
+        return tkj;
     }
 
     void EnforceNoThumbOverlayRigOnKeyboard()

@@ -10,9 +10,9 @@ public class ToggleOriginalAltitudeHold : MonoBehaviour
 
     public static ToggleOriginalAltitudeHold Attach(GameObject go, int row)
     {
-        ToggleOriginalAltitudeHold tfcacu = go.AddComponent<ToggleOriginalAltitudeHold>();
-        tfcacu.row = row;
-        return tfcacu;
+        ToggleOriginalAltitudeHold toah = go.AddComponent<ToggleOriginalAltitudeHold>();
+        toah.row = row;
+        return toah;
 
     }
 

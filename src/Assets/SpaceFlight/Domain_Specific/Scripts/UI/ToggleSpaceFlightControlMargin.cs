@@ -9,8 +9,8 @@ public class ToggleSpaceFlightControlMargin : MonoBehaviour
 
     public static ToggleSpaceFlightControlMargin Attach(GameObject go)
     {
-        ToggleSpaceFlightControlMargin tfcacu = go.AddComponent<ToggleSpaceFlightControlMargin>();
-        return tfcacu;
+        ToggleSpaceFlightControlMargin tsfcm = go.AddComponent<ToggleSpaceFlightControlMargin>();
+        return tsfcm;
 
     }
 
@@ -21,13 +21,13 @@ public class ToggleSpaceFlightControlMargin : MonoBehaviour
         Rect r = ToggleRects.BOTTOM_BUTTONS(2, 0);
 
         GUI.color = LevelChooser1.ButtonBaseColor;
-        string difficulty = string.Format("CONTROL MARGIN:\n{0}: {1}", DSM.SpaceFlightControlMarginSetting.iValue + 1, SpaceFlightControlMargin.GetAvailableControlMargins(DSM.SpaceFlightControlMarginSetting.iValue).Description);
-        int difficultyIndex = SpaceFlightControlMargin.ControllingDatasack.iValue;
+        string controlMargin = string.Format("CONTROL MARGIN:\n{0}: {1}", DSM.SpaceFlightControlMarginSetting.iValue + 1, SpaceFlightControlMargin.GetAvailableControlMargins(DSM.SpaceFlightControlMarginSetting.iValue).Description);
+        int marginIndex = SpaceFlightControlMargin.ControllingDatasack.iValue;
 
-        if (STATE.GUIButtonUpDown(r, difficulty, fs, ref difficultyIndex, 0, SpaceFlightControlMargin.Count))
+        if (STATE.GUIButtonUpDown(r, controlMargin, fs, ref marginIndex, 0, SpaceFlightControlMargin.Count))
         {
             AUDIO.PlayAccept();
-            SpaceFlightControlMargin.ControllingDatasack.iValue = difficultyIndex;
+            SpaceFlightControlMargin.ControllingDatasack.iValue = marginIndex;
         }
     }
 }
