@@ -31,17 +31,17 @@ public class SpaceFlightNewGame : MonoBehaviour {
 
 	// Use this for initialization
 	void Start() {
-		var escCom = base.gameObject.AddComponent<Escape>();
+		var escCom = gameObject.AddComponent<Escape>();
 		escCom.NeedConfirmation = false;
 		escCom.WhereTo = "futurepreviewmenu";
 		UpdateIndexedChoices();
 
-		base.gameObject.AddComponent<ToggleGoalCount>();
-		base.gameObject.AddComponent<ToggleSpaceflightCameras>();
-		ToggleSpaceFlightControlMargin.Attach( base.gameObject );
-		base.gameObject.AddComponent<ToggleSpaceFlightEGPWS>();
-		ToggleSpaceFlightGravitySetting.Attach( base.gameObject );
-		base.gameObject.AddComponent<ToggleSpaceflightStabilityAugmentation>();
+		gameObject.AddComponent<ToggleGoalCount>();
+		gameObject.AddComponent<ToggleSpaceflightCameras>();
+		ToggleSpaceFlightControlMargin.Attach( gameObject );
+		gameObject.AddComponent<ToggleSpaceFlightEGPWS>();
+		ToggleSpaceFlightGravitySetting.Attach( gameObject );
+		gameObject.AddComponent<ToggleSpaceflightStabilityAugmentation>();
 
         DSM.SpaceFlightShouldReturnToDebugNewgame.bValue = true;
         
