@@ -10,22 +10,22 @@ public class SpaceFlightSpawnPointPropertiesRandomMarkings : MonoBehaviour
 
     void Awake()
     {
-        Transform[] art = FIND_SPAWNS_BY_NAME;
+        Transform[] spawns = FIND_SPAWNS_BY_NAME;
 
         // if we don't use find by name, then go find them.
         if (!UseFindByName)
         {
-            List<Transform> tweak = new List<Transform>();
+            List<Transform> children = new List<Transform>();
 
             foreach (Transform t in transform)
             {
-                tweak.Add(t);
+                children.Add(t);
             }
 
-            art = tweak.ToArray();
+            spawns = children.ToArray();
         }
 
-        AddSpawnPointProperitesAndMarkThem(art);
+        AddSpawnPointProperitesAndMarkThem(spawns);
     }
 
     public static void AddSpawnPointProperitesAndMarkThem(Transform[] transforms) {
