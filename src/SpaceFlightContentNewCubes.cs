@@ -30,9 +30,9 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 
 	private IEnumerable<v2i> IterateHashSet(HashSet<v2i> h)
 	{
-		foreach (v2i item in h)
+		foreach (v2i cell in h)
 		{
-			yield return item;
+			yield return cell;
 		}
 	}
 
@@ -54,18 +54,18 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 		Transform parent = new GameObject("TheLevel").transform;
 		float masterScaling = nclc.GOC.MasterScaling;
 		nclc.PotentialLandingSites = new List<Transform>();
-		List<v2i> list = new List<v2i>(nclc.CellIterator);
-		foreach (v2i item in list)
+		List<v2i> cells = new List<v2i>(nclc.CellIterator);
+		foreach (v2i cell in cells)
 		{
 			if (!(UnityEngine.Random.value < nclc.ChanceOfHole))
 			{
 				GameObject prefab = nclc.GOC.PickNextShuffled();
 				GameObject cube = UnityEngine.Object.Instantiate(prefab, parent);
-				int x = item.x;
-				int y = item.y;
+				int x = cell.x;
+				int y = cell.y;
 				float height = UnityEngine.Random.Range(0f, nclc.RandomHeight);
-				float perlinX = item.x * nclc.PerlinScale.x + nclc.PerlinOffset.x;
-				float perlinY = item.y * nclc.PerlinScale.y + nclc.PerlinOffset.y;
+				float perlinX = cell.x * nclc.PerlinScale.x + nclc.PerlinOffset.x;
+				float perlinY = cell.y * nclc.PerlinScale.y + nclc.PerlinOffset.y;
 				float perlin = Mathf.PerlinNoise(perlinX, perlinY) * nclc.PerlinHeight;
 				height += perlin;
 				Vector3 position = new Vector3(x * masterScaling, height, y * masterScaling);
@@ -80,9 +80,9 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 				}
 				int yaw = UnityEngine.Random.Range(0, 4) * 90;
 				cube.transform.localRotation = Quaternion.Euler(0f, yaw, 0f);
-				foreach (SiteMarkerEmpty siteMarkerEmpty in cube.GetComponentsInChildren<SiteMarkerEmpty>())
+				foreach (SiteMarkerEmpty marker in cube.GetComponentsInChildren<SiteMarkerEmpty>())
 				{
-					nclc.PotentialLandingSites.Add(siteMarkerEmpty.transform);
+					nclc.PotentialLandingSites.Add(marker.transform);
 				}
 			}
 		}
@@ -101,9 +101,9 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 			GameObject spawn = new GameObject(k.ToString());
 			spawn.transform.SetParent(playerSpawns.transform);
 			spawn.transform.position = site.position;
-			SpaceFlightSpawnPointProperties spaceFlightSpawnPointProperties = spawn.AddComponent<SpaceFlightSpawnPointProperties>();
-			spaceFlightSpawnPointProperties.DisallowBaseHere = (k == 0);
-			spaceFlightSpawnPointProperties.DisallowPlayerHere = (k != 0);
+			SpaceFlightSpawnPointProperties properties = spawn.AddComponent<SpaceFlightSpawnPointProperties>();
+			properties.DisallowBaseHere = (k == 0);
+			properties.DisallowPlayerHere = (k != 0);
 		}
 		ServiceCeiling.Create(Vector3.up * (maxY + UnityEngine.Random.Range(50, 100)), parent, 50f);
 		YKillPlane.Create(Vector3.up * (minY - 50f), parent);
@@ -119,18 +119,18 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 	private void Start()
 	{
 		NewCubesLevelConfig nclc = new NewCubesLevelConfig();
-		int iValue = DSM.SpaceFlightNewCubeGOCChooser.iValue;
+		int gocIndex = DSM.SpaceFlightNewCubeGOCChooser.iValue;
 		DSM.SpaceFlightNewCubeGOCChooser.iValue++;
-		iValue %= GOCs.Length;
-		nclc.GOC = GOCs[iValue];
-		float num = UnityEngine.Random.Range(1f, 30f);
-		float num2 = UnityEngine.Random.Range(1f, 30f);
-		nclc.RandomHeight = Mathf.Min(num, num2);
+		gocIndex %= GOCs.Length;
+		nclc.GOC = GOCs[gocIndex];
+		float height1 = UnityEngine.Random.Range(1f, 30f);
+		float height2 = UnityEngine.Random.Range(1f, 30f);
+		nclc.RandomHeight = Mathf.Min(height1, height2);
 		if (UnityEngine.Random.value > 0.8f)
 		{
 			DSM.SpaceFlightNewCubeTopoChooser.iValue++;
 		}
-		HashSet<v2i> hashSet = new HashSet<v2i>();
+		HashSet<v2i> cells = new HashSet<v2i>();
 		switch (DSM.SpaceFlightNewCubeTopoChooser.iValue % 5)
 		{
 		default:
@@ -138,10 +138,9 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 			int total = UnityEngine.Random.Range(20, 28);
 			int xsz = UnityEngine.Random.Range(5, 11);
 			int ysz = total - xsz;
-			IEnumerable<v2i> enumerable = SimpleGridAtXY(-xsz / 2, -ysz / 2, xsz, ysz);
-			foreach (v2i item in enumerable)
+			foreach (v2i cell in SimpleGridAtXY(-xsz / 2, -ysz / 2, xsz, ysz))
 			{
-				hashSet.Add(item);
+				cells.Add(cell);
 			}
 			break;
 		}
@@ -150,15 +149,13 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 			int total = UnityEngine.Random.Range(30, 45);
 			int width = UnityEngine.Random.Range(3, 7);
 			int length = total - width;
-			IEnumerable<v2i> enumerable = SimpleGridAtXY(-UnityEngine.Random.Range(0, width), -UnityEngine.Random.Range(0, length), width, length);
-			foreach (v2i item2 in enumerable)
+			foreach (v2i cell in SimpleGridAtXY(-UnityEngine.Random.Range(0, width), -UnityEngine.Random.Range(0, length), width, length))
 			{
-				hashSet.Add(item2);
+				cells.Add(cell);
 			}
-			IEnumerable<v2i> enumerable2 = SimpleGridAtXY(-UnityEngine.Random.Range(0, length), -UnityEngine.Random.Range(0, width), length, width);
-			foreach (v2i item3 in enumerable2)
+			foreach (v2i cell in SimpleGridAtXY(-UnityEngine.Random.Range(0, length), -UnityEngine.Random.Range(0, width), length, width))
 			{
-				hashSet.Add(item3);
+				cells.Add(cell);
 			}
 			break;
 		}
@@ -176,18 +173,18 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 				{
 					int x = UnityEngine.Random.Range(0, side);
 					int y = UnityEngine.Random.Range(0, side + 1);
-					v2i item = new v2i(x0 + x, y0 + y);
-					hashSet.Add(item);
+					v2i cell = new v2i(x0 + x, y0 + y);
+					cells.Add(cell);
 					if (UnityEngine.Random.Range(0, 2) == 0)
 					{
-						item.x++;
-						hashSet.Add(item);
+						cell.x++;
+						cells.Add(cell);
 						l++;
 					}
 					if (UnityEngine.Random.Range(0, 2) == 0)
 					{
-						item.y++;
-						hashSet.Add(item);
+						cell.y++;
+						cells.Add(cell);
 						l++;
 					}
 				}
@@ -205,8 +202,7 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 				float distance = UnityEngine.Random.Range(0f, radius);
 				Vector3 point = Vector3.forward * distance;
 				point = Quaternion.Euler(0f, yaw, 0f) * point;
-				v2i item4 = new v2i((int)point.x, (int)point.z);
-				hashSet.Add(item4);
+				cells.Add(new v2i((int)point.x, (int)point.z));
 			}
 			break;
 		}
@@ -221,26 +217,26 @@ public class SpaceFlightContentNewCubes : MonoBehaviour
 			{
 				int x = UnityEngine.Random.Range(0, xsz);
 				int y = UnityEngine.Random.Range(0, ysz);
-				v2i item5 = new v2i(x0 + x, y0 + y);
+				v2i cell = new v2i(x0 + x, y0 + y);
 				int steps1 = UnityEngine.Random.Range(3, 8);
 				int steps2 = UnityEngine.Random.Range(3, 8);
 				for (int steps = Mathf.Min(steps1, steps2); steps > 0; steps--)
 				{
-					hashSet.Add(item5);
-					item5 = item5.AtDir4(UnityEngine.Random.Range(0, 4), 1);
+					cells.Add(cell);
+					cell = cell.AtDir4(UnityEngine.Random.Range(0, 4), 1);
 				}
 			}
 			break;
 		}
 		}
-		nclc.CellIterator = IterateHashSet(hashSet);
+		nclc.CellIterator = IterateHashSet(cells);
 		if (UnityEngine.Random.value < 0.5f)
 		{
 			nclc.ChanceOfHole = UnityEngine.Random.Range(0.1f, 0.25f);
 		}
-		float num23 = UnityEngine.Random.Range(10f, 200f);
-		float num24 = UnityEngine.Random.Range(10f, 200f);
-		nclc.PerlinHeight = Mathf.Min(num23, num24);
+		float perlinHeight1 = UnityEngine.Random.Range(10f, 200f);
+		float perlinHeight2 = UnityEngine.Random.Range(10f, 200f);
+		nclc.PerlinHeight = Mathf.Min(perlinHeight1, perlinHeight2);
 		nclc.PerlinOffset = new Vector2(UnityEngine.Random.Range(0f, 99f), UnityEngine.Random.Range(0f, 99f));
 		nclc.PerlinScale = new Vector2(UnityEngine.Random.Range(0.01f, 0.05f), UnityEngine.Random.Range(0.01f, 0.05f));
 		MakeTheLevel(nclc);

@@ -4,8 +4,8 @@ public class TestSpaceFlightAttitudeIndicator2 : MonoBehaviour
 {
 	private void Start()
 	{
-		Rigidbody rigidbody = base.gameObject.AddComponent<Rigidbody>();
+		Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
 		rigidbody.useGravity = false;
-		SpaceFlightAttitudeIndicator2.Create(rigidbody, base.transform);
+		SpaceFlightAttitudeIndicator2.Create(rigidbody, transform);
 	}
 }
