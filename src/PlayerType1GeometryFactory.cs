@@ -79,10 +79,10 @@ public static class PlayerType1GeometryFactory {
 		parent.transform.localRotation = Quaternion.identity;
 
 
-		GameObject snowma1 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/snowman1_prefab"));
-		snowma1.transform.SetParent(parent.transform);
-		snowma1.transform.localPosition = Vector3.up * -1.0f;
-		snowma1.transform.localScale = Vector3.one * 0.45f;
+		GameObject snowman = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/snowman1_prefab"));
+		snowman.transform.SetParent(parent.transform);
+		snowman.transform.localPosition = Vector3.up * -1.0f;
+		snowman.transform.localScale = Vector3.one * 0.45f;
 
 		return parent;
 	}

@@ -11,10 +11,10 @@ public class level_one_big_crater : MonoBehaviour
 	static float YWrappedPerlinNoise(float x, float y, float range)
 	{
 		float baseNoise = Mathf.PerlinNoise(x, y);
-		float YrappedField = 0.05f;
-		if (y > range * (1 - YrappedField)) {
+		float wrapFraction = 0.05f;
+		if (y > range * (1 - wrapFraction)) {
 			float wrappedNoise = Mathf.PerlinNoise(x, y - range);
-			float interpolant = (y - range * (1 - YrappedField)) / (YrappedField * range);
+			float interpolant = (y - range * (1 - wrapFraction)) / (wrapFraction * range);
 			baseNoise = Mathf.Lerp(baseNoise, wrappedNoise, interpolant);
 		}
 		return baseNoise;

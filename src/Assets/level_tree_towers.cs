@@ -23,11 +23,11 @@ public class level_tree_towers : MonoBehaviour
 			Vector3 pos = Random.insideUnitSphere;
 			pos.y = 0f; // Exclude above field
 			pos *= length / 2f;   // expand to the field
-			GameObject cactus = Instantiate(gocSpawnables.PickNextShuffled());
-			cactus.transform.position = pos;
-			cactus.transform.rotation = Quaternion.Euler(0f, Random.Range(0f, 360f), 0f);
-			cactus.transform.localScale = Vector3.one * Random.Range(0.8f, 1.7f);
-			SetUVToWorld.AddToAllMeshRenderersWithMeshFilters(cactus);
+			GameObject tower = Instantiate(gocSpawnables.PickNextShuffled());
+			tower.transform.position = pos;
+			tower.transform.rotation = Quaternion.Euler(0f, Random.Range(0f, 360f), 0f);
+			tower.transform.localScale = Vector3.one * Random.Range(0.8f, 1.7f);
+			SetUVToWorld.AddToAllMeshRenderersWithMeshFilters(tower);
 		}
 	}
 }

@@ -327,11 +327,11 @@ public class PlayerType1Controller : MonoBehaviour
 			}
 			else
 			{
-				var scripteldrive = gameObject.AddComponent<UnityInputJam1>();
-				HideMeOnPauseOverlay.AttachOnlyOne(scripteldrive.gameObject);
-				scripteldrive.vabToJamFunc=()=>_vableft;
-				scripteldrive.Horizontal = "Horizontal";
-				scripteldrive.Vertical = "Vertical";
+				var script1drive = gameObject.AddComponent<UnityInputJam1>();
+				HideMeOnPauseOverlay.AttachOnlyOne(script1drive.gameObject);
+				script1drive.vabToJamFunc=()=>_vableft;
+				script1drive.Horizontal = "Horizontal";
+				script1drive.Vertical = "Vertical";
 
 				var script2drive = gameObject.AddComponent<UnityInputJam1>();
 				HideMeOnPauseOverlay.AttachOnlyOne(script2drive.gameObject);
@@ -350,7 +350,7 @@ public class PlayerType1Controller : MonoBehaviour
 					tortest.GetPositionLeft = ()=>_vableft.GetFingerCenter();
 					tortest.GetPositionRight = ()=>_vabright.GetFingerCenter();
 
-					scripteldrive.ExplicitlySuppliedFingerDown = ()=>ztestonly_thumb_overlay_rig.LeftActive;
+					script1drive.ExplicitlySuppliedFingerDown = ()=>ztestonly_thumb_overlay_rig.LeftActive;
 					script2drive.ExplicitlySuppliedFingerDown = ()=>ztestonly_thumb_overlay_rig.RightActive;
 					CallEveryUpdate.Create(()=>{
 						ztestonly_thumb_overlay_rig.UpdateFromUnityInput(ref PrevLeftTrigger, ref PrevRightTrigger);

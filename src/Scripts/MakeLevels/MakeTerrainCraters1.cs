@@ -14,8 +14,8 @@ public class MakeTerrainCraters1 : MonoBehaviour
 
         CraterFactory.Reset();
 
-        var matchy = new Material(CraterFactory.moontex1_mtl1);
-        matchy.mainTextureScale *= 10f;
+        var groundMaterial = new Material(CraterFactory.moontex1_mtl1);
+        groundMaterial.mainTextureScale *= 10f;
 
         float height = 5f;
 
@@ -34,7 +34,7 @@ public class MakeTerrainCraters1 : MonoBehaviour
                 plane.transform.SetParent(comp.TheTerrainPlanes.transform);
                 plane.transform.position = position + Vector3.down * height * 0.5f;
                 plane.transform.localScale = new Vector3(planeScale, height, planeScale);
-                plane.GetComponent<Renderer>().material = matchy;
+                plane.GetComponent<Renderer>().material = groundMaterial;
 
                 if (UnityEngine.Random.Range(0, 4) == 0)
                 {

@@ -38,11 +38,11 @@ public static class SpaceFlightPlayables
         PauseOverlay.ResetDelegate = SpaceFlightDelegate;
 
         // Use the pause overlay to provide optional requested assists.
-        PauseOverlay.ExtraStuffToCreate = new Action<GameObject>((GameObject pogo) =>
+        PauseOverlay.ExtraStuffToCreate = new Action<GameObject>((GameObject overlay) =>
         {
-            pogo.AddComponent<ToggleSpaceflightCameras>();
-            pogo.AddComponent<ToggleSpaceFlightEGPWS>();
-            pogo.AddComponent<ToggleSpaceflightStabilityAugmentation>();
+            overlay.AddComponent<ToggleSpaceflightCameras>();
+            overlay.AddComponent<ToggleSpaceFlightEGPWS>();
+            overlay.AddComponent<ToggleSpaceflightStabilityAugmentation>();
         });
 
         // kick it off
