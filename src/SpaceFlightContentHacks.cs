@@ -36,7 +36,7 @@ public static class SpaceFlightContentHacks
 			spawnPoints.Add(spot.transform);
 			spot.name = "PlayerSpawn + " + spot.name;
 		}
-		SpaceFlightSpawnPointPropertiesRandomMarkings.AddSpawnPointProperitesAndMarkThem(spawnPoints.ToArray());
+		SpaceFlightSpawnPointPropertiesRandomMarkings.AddSpawnPointPropertiesAndMarkThem(spawnPoints.ToArray());
 		yield return null;
 		ChevronIdentifier[] chevrons = UnityEngine.Object.FindObjectsOfType<ChevronIdentifier>();
 		foreach (ChevronIdentifier chevron in chevrons)

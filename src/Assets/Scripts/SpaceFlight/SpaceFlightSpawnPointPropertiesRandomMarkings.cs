@@ -25,10 +25,10 @@ public class SpaceFlightSpawnPointPropertiesRandomMarkings : MonoBehaviour
             spawns = children.ToArray();
         }
 
-        AddSpawnPointProperitesAndMarkThem(spawns);
+        AddSpawnPointPropertiesAndMarkThem(spawns);
     }
 
-    public static void AddSpawnPointProperitesAndMarkThem(Transform[] transforms) {
+    public static void AddSpawnPointPropertiesAndMarkThem(Transform[] transforms) {
         if (transforms == null)
         {
             transforms = SpaceFlightPlayerSpawnFinder.FindPlayerSpawns(false);
